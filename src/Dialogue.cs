@@ -1,0 +1,15 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+/// <summary>
+/// A single line of dialogue text.
+/// </summary>
+public class Dialogue : MonoBehaviour
+{
+    private Text content;
+
+    public void Init(string content)
+    {
+        this.content.text = content;
+    }
+}

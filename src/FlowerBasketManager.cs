@@ -1,0 +1,774 @@
+/// <summary>
+/// 背包管理器
+/// </summary>
+using DG.Tweening;
+using System.Collections.Generic;
+using System.Linq;
+using UnityEngine;
+
+public class FlowerBasketManager : Singleton<FlowerBasketManager>
+{
+
+    public FlowerBasketPanel flowerBasketPanel;
+    public FlowerBasketSpPanel flowerBasketSpPanel;
+
+    [HideInInspector]
+    public Dictionary<int, FlowerBasketData> flowerList;//花朵溢出的列表
+    [HideInInspector]
+    public Dictionary<int, FlowerBasketData> seekList;//种子背包
+    [HideInInspector]
+    public Dictionary<int, FlowerBasketData> flowerShuList;//花束背包
+
+    [HideInInspector]
+    public FlowerBasketData mFlowerBasketData;//当前选择使用的花朵
+
+
+    public Dictionary<int, FlowerBasketData> currentFlowerBasketList;
+    public BasketType currentBasketType;
+    override protected void Awake()
+    {
+        base.Awake();
+        // Bags exist only after e_initData fires. Calls made before that find them null.
+        EventCenter.AddListener("e_initData", InitData);
+    }
+    private void InitData()
+    {
+        // On first run, each bag gets startCellNum null cells. The same dictionary objects are
+        // handed to gameData, so later edits reach the save through Helper.Save.
+        if (PlayerData.isFirst)
+        {
+            flowerList = new Dictionary<int, FlowerBasketData>();
+            seekList = new Dictionary<int, FlowerBasketData>();
+            flowerShuList = new Dictionary<int, FlowerBasketData>();
+            for (int i = 0; i < GameConfig.startCellNum; i++)
+            {
+                flowerList.Add(i, null);
+                seekList.Add(i, null);
+                flowerShuList.Add(i, null);
+            }
+            GameManager.gameData.flowerList = flowerList;
+            GameManager.gameData.seekList = seekList;
+            GameManager.gameData.flowerShu = flowerShuList;
+        }
+        else
+        {
+            // Saved bags are used by reference, so changes here update gameData directly.
+            flowerList = GameManager.gameData.flowerList;//恢复花朵溢出列表
+            seekList = GameManager.gameData.seekList;//恢复种子背包
+            flowerShuList = GameManager.gameData.flowerShu;//恢复花束背包
+        }
+
+        // The seed bag is the default view after loading.
+        ChangeFlowerBasketList(BasketType.种子);
+    }
+    //根据id，获取当前格子里的flowerData
+    public FlowerBasketData GetFlowerData(int cellId)
+    {
+        // cellId must be a key of the current bag, or the lookup throws.
+        return currentFlowerBasketList[cellId];
+    }
+    //设置当前花朵
+    public void SetCurrentFlowerBasketData(FlowerBasketData basketData)
+    {
+        mFlowerBasketData = basketData;
+        // Selection goes to the shared mFlowerBasketData, and only the main panel refreshes.
+        flowerBasketPanel.ShowFloweDes();
+    }
+    public void SetCurrentSpFlowerBasketData(FlowerBasketData basketData)
+    {
+        mFlowerBasketData = basketData;
+        // Same shared selection, refreshing the special panel instead.
+        flowerBasketSpPanel.ShowFloweDes();
+    }
+    //按星级排序
+    public void SortForLevel()
+    {
+        // One adjacent pass that swaps neighbours so the higher flowerLevel comes first, and on
+        // equal level the lower id. Pairs with a null cell are skipped.
+        for (int i = 0; i < currentFlowerBasketList.Count-1; i++)
+        {
+            if (currentFlowerBasketList[i] != null && currentFlowerBasketList[i + 1] != null)
+            {
+                if (currentFlowerBasketList[i].flowerData.flowerLevel < currentFlowerBasketList[i + 1].flowerData.flowerLevel)
+                {
+                    // Only flowerData moves between the two cells. flowerNum and cellId stay with
+                    // their cell.
+                    var flower = currentFlowerBasketList[i].flowerData;
+                    currentFlowerBasketList[i].flowerData = currentFlowerBasketList[i + 1].flowerData;
+                    currentFlowerBasketList[i + 1].flowerData = flower;
+                }
+                else if (currentFlowerBasketList[i].flowerData.flowerLevel == currentFlowerBasketList[i + 1].flowerData.flowerLevel&&currentFlowerBasketList[i].flowerData.id> currentFlowerBasketList[i + 1].flowerData.id)
+                {
+                    var flower = currentFlowerBasketList[i].flowerData;
+                    currentFlowerBasketList[i].flowerData = currentFlowerBasketList[i + 1].flowerData;
+                    currentFlowerBasketList[i + 1].flowerData = flower;
+                }
+            }
+         
+        }
+        // Jump back to the first page so the reordered cells are shown from the start.
+        flowerBasketPanel.CurrentPage = 1;
+        flowerBasketPanel.InitCell();
+        Helper.Save();
+    }
+
+    //按时间排序
+    public void SortForSpawnTime()
+    {
+        // One adjacent pass that swaps neighbours so the earlier spawnTime comes first. As in
+        // SortForLevel, only flowerData moves.
+        for (int i = 0; i < currentFlowerBasketList.Count - 1; i++)
+        {
+            if (currentFlowerBasketList[i] != null && currentFlowerBasketList[i + 1] != null)
+            {
+                if (currentFlowerBasketList[i].flowerData.spawnTime>currentFlowerBasketList[i + 1].flowerData.spawnTime)
+                {
+                    var flower = currentFlowerBasketList[i].flowerData;
+                    currentFlowerBasketList[i].flowerData = currentFlowerBasketList[i + 1].flowerData;
+                    currentFlowerBasketList[i + 1].flowerData = flower;
+                }
+                else if (currentFlowerBasketList[i].flowerData.spawnTime>currentFlowerBasketList[i + 1].flowerData.spawnTime && currentFlowerBasketList[i].flowerData.id > currentFlowerBasketList[i + 1].flowerData.id)
+                {
+                    var flower = currentFlowerBasketList[i].flowerData;
+                    currentFlowerBasketList[i].flowerData = currentFlowerBasketList[i + 1].flowerData;
+                    currentFlowerBasketList[i + 1].flowerData = flower;
+                }
+            }
+
+        }
+        flowerBasketPanel.CurrentPage = 1;
+        flowerBasketPanel.InitCell();
+        Helper.Save();
+    }
+
+    public void Plant()
+    {
+        flowerBasketSpPanel.ChangeCellContent();
+
+        // Planting reads mFlowerBasketData, so a seed must be selected first. Exactly one seed is
+        // then taken from its cell.
+        GroundManager.Instance.currentGround.PlantFlower(mFlowerBasketData.flowerData);
+        RemoveFlower(FlowerState.种子, mFlowerBasketData, 1);
+        Helper.Save();
+    }
+
+    //移除花朵
+    public void RemoveFlower(FlowerState flowerState, FlowerBasketData flowerBasketData, int num)
+    {
+        Dictionary<int, FlowerBasketData> list = null;
+        switch (flowerState)
+        {
+            case FlowerState.种子:
+                list = seekList;
+                break;
+            case FlowerState.花朵:
+                list = flowerList;
+                break;
+            case FlowerState.花束:
+                list = flowerShuList;
+                break;
+        }
+        // The stored entry's state is set to the bag's kind before the count drops.
+        list[flowerBasketData.cellId].flowerData.flowerState = flowerState;
+        list[flowerBasketData.cellId].flowerNum -= num ;
+        // At zero or below, the whole cell becomes null.
+        if (list[flowerBasketData.cellId].flowerNum <= 0)
+        {
+            list[flowerBasketData.cellId] = null;
+        }
+    }
+    //移除花朵
+    public void RemoveFlower(FlowerState flowerState, FlowerData flowerData, int num)
+    {
+        Dictionary<int, FlowerBasketData> list = null;
+        switch (flowerState)
+        {
+            case FlowerState.种子:
+                list = seekList;
+                break;
+            case FlowerState.花朵:
+                list = flowerList;
+                break;
+            case FlowerState.花束:
+                list = flowerShuList;
+                break;
+        }
+        // Only non-null cells are read, but each must have non-null flowerData, or the id
+        // comparison throws.
+        var allList =list.Where(a => a.Value != null).ToList().Select(a=>a.Value).ToList<FlowerBasketData>();
+        var current= new List<FlowerBasketData>();
+        foreach (var item in allList)
+        {
+            if (item.flowerData.id==flowerData.id)
+            {
+                current.Add(item);
+            }
+        }
+        if (current.Count>0)
+        {
+            if (current.Count==1)
+            {
+                // A single stack may go to zero or below, and in either case its cell is cleared.
+                current[0].flowerNum -=  num;
+                if (current[0].flowerNum <= 0)
+                {
+                    list[current[0].cellId] = null;
+                }
+            }
+            else
+            {
+                // When several stacks share the id, they are drained in dictionary order. For
+                // example, removing 6 from stacks of 3 and 5 empties the first (ret = 3) and
+                // leaves 2 in the second. If the total is below num, every stack is marked for
+                // removal.
+                List<int> rem = new List<int>();
+                int ret = 0;
+                for (int i = 0; i < current.Count; i++)
+                {
+                    // A stack smaller than what is still owed (num - ret) is used up completely,
+                    // and its cell is cleared after the loop.
+                    if (current[i].flowerNum < num - ret)
+                    {
+                        ret += current[i].flowerNum;
+                        rem.Add(current[i].cellId);
+                    }
+                    else
+                    {
+                            list[current[i].cellId].flowerNum -= num - ret;
+                            if (list[current[i].cellId].flowerNum <= 0)
+                            {
+                                // This path clears the stack by nulling flowerData and keeps the
+                                // cell object. The single-stack path nulls the whole cell. The Add
+                                // methods treat both as empty.
+                                list[current[i].cellId].flowerData = null;
+                            }
+                            break;
+                    }
+                   
+                }
+                foreach (var cellId in rem)
+                {
+                    list[cellId] = null;
+                }
+            }
+        }
+        else
+        {
+            Debug.Log(string.Format("{0} don't exist", flowerData.id));
+        }
+    }
+    //更改背包列表
+    public void ChangeFlowerBasketList(BasketType currentBasketPage)
+    {
+        // currentBasketType is updated even when no case matches, and the current bag then stays
+        // unchanged.
+        switch (currentBasketPage)
+        {
+            case BasketType.种子:
+                currentFlowerBasketList = seekList;
+                break;
+            case BasketType.花朵:
+                currentFlowerBasketList = flowerList;
+                break;
+            case BasketType.花束:
+                currentFlowerBasketList = flowerShuList;
+                break;
+        }
+        currentBasketType = currentBasketPage;
+    }
+    /// <summary>
+    /// 背包添加
+    /// </summary>
+    /// <param name="basketType">背包类型</param>
+    /// <param name="flowerData">花朵数据</param>
+    /// <param name="num">数量 </param>
+    public bool AddBasket(BasketType basketType, FlowerData flowerData, int num)
+    {
+        // Kind is stamped on the copy (data), so the basket entry records which bag it belongs to.
+        FlowerData data = Helper.Copy(flowerData);
+
+        switch (basketType)
+        {
+            case BasketType.种子:
+                data.flowerState = FlowerState.种子;
+                return AddSeek(data, num);
+              
+            case BasketType.花朵:
+                data.flowerState = FlowerState.花朵;
+                // The flower bag stores the FlowerData returned by GameTool.GetFlower for this
+                // data, rather than data itself.
+                return AddFlower(GameTool.Instance.GetFlower(data), num);
+             
+            case BasketType.花束:
+                data.flowerState = FlowerState.花束;
+                return AddFlowerShu(data, num);
+               
+        }
+        // Any BasketType not listed above adds nothing.
+        return false;
+
+    }
+
+    //添加种子
+    private bool AddSeek(FlowerData flowerData, int num)
+    {
+        var list = seekList.Where(a => a.Value != null && a.Value.flowerData != null).ToList<KeyValuePair<int, FlowerBasketData>>();
+        // Capacity is counted in occupied cells, not items. A full bag refuses the add even when a
+        // matching stack still has room.
+        if (list.Count >=PlayerData.cellNum  )
+        {
+            UIManager.Instance.ShowTip(LocalizationManager.GetInstance.GetValue("LowSpace"));//空间不足
+            return false;
+        }
+        for (int i = 0; i < seekList.Count; i++)
+        {
+            // Cells past PlayerData.cellNum are not scanned, so items only land in purchasable
+            // cells.
+            if (i >PlayerData.cellNum)//可购买的格子数量
+            {
+                break;
+            }
+            if (seekList[i] != null && seekList[i].flowerData!=null && seekList[i].flowerData.seekId == flowerData.seekId && seekList[i].flowerNum < GameConfig.maxFlowerNum)
+            {
+                if (seekList[i].flowerNum+num>GameConfig.maxFlowerNum)
+                {
+                    // If a stack overflows, the extra carries on to the next matching stack or an
+                    // empty cell. For example, with a max of 99, a stack of 95 plus 10 becomes 99,
+                    // and num becomes 6.
+                    num = seekList[i].flowerNum + num - GameConfig.maxFlowerNum;
+                    seekList[i].flowerNum = GameConfig.maxFlowerNum;
+                }
+                else
+                {
+                    seekList[i].flowerNum += num;
+                    return true;
+                }
+
+            }
+        }
+
+        // Reached only when stacking did not absorb everything. The remaining num goes into the
+        // first empty cell as one stack.
+        for (int i = 0; i < seekList.Count; i++)
+        {
+            if (i > PlayerData.cellNum)//可购买的格子数量
+            {
+                break;
+            }
+            // A cell counts as empty here when it is null or when its flowerData is null. Removal
+            // and tidying leave both forms behind.
+            if (seekList[i] == null || seekList[i].flowerData == null)
+            {
+                seekList[i] = new FlowerBasketData();
+                seekList[i].cellId = i;
+                seekList[i].flowerData = flowerData;
+                seekList[i].flowerNum = num;
+
+                return true;
+            }
+        }
+        Helper.Save();
+        return false;
+    }
+    //添加花朵
+    private bool AddFlower(FlowerData flowerData, int num)
+    {
+        var list = flowerList.Where(a => a.Value != null && a.Value.flowerData != null).ToList<KeyValuePair<int, FlowerBasketData>>();
+        if (list.Count >= PlayerData.cellNum)
+        {
+            UIManager.Instance.ShowTip(LocalizationManager.GetInstance.GetValue("LowSpace"));//空间不足
+            return false;
+        }
+        for (int i = 0; i < flowerList.Count; i++)
+        {
+            if (i > PlayerData.cellNum)//可购买的格子数量
+            {
+                break;
+            }
+            if (flowerList[i] != null && flowerList[i].flowerData != null && flowerList[i].flowerData.id == flowerData.id && flowerList[i].flowerNum < GameConfig.maxFlowerNum)
+            {
+                if (flowerList[i].flowerNum + num > GameConfig.maxFlowerNum)
+                {
+                    // Same overflow carry as in AddSeek, except stacks are matched by flower id
+                    // instead of seekId.
+                    num = flowerList[i].flowerNum + num - GameConfig.maxFlowerNum;
+                    flowerList[i].flowerNum = GameConfig.maxFlowerNum;
+                }
+                else
+                {
+                    flowerList[i].flowerNum += num;
+                    return true;
+                }
+               
+            }
+        }
+
+        for (int i = 0; i < flowerList.Count; i++)
+        {
+            if (i > PlayerData.cellNum)//可购买的格子数量
+            {
+                break;
+            }
+            if (flowerList[i] == null || flowerList[i].flowerData == null)
+            {
+                flowerList[i] = new FlowerBasketData();
+                flowerList[i].cellId = i;
+                flowerList[i].flowerData = flowerData;
+                flowerList[i].flowerNum = num;
+
+                return true;
+            }
+        }
+
+        Helper.Save();
+        return false;
+    }
+    //添加花束瓶子
+    private bool AddFlowerShu(FlowerData flowerData, int num)
+    {
+        var list = flowerShuList.Where(a => a.Value != null && a.Value.flowerData != null).ToList<KeyValuePair<int, FlowerBasketData>>();
+        if (list.Count >= PlayerData.cellNum)
+        {
+            UIManager.Instance.ShowTip(LocalizationManager.GetInstance.GetValue("LowSpace"));//空间不足
+            return false;
+        }
+        for (int i = 0; i < flowerShuList.Count; i++)
+        {
+            if (i > PlayerData.cellNum)//可购买的格子数量
+            {
+                break;
+            }
+            if (flowerShuList[i] != null && flowerShuList[i].flowerData != null && flowerShuList[i].flowerData.flowerShuId == flowerData.flowerShuId && flowerShuList[i].flowerNum < GameConfig.maxFlowerNum)
+            {
+                if (flowerShuList[i].flowerNum + num > GameConfig.maxFlowerNum)
+                {
+                    // Same overflow carry, with stacks matched by flowerShuId.
+                    num = flowerShuList[i].flowerNum + num - GameConfig.maxFlowerNum;
+                    flowerShuList[i].flowerNum = GameConfig.maxFlowerNum;
+                }
+                else
+                {
+                    flowerShuList[i].flowerNum += num;
+                    return true;
+                }
+            }
+        }
+
+        for (int i = 0; i < flowerShuList.Count; i++)
+        {
+            if (i > PlayerData.cellNum)//可购买的格子数量
+            {
+                break;
+            }
+            if (flowerShuList[i] == null || flowerShuList[i].flowerData == null)
+            {
+                flowerShuList[i] = new FlowerBasketData();
+                flowerShuList[i].cellId = i;
+                flowerShuList[i].flowerData = flowerData;
+                flowerShuList[i].flowerNum = num;
+                return true;
+            }
+        }
+        Helper.Save();
+        return false;
+    }
+
+    /// <summary>
+    /// 检查背包中是否有相应物品可用
+    /// </summary>
+    /// <param name="flowerState">背包状态</param>
+    /// <returns></returns>
+    public bool Check(FlowerState flowerState)
+    {
+        Dictionary<int, FlowerBasketData> tempList;
+        switch (flowerState)
+        {
+            case FlowerState.种子:
+                tempList = seekList;
+                break;
+            case FlowerState.花朵:
+                tempList = flowerList;
+                break;
+            case FlowerState.花束:
+                tempList = flowerShuList;
+                break;
+            default:
+                tempList = seekList;
+                break;
+        }
+        // True as soon as any cell object exists, even one whose flowerData is null.
+        for (int i = 0; i < tempList.Count; i++)
+        {
+            if (tempList[i] != null)
+            {
+                return true;
+            }
+        }
+        return false;
+    }
+    //剩余数量
+    public int CheckSeekNum()
+    {
+        int num = 0;
+        // Counts non-null cell objects, not seeds; stack sizes are ignored.
+        for (int i = 0; i < seekList.Count; i++)
+        {
+            if (seekList[i] != null)
+            {
+                num++;
+            }
+        }
+        return num;
+    }
+    //有没有达到数量
+    public bool CheckFlower(int id,int num)
+    {
+        // Sums flowerNum over every stack with this id. For example, stacks of 3 and 5 satisfy num
+        // = 8 but not num = 9.
+        var allList = flowerList.Where(a => a.Value != null).ToList().Select(a => a.Value).ToList<FlowerBasketData>();
+        var current = new List<FlowerBasketData>();
+        foreach (var item in allList)
+        {
+            if (item.flowerData.id == id)
+            {
+                current.Add(item);
+            }
+        }
+        if (current.Count>0)
+        {
+            int flowerNum = 0;
+            foreach (var item in current)
+            {
+                flowerNum += item.flowerNum;
+            }
+            if (flowerNum>=num)
+            {
+                return true;
+            }
+            else
+            {
+                return false;
+            }
+        }
+        else
+        {
+            //没有
+            return false;
+        }
+    }
+
+    public FlowerData CheckFlower(string color,int num)
+    {
+        // Colour matching uses a substring test on flowerColor. The first matching flower whose id
+        // totals reach num is returned, or null if none does.
+        var allList = flowerList.Where(a => a.Value != null).ToList().Select(a => a.Value).ToList<FlowerBasketData>().Where(a=>a.flowerData.flowerColor.Contains(color)).ToList();
+        if (allList.Count>0)
+        {
+            foreach (var item in allList)
+            {
+                if (CheckFlower(item.flowerData.id, num))
+                {
+                    return item.flowerData;
+                }
+            }
+        }
+
+        return null;
+    }
+
+    //整理格子
+    public void ResetSeek()
+    {
+        //种子背包合并
+        for (int i = 0; i < seekList.Count-1; i++)
+        {
+            // Merge step. Each non-full stack pulls from later stacks with the same seekId. A
+            // donor that empties keeps its cell object but gets null flowerData.
+            if (seekList[i]!=null && seekList[i].flowerData != null && seekList[i].flowerNum< GameConfig.maxFlowerNum)
+            {
+                for (int j = i+1; j < seekList.Count; j++)
+                {
+                    if (seekList[j] != null && seekList[j].flowerData != null && seekList[i].flowerData.seekId == seekList[j].flowerData.seekId )
+                    {
+                        if (seekList[i].flowerNum+seekList[j].flowerNum>GameConfig.maxFlowerNum)
+                        {
+                            // Merging two stacks whose total is over the max fills stack i to the
+                            // max and leaves the remainder in j. For example, with a max of 99, 80
+                            // and 30 become 99 and 11.
+                            seekList[j].flowerNum = seekList[i].flowerNum + seekList[j].flowerNum - GameConfig.maxFlowerNum;
+                            seekList[i].flowerNum = GameConfig.maxFlowerNum;
+                        }
+                        else
+                        {
+                            seekList[i].flowerNum = seekList[i].flowerNum + seekList[j].flowerNum;
+                            seekList[j].flowerData = null;
+                        }
+                    }
+                }
+            }
+        }
+
+        // After merging, only cells holding data are kept, and cells with null flowerData drop out
+        // here.
+        List<FlowerBasketData> allListOfLis = seekList.Where(a => a.Value != null && a.Value.flowerData != null).ToList().Select(a => a.Value).ToList<FlowerBasketData>();
+        //按照稀有度排序
+        FlowerBasketData fbd;
+        for (int i = 0; i < allListOfLis.Count - 1; i++)
+        {
+            for (int j = i + 1; j < allListOfLis.Count; j++)
+            {
+                // Sorted by the level of GameTool.GetFlower for each seed, highest first. Equal
+                // levels are ordered by lower seekId first.
+                if (GameTool.Instance.GetFlower(allListOfLis[i].flowerData).flowerLevel < GameTool.Instance.GetFlower(allListOfLis[j].flowerData).flowerLevel)
+                {
+                    fbd = allListOfLis[i];
+                    allListOfLis[i] = allListOfLis[j];
+                    allListOfLis[j] = fbd;
+                }
+                else if (GameTool.Instance.GetFlower(allListOfLis[i].flowerData).flowerLevel == GameTool.Instance.GetFlower(allListOfLis[j].flowerData).flowerLevel && allListOfLis[i].flowerData.seekId >allListOfLis[j].flowerData.seekId)
+                {
+                    fbd = allListOfLis[i];
+                    allListOfLis[i] = allListOfLis[j];
+                    allListOfLis[j] = fbd;
+                }
+            }
+        }
+
+        print(seekList.Count);
+        // Packed stacks are written from cell 0 with cellId rewritten to match. Every later cell
+        // gets a new FlowerBasketData with no data, which Check and CheckSeekNum still count as
+        // non-null.
+        for (int i = 0; i < seekList.Count; i++)
+        {
+            if (i < allListOfLis.Count)
+            {
+                allListOfLis[i].cellId = i;
+                seekList[i] = allListOfLis[i];
+            }
+            else
+            {
+                seekList[i] = new FlowerBasketData();
+            }
+        }
+    }
+    public void ResetFlower()
+    {
+        //花朵背包合并
+        for (int i = 0; i < flowerList.Count - 1; i++)
+        {
+            // Same merge as ResetSeek, keyed by flower id.
+            if (flowerList[i] != null && flowerList[i].flowerData != null && flowerList[i].flowerNum < GameConfig.maxFlowerNum)
+            {
+                for (int j = i + 1; j < flowerList.Count; j++)
+                {
+                    if (flowerList[j] != null && flowerList[j].flowerData != null && flowerList[i].flowerData.id == flowerList[j].flowerData.id)
+                    {
+                        if (flowerList[i].flowerNum + flowerList[j].flowerNum > GameConfig.maxFlowerNum)
+                        {
+                            flowerList[j].flowerNum = flowerList[i].flowerNum + flowerList[j].flowerNum - GameConfig.maxFlowerNum;
+                            flowerList[i].flowerNum = GameConfig.maxFlowerNum;
+                        }
+                        else
+                        {
+                            flowerList[i].flowerNum = flowerList[i].flowerNum + flowerList[j].flowerNum;
+                            flowerList[j].flowerData = null;
+                        }
+                    }
+                }
+            }
+        }
+        List<FlowerBasketData> allListOfLis = flowerList.Where(a => a.Value != null && a.Value.flowerData != null).ToList().Select(a => a.Value).ToList<FlowerBasketData>();
+        //按照稀有度排序
+        FlowerBasketData fbd;
+        for (int i = 0; i < allListOfLis.Count - 1; i++)
+        {
+            for (int j = i + 1; j < allListOfLis.Count; j++)
+            {
+                // Sorted by the stored flowerLevel, highest first, then by lower id first.
+                if (allListOfLis[i].flowerData.flowerLevel < allListOfLis[j].flowerData.flowerLevel)
+                {
+                    fbd = allListOfLis[i];
+                    allListOfLis[i] = allListOfLis[j];
+                    allListOfLis[j] = fbd;
+                }
+                else if (allListOfLis[i].flowerData.flowerLevel == allListOfLis[j].flowerData.flowerLevel && allListOfLis[i].flowerData.id > allListOfLis[j].flowerData.id)
+                {
+                    fbd = allListOfLis[i];
+                    allListOfLis[i] = allListOfLis[j];
+                    allListOfLis[j] = fbd;
+                }
+            }
+        }
+        for (int i = 0; i < flowerList.Count; i++)
+        {
+            if (i < allListOfLis.Count)
+            {
+                allListOfLis[i].cellId = i;
+                flowerList[i] = allListOfLis[i];
+            }
+            else
+            {
+                flowerList[i] = new FlowerBasketData();
+            }
+        }
+
+    }
+
+    public void ResetFlowerShu()
+    {
+        //花束背包合并
+        for (int i = 0; i < flowerShuList.Count - 1; i++)
+        {
+            // Same merge as ResetSeek, keyed by flowerShuId.
+            if (flowerShuList[i] != null && flowerShuList[i].flowerData != null && flowerShuList[i].flowerNum < GameConfig.maxFlowerNum)
+            {
+                for (int j = i + 1; j < flowerShuList.Count; j++)
+                {
+                    if (flowerShuList[j] != null && flowerShuList[j].flowerData != null && flowerShuList[i].flowerData.flowerShuId == flowerShuList[j].flowerData.flowerShuId)
+                    {
+                        if (flowerShuList[i].flowerNum + flowerShuList[j].flowerNum > GameConfig.maxFlowerNum)
+                        {
+                            flowerShuList[j].flowerNum = flowerShuList[i].flowerNum + flowerShuList[j].flowerNum - GameConfig.maxFlowerNum;
+                            flowerShuList[i].flowerNum = GameConfig.maxFlowerNum;
+                        }
+                        else
+                        {
+                            flowerShuList[i].flowerNum = flowerShuList[i].flowerNum + flowerShuList[j].flowerNum;
+                            flowerShuList[j].flowerData = null;
+                        }
+                    }
+                }
+            }
+        }
+
+        List<FlowerBasketData> allListOfLis = flowerShuList.Where(a => a.Value != null && a.Value.flowerData != null).ToList().Select(a => a.Value).ToList<FlowerBasketData>();
+        //按照稀有度排序
+        FlowerBasketData fbd;
+        for (int i = 0; i < allListOfLis.Count - 1; i++)
+        {
+            for (int j = i + 1; j < allListOfLis.Count; j++)
+            {
+                // Bouquets are ordered only by flowerShuId, highest first, with no level key.
+                if (allListOfLis[i].flowerData.flowerShuId < allListOfLis[j].flowerData.flowerShuId)
+                {
+                    fbd = allListOfLis[i];
+                    allListOfLis[i] = allListOfLis[j];
+                    allListOfLis[j] = fbd;
+                }
+            }
+        }
+        // Same packing as ResetSeek, with empty trailing cells filled by new objects.
+        for (int i = 0; i < flowerShuList.Count; i++)
+        {
+            if (i < allListOfLis.Count)
+            {
+                allListOfLis[i].cellId = i;
+                flowerShuList[i] = allListOfLis[i];
+            }
+            else
+            {
+                flowerShuList[i] = new FlowerBasketData();
+            }
+        }
+    }
+}

@@ -1,0 +1,211 @@
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine;
+using UnityEngine.UI;
+using DG.Tweening;
+using UnityEngine.Rendering;
+
+/// <summary>
+/// Panel for the plot held in GroundManager.currentGround; every member reads that plot, so it must
+/// be set before Show or GetHarvest runs.
+/// </summary>
+public class GroundFlower : MonoBehaviour
+{
+    public GameObject harvest;
+    public GameObject notHarvest;
+    public Text timerText;
+    public Text harvestNum;
+    public Text addharvestNumn;
+    public Text flowerName;
+    public Image floweImage;
+    public Button upSpeed;
+
+    int num;
+
+    public Slider slider;
+    Tweener tweener;
+
+    Coroutine timeCoroutine;
+
+    public void Show()
+    {
+        gameObject.SetActive(true);
+
+        flowerName.text = Singleton1<GroundManager>.Instance.currentGround.GetGroundData().flowerData.name;
+        floweImage.sprite = GameTool.Instance.GetFlower(Singleton1<GroundManager>.Instance.currentGround.GetGroundData().flowerData).GetSp();
+
+        // A flower planted in its own season yields MaxSpawnFlowerNum, in any other season
+        // MinSpawnFlowerNum.
+        if (PlayerData.currentSeason == Singleton1<GroundManager>.Instance.currentGround.GetGroundData().flowerData.season)
+        {
+            num = Singleton1<GroundManager>.Instance.currentGround.GetGroundData().flowerData.MaxSpawnFlowerNum;
+        }
+        else
+        {
+            num = Singleton1<GroundManager>.Instance.currentGround.GetGroundData().flowerData.MinSpawnFlowerNum;
+        }
+        harvestNum.text = string.Format("{0}{1}{2}", LocalizationManager.GetInstance.GetValue("ZhiJieShouHuo"), num, LocalizationManager.GetInstance.GetValue("株"));
+
+        ChangeHarvest();
+        // The returned handle is kept so OnDisable can stop this loop when the panel hides.
+        timeCoroutine = StartCoroutine(UpdateTime());
+        StarSilder();
+    }
+
+    public void ChangeHarvest()
+    {
+        if (Singleton1<GroundManager>.Instance.currentGround ==null)
+        {
+            return;
+        }
+        if (Singleton1<GroundManager>.Instance.currentGround.GetGroundData().isRipe)
+        {
+            harvest.SetActive(true);
+            notHarvest.SetActive(false);
+        }
+        else
+        {
+            notHarvest.SetActive(true);
+            harvest.SetActive(false);
+        }
+    }
+
+    public void ChangeContent(int timer)
+    {
+        // Seconds shown as minutes and seconds, e.g. 125 gives "02:05".
+        timerText.text = string.Format("{0:d2}:{1:d2}", timer / 60, timer % 60);
+    }
+
+    /// <summary>
+    /// 直接收获
+    /// </summary>
+    public void GetHarvest()
+    {
+        // Harvest goes ahead only if the basket accepts num flowers; otherwise the plot keeps its
+        // flower and a space tip is shown.
+        if (Singleton1<FlowerBasketManager>.Instance.AddBasket(BasketType.花朵, Singleton1<GroundManager>.Instance.currentGround.GetGroundData().flowerData, num))
+        {
+            Singleton1<UIManager>.Instance.SpawnGetFx(floweImage.transform.position);
+            gameObject.SetActive(false);
+            // The plot is cleared before AddFlower, which still reads flowerData from the same
+            // plot afterwards, so RemovePlante must leave that data readable.
+            Singleton1<GroundManager>.Instance.currentGround.RemovePlante();
+            if (Singleton1<AchievementManager>.Instance.AddFlower(Singleton1<GroundManager>.Instance.currentGround.GetGroundData().flowerData))
+            {
+                Singleton1<UIManager>.Instance.ShowGetTip(LocalizationManager.GetInstance.GetValue("NewIlluhandbookFlower"));
+                // This key is set only the first time AchievementManager reports the flower as
+                // new.
+                PlayerPrefs.SetInt(string.Format("Flower_{0}", Singleton1<GroundManager>.Instance.currentGround.GetGroundData().flowerData.id), 1);
+            }
+        }
+        else
+        {
+            Singleton1<UIManager>.Instance.ShowTip(LocalizationManager.GetInstance.GetValue("LowBasketSpace"));
+        }
+        Helper.Save();
+        TDGAMission.OnBegin("");
+    }
+    /// <summary>
+    /// 看广告收获更多
+    /// </summary>
+    public void WaterAdsForHarvest()
+    {
+        // Basket space is checked here before the video, and GetLotHarvest adds to the basket
+        // again through GetHarvest, so AddBasket runs twice on this path.
+        if (Singleton1<FlowerBasketManager>.Instance.AddBasket(BasketType.花朵, Singleton1<GroundManager>.Instance.currentGround.GetGroundData().flowerData, num))
+        {
+            //观看广告
+            AdmobInterface.instance.ShowRewardVideo(GetLotHarvest);
+        }
+        else
+        {
+            Singleton1<UIManager>.Instance.ShowTip(LocalizationManager.GetInstance.GetValue("LowBasketSpace"));
+        }
+    }
+
+    public void GetLotHarvest()
+    {
+        gameObject.SetActive(false);
+        // Integer truncation: num 10 becomes 2, and any num below 4 becomes 0.
+        num = (int)(num * 0.25f);
+        GetHarvest();
+    }
+
+    /// <summary>
+    /// 增加速度
+    /// </summary>
+    public void AddSupeed()
+    {
+        Singleton1<UIManager>.Instance.ShowPanel(PanelName.UpSeedPanel);
+    }
+
+    public void ChangeUpSpeed(bool isSpeed)
+    {
+        upSpeed.interactable = isSpeed;
+    }
+
+    public void StarSilder()
+    {
+        // Starts the bar at the share already grown, e.g. spawnTime 100 and plantTime 40 remaining
+        // give 0.6; spawnTime 0 divides by zero.
+        slider.value = 1 - (float)Singleton1<GroundManager>.Instance.currentGround.GetGroundData().plantTime / Singleton1<GroundManager>.Instance.currentGround.GetGroundData().flowerData.spawnTime;
+        // The tween runs for plantTime seconds at time scale 1; ChangerSliderChange then applies
+        // the current speed-up.
+        tweener = slider.DOValue(1, Singleton1<GroundManager>.Instance.currentGround.GetGroundData().plantTime).SetEase(Ease.Linear);
+        ChangerSliderChange();
+    }
+
+    public void ChangerSliderChange()
+    {
+        if (tweener != null)
+        {
+            // Called again by GroundUIManager.UpSpeed so a bar already running picks up the
+            // doubled SpawnScale.
+            tweener.timeScale = GameConfig.SpawnScale;
+        }
+    }
+
+    IEnumerator UpdateTime()
+    {
+        while (true)
+        {
+            // Stops once the plot is ripe; until then the remaining time is redrawn every frame.
+            if (Singleton1<GroundManager>.Instance.currentGround.GetGroundData().isRipe)
+            {
+                yield break;
+            }
+            yield return 0;
+            ChangeContent(Singleton1<GroundManager>.Instance.currentGround.GetGroundData().plantTime);
+        }
+    }
+
+    public void Hide()
+    {
+        gameObject.SetActive(false);
+    }
+
+    private void OnDisable()
+    {
+        if(timeCoroutine!=null)
+        {
+            StopCoroutine(timeCoroutine);
+        }
+
+        if (tweener != null)
+        {
+            // Kill(false) stops the bar where it is without jumping it to full.
+            tweener.Kill(false);
+        }
+    }
+
+    public void OnRemove()
+    {
+        Singleton1<GroundManager>.Instance.groundUIManager.removePlantPanel.SetActive(true);
+    }
+    public void RemoveFlower()
+    {
+        Singleton1<GroundManager>.Instance.currentGround.RemovePlante();
+        Singleton1<GroundManager>.Instance.groundUIManager.removePlantPanel.SetActive(false);
+        Hide();
+    }
+}

@@ -1,0 +1,30 @@
+using UnityEngine;
+
+/// <summary>
+/// The clickable flower bubble over a customer; tapping it sells the flower and sends the customer
+/// away.
+/// </summary>
+public class GuestSp : MonoBehaviour
+{
+    public SpriteRenderer sp;
+    Guest _guest;
+    bool isCLick;
+    public void Init(Guest guest, Sprite sprite)
+    {
+        _guest = guest;
+        sp.sprite = sprite;
+        isCLick = false;
+    }
+
+    void OnMouseDown()
+    {
+        // isCLick is reset only in Init, so one tap per shown flower.
+        if (!isCLick)
+        {
+            isCLick = true;
+            _guest.Sell();
+            _guest.MoveEnd();
+            gameObject.SetActive(false);
+        }
+    }
+}

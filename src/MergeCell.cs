@@ -1,0 +1,52 @@
+using UnityEngine;
+using UnityEngine.EventSystems;
+using UnityEngine.UI;
+
+public class MergeCell : MonoBehaviour,IPointerClickHandler
+{
+    /// <summary>
+    /// 图片引用
+    /// </summary>
+    public Image flowerImage;
+
+    /// <summary>
+    /// 制作界面引用
+    /// </summary>
+    FlowerShuMakePanel _flowerShuMakePanel;
+
+    /// <summary>
+    /// 编号
+    /// </summary>
+    int num;
+
+    public void ChangeContent(FlowerData flowerData,int num,FlowerShuMakePanel flowerShuMakePanel)
+    {
+        this.num = num;
+        _flowerShuMakePanel = flowerShuMakePanel;
+        if (flowerData != null)
+        {
+            if (!flowerImage.enabled)
+            {
+                flowerImage.enabled = true;
+            }
+            flowerImage.sprite = flowerData.GetSp();
+        }
+        else
+        {
+            if (flowerImage.enabled)
+            {
+                flowerImage.enabled = false;
+            }
+        }
+    }
+
+    public void OnPointerClick(PointerEventData eventData)
+    {
+        print(num);
+        if (flowerImage.enabled)
+        {
+            _flowerShuMakePanel.RemoveMergeFlower(num);
+            flowerImage.enabled = false;
+        }
+    }
+}

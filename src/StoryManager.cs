@@ -1,0 +1,9 @@
+/// <summary>
+/// Holds only an empty Check method.
+/// </summary>
+public class StoryManager : Singleton<StoryManager>
+{
+    public void Check()
+    {
+    }
+}
