@@ -31,7 +31,7 @@ public class DistributionPanel : MonoBehaviour
     private void ChangeContent()
     {
         icon.sprite = letterDataStruct.LetterData.GetSp();
-        if (letterDataStruct._letterType == LetterType.send)
+        if (letterDataStruct._letterType == LetterType.Normal)
         {
             if (reply.activeSelf)
             {

@@ -23,5 +23,3 @@ public static class EventType
     public const string E_ChangeSeason = "e_changeSeason";
 }
 
-public delegate void Callback();
-public delegate void Callback<T>(T arg);

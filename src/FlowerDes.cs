@@ -51,7 +51,7 @@ public class FlowerDes : MonoBehaviour {
 	{
 		// Planting is allowed only when the flower's environment matches the plot type; otherwise
 		// only a tip shows.
-		if (Singleton<FlowerBasketManager>.Instance.mFlowerBasketData.flowerData.flowerSpawnEnvironment == Singleton<GroundManager>.Instance.currentGround.GetGroundData ().groundType) {
+		if ((GroundType)Singleton<FlowerBasketManager>.Instance.mFlowerBasketData.flowerData.flowerSpawnEnvironment == Singleton<GroundManager>.Instance.currentGround.GetGroundData ().groundType) {
 			Hide ();
 			Singleton<FlowerBasketManager>.Instance.Plant ();
 			Singleton<UIManager>.Instance.HidePanel (PanelName.FlowerBasketSpPanel);

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 using DG.Tweening;
-using UnityEngine.Rendering;
 
 /// <summary>
 /// Panel for the plot held in GroundManager.currentGround; every member reads that plot, so it must

@@ -4,7 +4,6 @@ using Pathfinding;
 using UnityEngine.UI;
 using System.Collections;
 using System.Collections.Generic;
-using Pathfinding.RVO;
 
 /// <summary>
 /// Pooled customer that walks in, wanders while flowers are on sale, may go to the pay point, then

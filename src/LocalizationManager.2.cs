@@ -1,27 +1,11 @@
 using UnityEngine;
 using System.Collections.Generic;
 
-public class LocalizationManager {
-
-    public static LocalizationManager m_instance;
-    /// <summary>
-    /// Created on first access; not thread safe, which is fine on Unity's main thread.
-    /// </summary>
-    public static LocalizationManager GetInstance
-    {
-        get
-        {
-            if (m_instance == null)
-            {
-                m_instance = new LocalizationManager();
-            }
-            return m_instance;
-        }
-    }
+public partial class LocalizationManager {
 
     /// <summary>
-    /// A null key gives an empty string and an unknown key is returned as is, so a missing entry
-    /// shows the key itself.
+    /// The language file answers first, then the built-in table. A null key gives an empty string
+    /// and a key neither holds is returned as is, so a missing entry shows the key itself.
     /// </summary>
     public string GetValue(string key)
     {
@@ -31,6 +15,10 @@ public class LocalizationManager {
             if (key == null)
             {
                 result = "";
+            }
+            else if (dic.ContainsKey(key))
+            {
+                result = dic[key];
             }
             else if (ChineseSimple.ContainsKey(key))
             {

@@ -4,7 +4,7 @@ using UnityEngine;
 /// <summary>
 /// Loads the key=value text resource for the device language once and serves lookups from it.
 /// </summary>
-public class LocalizationManager
+public partial class LocalizationManager
 {
 
     private const string zhCN = "zhCN";
@@ -83,22 +83,6 @@ public class LocalizationManager
         }
 
         return ru;
-    }
-
-    /// <summary>
-    /// Returns null for a missing key, so the label text ends up null.
-    /// </summary>
-    public string GetValue(string key)
-    {
-        if (!dic.ContainsKey(key))
-        {
-            return null;
-
-        }
-        string value = null;
-        dic.TryGetValue(key, out value);
-        return value;
-
     }
 
 }

@@ -39,7 +39,7 @@ public class MarkCell : MonoBehaviour
     {
         // Button state follows coin changes; the listener is removed in OnDestroy so destroyed
         // cells are not called.
-        EventCenter.AddListener(EventName.e_update_coin, ChangeBuyStaste);
+        EventCenter.AddListener(EventType.E_UPDATE_COIN, ChangeBuyStaste);
     }
 
     public void Init(MarketPanel marketPanel)
@@ -435,6 +435,6 @@ public class MarkCell : MonoBehaviour
 
     private void OnDestroy()
     {
-        EventCenter.RemoveListener(EventName.e_update_coin, ChangeBuyStaste);
+        EventCenter.RemoveListener(EventType.E_UPDATE_COIN, ChangeBuyStaste);
     }
 }

@@ -62,6 +62,7 @@ public static class PlayerData
     public static bool shoperSpawn;//现在是否有商人
     public static bool shoperUpSpeed;//商人加速
     public static bool achievementNew;//有新的成就
+    public static int currentNpcId;
     #endregion
 
     #region 主要存储与读取

@@ -1,5 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
+using System.Collections.Generic;
 
 public class Postbox : MonoBehaviour
 {
@@ -56,7 +57,7 @@ public class Postbox : MonoBehaviour
                 red.enabled = false;
             }
             icon.sprite = LetterData.LetterData.GetSp();
-            if (LetterData._letterType == LetterType.玩家)
+            if (LetterData._letterType == LetterType.Normal)
             {
                 title.text = LetterData.LetterData.title;
                 if (LetterData.LetterData.isReply && !complte.gameObject.activeSelf)
@@ -114,8 +115,6 @@ public class Postbox : MonoBehaviour
         return LetterData;
     }
 }
-using UnityEngine;
-using System.Collections.Generic;
 
 public class PostboxManager : Singleton<PostboxManager>
 {

@@ -4,15 +4,6 @@ using UnityEngine;
 using UnityEngine.UI;
 using System.Linq;
 
-public enum TravelGroundType
-{
-    无,
-    寒鹜镇,
-    照影镇,
-    痕波镇,
-    雁歌镇
-}
-
 public class TravelPanel : BasePanel
 {
     public TravelChoiceCell[] TravelChoiceCells;

@@ -95,13 +95,6 @@ public enum FurnitureType
     Little
 }
 [System.Serializable]
-public enum GameState
-{
-    Game,
-    Jia
-}
-
-[System.Serializable]
 public enum Gender
 {
     UNKNOW = 0, // 未定义性别

@@ -1,0 +1,22 @@
+using UnityEngine;
+
+/// <summary>
+/// Base of the scene's managers: the object made Instance in Awake, so every manager must call
+/// base.Awake() from its own Awake.
+/// </summary>
+public class Singleton<T> : MonoBehaviour where T : Singleton<T>
+{
+    public static T Instance { get; private set; }
+
+    protected virtual void Awake()
+    {
+        Instance = (T)this;
+    }
+}
+
+/// <summary>
+/// The same singleton under its other name, so Singleton1&lt;T&gt;.Instance is Singleton&lt;T&gt;.Instance.
+/// </summary>
+public class Singleton1<T> : Singleton<T> where T : Singleton<T>
+{
+}
