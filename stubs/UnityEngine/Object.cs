@@ -131,6 +131,7 @@ namespace UnityEngine
             return null;
         }
         public T GetComponent<T>() { foreach (var c in components) if (!c.destroyed && c is T t) return t; return default(T); }
+        public Component[] GetComponents() { return components.Where(c => !c.destroyed).ToArray(); }
         public T GetComponentInChildren<T>()
         {
             foreach (var go in transform.SelfAndDescendants()) { var t = go.GetComponent<T>(); if (t != null) return t; }
