@@ -96,6 +96,8 @@ public static class Program
     static void Show(GameObject go, System.Text.StringBuilder output)
     {
         output.AppendLine(string.Format("{0}: {1}", go.name, go.activeInHierarchy ? "active" : go.activeSelf ? "active, under an inactive parent" : "inactive"));
+        var image = go.GetComponent<UnityEngine.UI.Image>();
+        if (image != null && image.sprite != null) output.AppendLine("  sprite: " + image.sprite.name);
         foreach (var text in go.GetComponentsInChildren<UnityEngine.UI.Text>(true))
         {
             if (string.IsNullOrEmpty(text.text)) continue;

@@ -137,6 +137,7 @@ public static class Scene
         ui.Sps = new[] { "Spring", "Summer", "Autumn", "Winter" }.Select((s, i) =>
             new SeasonSp { Season = (Season)i, sp = Resources.Load<Sprite>("Sprites/Season/" + s) }).ToList();
         ui.seasonImage = Obj("seasonImage", main.transform).AddComponent<Image>();
+        ui.seasonImage.sprite = ui.Sps[0].sp;
         ui.shoper = Obj("shoper", main.transform).AddComponent<Image>();
         ui.shoper.enabled = false;
         var street = Obj("MoveMain", main.transform).AddComponent<MoveMain>();
