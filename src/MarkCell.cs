@@ -363,7 +363,7 @@ public class MarkCell : MonoBehaviour
                 // basket.
                 flowerData.seekId = _seekData.id;
                 Singleton<FlowerBasketManager>.Instance.AddBasket(BasketType.种子, flowerData, 1);
-                PlayerData.ChangeCoin(_seekData.buyPrice);
+                PlayerData.ChangeCoin(_seekData.buyPrice, false);
                 GameObject go = Singleton<PoolManager>.Instance.GetObj(PoolType.GetSeekFx);
                 go.transform.SetParent(enterBtn.transform, false);
                 go.transform.localPosition = new Vector3(0, 50, 0);
@@ -371,7 +371,7 @@ public class MarkCell : MonoBehaviour
                 go.GetComponent<SimpleFade>().Show(PoolType.GetSeekFx);
                 break;
             case MarketType.Furniture:
-                PlayerData.ChangeCoin(_furnitureData.sellPrice);
+                PlayerData.ChangeCoin(_furnitureData.sellPrice, false);
                 GameObject furnituerFx = Singleton<PoolManager>.Instance.GetObj(PoolType.GetOtherFx);
                 furnituerFx.transform.SetParent(enterBtn.transform, false);
                 furnituerFx.transform.localPosition = new Vector3(0, 50, 0);
@@ -381,7 +381,7 @@ public class MarkCell : MonoBehaviour
                 break;
             case MarketType.Travel:
                 _travelItemData.ItemNum = 1;
-                PlayerData.ChangeCoin(_travelItemData.price);
+                PlayerData.ChangeCoin(_travelItemData.price, false);
                 GameObject tarvelFx = Singleton<PoolManager>.Instance.GetObj(PoolType.GetOtherFx);
                 tarvelFx.transform.SetParent(enterBtn.transform, false);
                 tarvelFx.transform.localPosition = new Vector3(0, 50, 0);
@@ -402,7 +402,7 @@ public class MarkCell : MonoBehaviour
             case MarketType.PanelExpand:
                 if (PlayerData.level < 5)
                 {
-                    PlayerData.ChangeCoin(_homeData.sellPrice);
+                    PlayerData.ChangeCoin(_homeData.sellPrice, false);
                     GameObject homeFx = Singleton<PoolManager>.Instance.GetObj(PoolType.GetOtherFx);
                     homeFx.transform.SetParent(enterBtn.transform, false);
                     homeFx.transform.localPosition = new Vector3(0, 50, 0);

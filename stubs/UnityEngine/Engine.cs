@@ -72,10 +72,21 @@ namespace UnityEngine
 
         public static IEnumerable<GameObject> LiveObjects()
         {
-            return roots.ToArray().SelectMany(r => r.transform.SelfAndDescendants()).Where(g => !g.destroyed);
+            var list = new List<GameObject>();
+            foreach (var r in roots.ToArray()) list.AddRange(r.transform.SelfAndDescendants());
+            return list;
         }
 
+        static readonly Dictionary<Type, Dictionary<string, MethodInfo>> methods = new Dictionary<Type, Dictionary<string, MethodInfo>>();
+
         internal static MethodInfo FindMethod(Type type, string name)
+        {
+            if (!methods.TryGetValue(type, out var byName)) methods[type] = byName = new Dictionary<string, MethodInfo>();
+            if (!byName.TryGetValue(name, out var found)) byName[name] = found = LookUp(type, name);
+            return found;
+        }
+
+        static MethodInfo LookUp(Type type, string name)
         {
             for (var t = type; t != null && t != typeof(MonoBehaviour); t = t.BaseType)
             {
@@ -294,7 +305,7 @@ namespace UnityEngine
             }
             foreach (var mb in LiveObjects().SelectMany(g => g.components).OfType<MonoBehaviour>().ToList())
             {
-                if (mb.destroyed || !mb.started || !mb.isActiveAndEnabled) continue;
+                if (FindMethod(mb.GetType(), "Update") == null || mb.destroyed || !mb.started || !mb.isActiveAndEnabled) continue;
                 Call(mb, "Update");
             }
             foreach (var co in coroutines.ToList())
@@ -304,6 +315,7 @@ namespace UnityEngine
             }
             DG.Tweening.DOTween.Step(Time.deltaTime);
             Input.EndFrame();
+            Debug.Flush();
             if (sceneToLoad >= 0)
             {
                 int index = sceneToLoad;
@@ -339,6 +351,7 @@ namespace UnityEngine
             invokes.Clear();
             later.Clear();
             DG.Tweening.DOTween.KillAll();
+            Debug.Flush();
         }
         #endregion
 

@@ -292,11 +292,17 @@ namespace UnityEngine
         public void Rotate(float x, float y, float z) { Rotate(new Vector3(x, y, z)); }
         public void Translate(Vector3 d) { position += d; }
 
-        internal IEnumerable<GameObject> SelfAndDescendants()
+        internal List<GameObject> SelfAndDescendants()
         {
-            yield return gameObject;
-            foreach (var c in children.ToArray())
-                foreach (var g in c.SelfAndDescendants()) yield return g;
+            var list = new List<GameObject>();
+            Collect(list);
+            return list;
+        }
+
+        void Collect(List<GameObject> list)
+        {
+            list.Add(gameObject);
+            foreach (var c in children) c.Collect(list);
         }
         public IEnumerator GetEnumerator() { return children.ToList().GetEnumerator(); }
     }

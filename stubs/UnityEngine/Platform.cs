@@ -45,6 +45,7 @@ namespace UnityEngine
         public static int targetFrameRate = -1;
         public static bool isPlaying { get { return true; } }
         internal static Assembly buildAssembly;
+        static string created;
 
         /// <summary>PERSISTENT_DATA_PATH, else a folder under the user's home.</summary>
         public static string persistentDataPath
@@ -54,7 +55,8 @@ namespace UnityEngine
                 string path = Environment.GetEnvironmentVariable("PERSISTENT_DATA_PATH");
                 if (string.IsNullOrEmpty(path))
                     path = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.UserProfile), ".flowershop");
-                Directory.CreateDirectory(path);
+                if (path != created) Directory.CreateDirectory(path);
+                created = path;
                 return path;
             }
         }
@@ -104,9 +106,9 @@ namespace UnityEngine
     public static class Screen
     {
         static int? width0, height0;
+        static readonly string[] args = Environment.GetCommandLineArgs();
         static int Arg(string name, int fallback)
         {
-            var args = Environment.GetCommandLineArgs();
             int i = Array.IndexOf(args, name);
             return i >= 0 && i + 1 < args.Length && int.TryParse(args[i + 1], out var v) ? v : fallback;
         }
@@ -168,9 +170,22 @@ namespace UnityEngine
         public static void LogWarning(object message) { Write(message); }
         public static void LogError(object message) { Write(message); }
         public static void LogException(Exception ex) { Write(ex); }
+        static StreamWriter writer;
+        static string writerPath;
+
+        /// <summary>The log is written out at the end of every frame.</summary>
+        internal static void Flush() { writer?.Flush(); }
+
         static void Write(object message)
         {
-            File.AppendAllText(Path.Combine(Application.persistentDataPath, "Player.log"), (message ?? "Null") + Environment.NewLine);
+            string path = Path.Combine(Application.persistentDataPath, "Player.log");
+            if (writer == null || writerPath != path)
+            {
+                writer?.Dispose();
+                writer = new StreamWriter(path, true);
+                writerPath = path;
+            }
+            writer.WriteLine(message ?? "Null");
         }
     }
 
@@ -284,9 +299,15 @@ namespace UnityEngine
         public float orthographicSize = 5f;
         public bool orthographic = true;
         public float aspect { get { return (float)Screen.width / Screen.height; } }
+        static Camera cached;
         public static Camera main
         {
-            get { return Engine.LiveObjects().Where(g => g.activeInHierarchy && g.tag == "MainCamera").Select(g => g.GetComponent<Camera>()).FirstOrDefault(c => c != null); }
+            get
+            {
+                if (cached == null || !cached.gameObject.activeInHierarchy || !cached.gameObject.isLive)
+                    cached = Engine.LiveObjects().Where(g => g.activeInHierarchy && g.tag == "MainCamera").Select(g => g.GetComponent<Camera>()).FirstOrDefault(c => c != null);
+                return cached;
+            }
         }
         public Vector3 ScreenToWorldPoint(Vector3 p)
         {
