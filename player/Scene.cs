@@ -306,7 +306,7 @@ public static class Scene
     static PoolPrefab[] Prefabs(Sprite blank)
     {
         var list = new List<PoolPrefab>();
-        foreach (var (type, npc) in new[] { (PoolType.Guest_Dog, NpcType.路人狗), (PoolType.Guest_Beer, NpcType.路人熊), (PoolType.Guest_Mian, NpcType.方便面), (PoolType.Guest_Tu, NpcType.路人兔) })
+        foreach (var type in new[] { PoolType.Guest_Dog, PoolType.Guest_Beer, PoolType.Guest_Mian, PoolType.Guest_Tu })
         {
             var go = Obj(type.ToString(), null);
             go.AddComponent<SpriteRenderer>().sprite = blank;
@@ -315,7 +315,6 @@ public static class Scene
             guest._animator = go.AddComponent<Animator>();
             go.AddComponent<AIDestinationSetter>();
             go.AddComponent<AIPath>().maxSpeed = 2;
-            go.AddComponent<BaseGuest>().npc = npc;
             Obj("stop", go.transform).AddComponent<SpriteRenderer>().sprite = blank;
             foreach (var bubble in new[] { "GuestSp", "GuestSpBig" })
             {

@@ -7,11 +7,10 @@ public class PutdownPanel : MonoBehaviour {
     public Text content;
     public void OnDown()
     {
-        // Empties the current pot back into the basket of the matching type and decrements the
-        // shop's displayed item count.
+        // Empties the current pot back into the basket of the matching type; RemoveFlower and
+        // RemoveFlowerShu lower the shop's item count.
         FlowerpotData flowerpotData = Singleton<ShopManager>.Instance.shopUIManager.currenttFlowerpot.GetFlowerpotData();
-        // States other than flower and bouquet fall through, yet the count is still decremented
-        // below.
+        // States other than flower and bouquet fall through.
         switch (Singleton<ShopManager>.Instance.shopUIManager.currenttFlowerpot.flowerState)
         {
             case FlowerState.花朵:
@@ -24,7 +23,6 @@ public class PutdownPanel : MonoBehaviour {
                 break;
         }
         Singleton<ShopManager>.Instance.shopUIManager.currenttFlowerpot.ChangeContent();
-        --Singleton<ShopManager>.Instance.FlowerNum;
         Hide();
     }
 

@@ -193,7 +193,7 @@ public class ShopManager : Singleton<ShopManager>
 
             if (!PeopleList.Contains(PoolType.Guest_Dog))
             {
-                PeopleList.Add(PoolType.Main_dog);
+                PeopleList.Add(PoolType.Guest_Dog);
             }
         }
     }

@@ -59,7 +59,7 @@ namespace UnityEngine
 
         public static T FindObjectOfType<T>() where T : Object
         {
-            return Engine.LiveObjects().SelectMany(g => g.components).OfType<T>().FirstOrDefault();
+            return Engine.LiveObjects().Where(g => g.activeInHierarchy).SelectMany(g => g.components).OfType<T>().FirstOrDefault();
         }
     }
 
