@@ -238,9 +238,10 @@ public static class Scene
             return cell;
         }).ToArray();
         travel.ChoicePanel = Obj("TravelChoicePanel", travel.transform, false).AddComponent<TravelChoicePanel>();
-        travel._travelEndPanel = Obj("TravelEndPanel", travel.transform, false).AddComponent<TravelEndPanel>();
+        // The trip's end shows on any screen, so it is not inside the travel panel.
+        travel._travelEndPanel = Obj("TravelEndPanel", canvas.transform, false).AddComponent<TravelEndPanel>();
         travel._travelEndPanel.gameObject.AddComponent<SimplePop>();
-        travel._travelEndPanel._showCellInfo = Obj("ShowCellInfo", travel.transform, false).AddComponent<ShowCellInfo>();
+        travel._travelEndPanel._showCellInfo = Obj("ShowCellInfo", canvas.transform, false).AddComponent<ShowCellInfo>();
 
         var archive = (AchievementPanel)achievement;
         archive.archiPanel = Obj("ShowArchiPanel", archive.transform, false).AddComponent<ShowArchiPanel>();

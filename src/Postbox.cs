@@ -1,6 +1,7 @@
 using UnityEngine;
 using UnityEngine.UI;
 using System.Collections.Generic;
+using System.Linq;
 
 public class Postbox : MonoBehaviour
 {
@@ -143,7 +144,8 @@ public class PostboxManager : Singleton<PostboxManager>
     {
         if (PlayerData.isFirst)
         {
-            openLetterDataList = GameManager.gameData.openLetterDataLst = new List<LetterDataStruct>();
+            openLetterDataList = GameManager.gameData.openLetterDataLst = GameTool.Instance.LetterDataList
+                .Select(a => new LetterDataStruct { _letterType = LetterType.Normal, LetterData = a }).ToList();
         }
         else
         {
