@@ -139,15 +139,14 @@ public class UIManager : Singleton<UIManager>
     }
 
     /// <summary>
-    /// Stores today's date at midnight as the spawn day and picks a new hour from 8 to 20
-    /// inclusive, since the upper bound of the int Range is exclusive.
+    /// Stores today's date at midnight as the spawn day. The next hour is picked when the merchant
+    /// leaves, so the checks keep the visit for its hour.
     /// </summary>
     private void ShowShoper()
     {
         var time = DateTime.Now;
         time = time.Date;
         PlayerData.lastShoperSpawnTime = time.ToString();
-        PlayerData.nextShoperSpawnTime = UnityEngine.Random.Range(8, 21);
         PlayerData.shoperSpawn = true;
         shoper.enabled = true;
         // Starts fully transparent so the two-second fade in is visible.
@@ -224,8 +223,13 @@ public class UIManager : Singleton<UIManager>
         }
     }
 
+    /// <summary>
+    /// Picks the next hour from 8 to 20 inclusive, since the upper bound of the int Range is
+    /// exclusive.
+    /// </summary>
     private void HideShoper()
     {
+        PlayerData.nextShoperSpawnTime = UnityEngine.Random.Range(8, 21);
         shoper.DOFade(0f, 2);
         shoper.enabled = false;
     }
@@ -296,6 +300,8 @@ public class UIManager : Singleton<UIManager>
             PlayerData.isFirst = false;
             PlayerData.Save();
         }
+        // A continued game's countdown already runs from OnLine; stopping first keeps it single.
+        StopCoroutine("SeaSonChange");
         StartCoroutine("SeaSonChange");
 
         GetPanel<TutorialManager>().Check(PanelName.Main);
