@@ -11,6 +11,11 @@ public static class Program
 {
     public static int Main(string[] args)
     {
+        // VERSION_SERVER_ROOT starts the update server's stand-in on this machine, at the port of
+        // http_proxy, where the update check's fixed address is sent.
+        string versions = Environment.GetEnvironmentVariable("VERSION_SERVER_ROOT");
+        var proxy = Environment.GetEnvironmentVariable("http_proxy");
+        using var server = string.IsNullOrEmpty(versions) || string.IsNullOrEmpty(proxy) ? null : new VersionServer.VersionServer(versions, new Uri(proxy).Port);
         Scene.Register();
         Engine.LoadScene(0);
         string line;
@@ -34,7 +39,7 @@ public static class Program
         switch (words[0])
         {
             case "tap":
-                if (!Engine.Tap(Find(words[1], true))) output.AppendLine("nothing to tap at " + words[1]);
+                if (!Engine.Tap(Find(words[1], true))) output.AppendLine("cannot tap " + words[1]);
                 Engine.Frame();
                 break;
             case "call":

@@ -374,24 +374,22 @@ namespace UnityEngine
             return null;
         }
 
-        /// <summary>A tap on the object, as the event system delivers it. False when nothing can be hit there.</summary>
+        /// <summary>A tap on the object, as the event system delivers it. False when the object cannot be hit.</summary>
         public static bool Tap(GameObject go)
         {
             if (!Hit(go)) return false;
             Input.Press(go.transform.position);
             var data = new PointerEventData(null) { pointerEnter = go, pointerPress = go, position = go.transform.position };
             var handler = Handler<IPointerClickHandler>(go);
-            bool any = false;
             if (handler != null)
             {
                 foreach (var h in handler.components.OfType<IPointerClickHandler>().ToList()) h.OnPointerClick(data);
-                any = true;
             }
             foreach (var c in go.components.OfType<MonoBehaviour>().ToList())
             {
-                if (FindMethod(c.GetType(), "OnMouseDown") != null) { Call(c, "OnMouseDown"); any = true; }
+                if (FindMethod(c.GetType(), "OnMouseDown") != null) Call(c, "OnMouseDown");
             }
-            return any;
+            return true;
         }
 
         /// <summary>Drags the object and drops it on another.</summary>
