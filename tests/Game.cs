@@ -54,6 +54,22 @@ public sealed class Game : IDisposable
         return game;
     }
 
+    /// <summary>A started game whose first plot is bought on the greenhouse screen.</summary>
+    public static Game WithOpenPlot(string folder = null)
+    {
+        var game = Started(folder);
+        game.Run("call UIManager SHowGroundPanel", "tap ground0", "call BuyGround OnBuy", "wait 0.5");
+        return game;
+    }
+
+    /// <summary>The app goes to the background and comes back the given seconds later.</summary>
+    public void Away(int seconds)
+    {
+        Run("pause");
+        PlayerData.lastOnLineTime = DateTime.UtcNow.AddSeconds(-seconds).ToString("yyyy-MM-dd HH:mm:ss");
+        Run("resume");
+    }
+
     /// <summary>Makes the language be chosen again, as at the next start of the process.</summary>
     public static void ResetLanguage()
     {

@@ -5,13 +5,6 @@ using Xunit;
 /// <summary>Issue "Greenhouse jobs": buy a plot, plant, grow and harvest, speed up, remove, convert.</summary>
 public class GreenhouseTests
 {
-    static Game WithOpenPlot()
-    {
-        var game = Game.Started();
-        game.Run("call UIManager SHowGroundPanel", "tap ground0", "call BuyGround OnBuy", "wait 0.5");
-        return game;
-    }
-
     static void BuySeed(Game game, int cell)
     {
         game.Run("call UIManager ShowMarkPanel", "call MarkCell" + cell + " OnBtn", "call MarketPanel Hide", "wait 0.5");
@@ -50,7 +43,7 @@ public class GreenhouseTests
     [Fact]
     public void APlantedSeedGrowsRipensAndIsHarvestedIntoTheBasket()
     {
-        using (var game = WithOpenPlot())
+        using (var game = Game.WithOpenPlot())
         {
             BuySeed(game, 0);
             var card = game.Run("tap ground0", "tap Cell0", "show FlowerDes");
@@ -80,7 +73,7 @@ public class GreenhouseTests
     [Fact]
     public void ASeedOfTheWrongGroundIsNotPlanted()
     {
-        using (var game = WithOpenPlot())
+        using (var game = Game.WithOpenPlot())
         {
             BuySeed(game, 2);
             game.Run("tap ground0", "tap Cell0", "call FlowerDes Plant", "wait 0.5");
@@ -93,7 +86,7 @@ public class GreenhouseTests
     [Fact]
     public void AFullBasketKeepsTheCropAndAWateringAdYieldsAQuarterMore()
     {
-        using (var game = WithOpenPlot())
+        using (var game = Game.WithOpenPlot())
         {
             BuySeed(game, 0);
             game.Run("tap ground0", "tap Cell0", "call FlowerDes Plant", "wait 61");
@@ -112,7 +105,7 @@ public class GreenhouseTests
     [Fact]
     public void ASpeedUpCostsASpecialCoinAndDoublesGrowthFor180Seconds()
     {
-        using (var game = WithOpenPlot())
+        using (var game = Game.WithOpenPlot())
         {
             BuySeed(game, 3);
             game.Run("tap ground0", "tap Cell0", "call FlowerDes Plant", "tap ground0");
@@ -132,7 +125,7 @@ public class GreenhouseTests
     [Fact]
     public void WithoutASpecialCoinTheSpeedUpOffersAnAdThatGivesThree()
     {
-        using (var game = WithOpenPlot())
+        using (var game = Game.WithOpenPlot())
         {
             PlayerData.ChangeSpCoin(2, false);
             game.Run("call GroundFlower AddSupeed", "call UpSeedPanel OnYes");
@@ -147,7 +140,7 @@ public class GreenhouseTests
     [Fact]
     public void RemovingAPlantEmptiesThePlot()
     {
-        using (var game = WithOpenPlot())
+        using (var game = Game.WithOpenPlot())
         {
             BuySeed(game, 0);
             game.Run("tap ground0", "tap Cell0", "call FlowerDes Plant", "wait 5", "tap ground0");
@@ -161,7 +154,7 @@ public class GreenhouseTests
     [Fact]
     public void ConvertingAPlotTurnsLandIntoPaddyForItsPrice()
     {
-        using (var game = WithOpenPlot())
+        using (var game = Game.WithOpenPlot())
         {
             var shown = game.Run("tap ground0", "call FlowerBasketSpPanel ShowGaiZao", "show FlowerBasketSpPanel");
             Assert.Contains("changroundCoin: 50", shown);
@@ -180,7 +173,7 @@ public class GreenhouseTests
     [Fact]
     public void ConvertingShortOfCoinsOpensTheLowCoinPanel()
     {
-        using (var game = WithOpenPlot())
+        using (var game = Game.WithOpenPlot())
         {
             PlayerData.ChangeCoin(380, false);
             game.Run("tap ground0", "call FlowerBasketSpPanel ShowGaiZao", "call FlowerBasketSpPanel OnYes");

@@ -110,9 +110,8 @@ public class TimeTests
     [Fact]
     public void TimeAwayGrowsPlotsRunsTheSeasonAndSellsOneItemEvery120Seconds()
     {
-        using (var game = Game.Started())
+        using (var game = Game.WithOpenPlot())
         {
-            game.Run("call UIManager SHowGroundPanel", "tap ground0", "call BuyGround OnBuy", "wait 0.5");
             game.Run("call UIManager ShowMarkPanel", "call MarkCell3 OnBtn", "call MarketPanel Hide");
             game.Run("call UIManager SHowGroundPanel", "tap ground0", "tap Cell0", "call FlowerDes Plant", "call UIManager ShowMain");
             FlowerBasketManager.Instance.AddBasket(BasketType.花朵, GameTool.Instance.GetFlower(1001), 10);
@@ -133,10 +132,9 @@ public class TimeTests
     public void ALaterStartAppliesTheTimeAway()
     {
         string folder;
-        using (var game = Game.Started())
+        using (var game = Game.WithOpenPlot())
         {
             folder = game.Folder;
-            game.Run("call UIManager SHowGroundPanel", "tap ground0", "call BuyGround OnBuy", "wait 0.5");
             game.Run("call UIManager ShowMarkPanel", "call MarkCell0 OnBtn", "call MarketPanel Hide");
             game.Run("call UIManager SHowGroundPanel", "tap ground0", "tap Cell0", "call FlowerDes Plant", "wait 0.5");
         }
@@ -164,14 +162,12 @@ public class TimeTests
             for (int i = 0; i < 5; i++) game.Run("tap TravelChoiceCell" + i, "tap TravelCell0/useBtn", "wait 0.3");
             game.Run("call TravelPanel OnChoiceGroundBtn", "call TravelPanel OnMap1", "call TravelPanel OnGoBtn");
             int left = PlayerData.startTrvelTime;
-            game.Run("pause");
-            PlayerData.lastOnLineTime = AgoUtc(60);
-            game.Run("resume", "wait 0.5");
+            game.Away(60);
+            game.Run("wait 0.5");
             Assert.InRange(PlayerData.startTrvelTime, left - 61, left - 59);
             Assert.False(game.Get<Button>("TravelPanel/travelBtn").interactable);
-            game.Run("pause");
-            PlayerData.lastOnLineTime = AgoUtc(7200);
-            game.Run("resume", "wait 0.5");
+            game.Away(7200);
+            game.Run("wait 0.5");
             Assert.True(game.Find("TravelEndPanel").activeSelf);
             Assert.True(game.Get<Button>("TravelPanel/travelBtn").interactable);
         }
@@ -180,13 +176,11 @@ public class TimeTests
     [Fact]
     public void ASpeedUpThatRanOutWhileAwaySettles()
     {
-        using (var game = Game.Started())
+        using (var game = Game.WithOpenPlot())
         {
-            game.Run("call UIManager SHowGroundPanel", "tap ground0", "call BuyGround OnBuy", "wait 0.5");
             game.Run("call GroundFlower AddSupeed", "call UpSeedPanel OnYes", "wait 10");
-            game.Run("pause");
-            PlayerData.lastOnLineTime = AgoUtc(600);
-            game.Run("resume", "wait 2");
+            game.Away(600);
+            game.Run("wait 2");
             Assert.False(PlayerData.upSpeed);
             Assert.Equal(0, PlayerData.upSpeedTimer);
             Assert.False(game.Find("GroundUIManager/upseedIcon").activeSelf);
