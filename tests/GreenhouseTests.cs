@@ -1,3 +1,4 @@
+using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -67,6 +68,19 @@ public class GreenhouseTests
             Assert.Equal(1, PlayerPrefs.GetInt("Flower_1001"));
             var tip = game.Get<GetTip>("GetTip");
             Assert.Contains(LocalizationManager.GetInstance.GetValue("NewIlluhandbookFlower"), tip.queue);
+        }
+    }
+
+    [Fact]
+    public void The50thPlantingAndAFlowersFirstRepeatPlantingGrantTheirAchievements()
+    {
+        using (var game = Game.WithOpenPlot())
+        {
+            PlayerPrefs.SetInt("GroundNum", 49);
+            BuySeed(game, 0);
+            game.Run("tap ground0", "tap Cell0", "call FlowerDes Plant");
+            Assert.Equal(new[] { 30027, 30031 }, AchievementManager.Instance.unGetRewardDataList.Select(a => a.id));
+            Assert.Equal(50, PlayerPrefs.GetInt("GroundNum"));
         }
     }
 
