@@ -79,25 +79,16 @@ public class CoreTests
     [Fact]
     public void TextsComeFromTheSystemLanguageAndAMissingKeyShowsItself()
     {
-        var lang = Environment.GetEnvironmentVariable("LANG");
-        try
+        Game.InLanguage("zh_CN.UTF-8", () =>
         {
-            Environment.SetEnvironmentVariable("LANG", "zh_CN.UTF-8");
-            Game.ResetLanguage();
             Assert.Equal("zhCN", LocalizationManager.language);
             Assert.Equal("土地类型不对", LocalizationManager.GetInstance.GetValue("ErrorGround"));
             Assert.Equal("双击退出!", LocalizationManager.GetInstance.GetValue("CLICK_FOR_BACK"));
             Assert.Equal("NoSuchKey", LocalizationManager.GetInstance.GetValue("NoSuchKey"));
             Assert.Equal("", LocalizationManager.GetInstance.GetValue(null));
-            Environment.SetEnvironmentVariable("LANG", "de_DE.UTF-8");
-            Game.ResetLanguage();
-            Assert.Equal("ru", LocalizationManager.language);
-        }
-        finally
-        {
-            Environment.SetEnvironmentVariable("LANG", lang);
-            Game.ResetLanguage();
-        }
+        });
+        Game.InLanguage("zh_TW.UTF-8", () => Assert.Equal("土地類型不對", LocalizationManager.GetInstance.GetValue("ErrorGround")));
+        Game.InLanguage("de_DE.UTF-8", () => Assert.Equal("ru", LocalizationManager.language));
     }
 
     [Fact]

@@ -70,8 +70,24 @@ public sealed class Game : IDisposable
         Run("resume");
     }
 
-    /// <summary>Makes the language be chosen again, as at the next start of the process.</summary>
-    public static void ResetLanguage()
+    /// <summary>Runs the body under a system language (LANG), chosen again as at a start of the process.</summary>
+    public static void InLanguage(string lang, Action body)
+    {
+        var before = Environment.GetEnvironmentVariable("LANG");
+        try
+        {
+            Environment.SetEnvironmentVariable("LANG", lang);
+            ResetLanguage();
+            body();
+        }
+        finally
+        {
+            Environment.SetEnvironmentVariable("LANG", before);
+            ResetLanguage();
+        }
+    }
+
+    static void ResetLanguage()
     {
         LocalizationManager.language = LocalizationManager.GetLanguage();
         typeof(LocalizationManager).GetField("_instance", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, null);

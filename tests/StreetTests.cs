@@ -116,21 +116,13 @@ public class StreetTests
     [Fact]
     public void ALabelShowsItsKeysTextInTheSystemLanguage()
     {
-        var lang = Environment.GetEnvironmentVariable("LANG");
-        try
+        Game.InLanguage("ja_JP.UTF-8", () =>
         {
-            Environment.SetEnvironmentVariable("LANG", "ja_JP.UTF-8");
-            Game.ResetLanguage();
             using (var game = Game.Started())
             {
                 Assert.Equal("設定", game.Text("ConfigPanel/Title"));
             }
-        }
-        finally
-        {
-            Environment.SetEnvironmentVariable("LANG", lang);
-            Game.ResetLanguage();
-        }
+        });
     }
 
     [Fact]
