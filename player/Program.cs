@@ -22,7 +22,14 @@ public static class Program
         while (!Engine.QuitRequested && (line = Console.ReadLine()) != null)
         {
             if (string.IsNullOrWhiteSpace(line) || line.TrimStart().StartsWith("#")) continue;
-            Console.Out.Write(Run(line));
+            try
+            {
+                Console.Out.Write(Run(line));
+            }
+            catch (Exception ex) when (ex is ArgumentException || ex is MissingMethodException || ex is IndexOutOfRangeException || ex is FormatException)
+            {
+                Console.WriteLine("error: " + ex.Message);
+            }
         }
         if (Engine.QuitRequested) Console.WriteLine("the app closed");
         Engine.Shutdown();
