@@ -206,8 +206,8 @@ namespace UnityEngine
             }
         }
         public bool isActiveAndEnabled { get { return enabled && gameObject.activeInHierarchy; } }
-        internal bool awoken;
-        internal bool started;
+        [NonSerialized] internal bool awoken;
+        [NonSerialized] internal bool started;
     }
 
     public class Transform : Component, IEnumerable
@@ -447,7 +447,7 @@ namespace UnityEngine
         {
             for (var t = type; t != null && t != typeof(Object) && t != typeof(object); t = t.BaseType)
                 foreach (var f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-                    if (!f.IsInitOnly && !f.IsLiteral && (f.IsPublic || f.IsDefined(typeof(SerializeField), true) || t.Namespace == "UnityEngine" || t.Namespace == "UnityEngine.UI"))
+                    if (!f.IsInitOnly && !f.IsLiteral && !f.IsDefined(typeof(NonSerializedAttribute)) && (f.IsPublic || f.IsDefined(typeof(SerializeField), true) || t.Namespace == "UnityEngine" || t.Namespace == "UnityEngine.UI"))
                         yield return f;
         }
 
