@@ -423,32 +423,29 @@ namespace UnityEngine
             return go;
         }
 
-        internal static IEnumerable<FieldInfo> SerializedFields(Type type)
+        /// <summary>
+        /// Public and [SerializeField] fields, as Unity's serializer sees them; with engineState, also
+        /// the engine components' own state, which Instantiate copies too.
+        /// </summary>
+        internal static IEnumerable<FieldInfo> SerializedFields(Type type, bool engineState = false)
         {
-            for (var t = type; t != null && t != typeof(object); t = t.BaseType)
+            for (var t = type; t != null && t != typeof(Object) && t != typeof(object); t = t.BaseType)
             {
+                bool engine = engineState && (t.Namespace == "UnityEngine" || t.Namespace == "UnityEngine.UI");
                 foreach (var f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                 {
                     if (f.IsDefined(typeof(NonSerializedAttribute)) || f.IsInitOnly || f.IsLiteral) continue;
-                    if (f.IsPublic || f.IsDefined(typeof(SerializeField), true)) yield return f;
+                    if (f.IsPublic || f.IsDefined(typeof(SerializeField), true) || engine) yield return f;
                 }
             }
         }
 
         static void CopyFields(object from, object to, Dictionary<Object, Object> map)
         {
-            foreach (var f in AllFields(from.GetType()))
+            foreach (var f in SerializedFields(from.GetType(), true))
             {
                 f.SetValue(to, CopyValue(f.GetValue(from), map));
             }
-        }
-
-        static IEnumerable<FieldInfo> AllFields(Type type)
-        {
-            for (var t = type; t != null && t != typeof(Object) && t != typeof(object); t = t.BaseType)
-                foreach (var f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-                    if (!f.IsInitOnly && !f.IsLiteral && !f.IsDefined(typeof(NonSerializedAttribute)) && (f.IsPublic || f.IsDefined(typeof(SerializeField), true) || t.Namespace == "UnityEngine" || t.Namespace == "UnityEngine.UI"))
-                        yield return f;
         }
 
         static object CopyValue(object value, Dictionary<Object, Object> map)
