@@ -215,6 +215,14 @@ public static class Scene
         market.sellHide.AddComponent<Button>();
         market.sellPanel = Obj("SellPanel", market.transform, false).AddComponent<SellPanel>();
         market.sellPanel.gameObject.AddComponent<SimplePop>();
+        // The filter panel's four groups, hidden until a tab shows its own.
+        var screen = (ScreenPanel)all.First(p => p is ScreenPanel);
+        screen.allObj = new[] { "seek", "Furniturek", "Travel", "SellSeek" }.Select(n =>
+        {
+            var group = Obj(n, screen.transform, false);
+            Set(screen, n, group);
+            return group;
+        }).ToArray();
 
         var shopPanel = (ShopUIManager)all.First(p => p is ShopUIManager);
         shopPanel.flowerpot = pots;
@@ -266,7 +274,13 @@ public static class Scene
 
         tools.WireTree(managers);
         tools.WireTree(canvas);
-        foreach (var cell in canvas.GetComponentsInChildren<MarkCell>(true)) cell.priceText.text = "0";
+        foreach (var cell in canvas.GetComponentsInChildren<MarkCell>(true))
+        {
+            cell.priceText.text = "0";
+            // A row's value labels sit under their title labels.
+            cell.text1Content.transform.SetParent(cell.text1.transform, false);
+            cell.text2Content.transform.SetParent(cell.text2.transform, false);
+        }
         foreach (var root in new[] { managers, canvas, ads }) Engine.AddToScene(root);
     }
 

@@ -83,28 +83,35 @@ public class FlowerBasketManager : Singleton<FlowerBasketManager>
     //按星级排序
     public void SortForLevel()
     {
-        // One adjacent pass that swaps neighbours so the higher flowerLevel comes first, and on
-        // equal level the lower id. Pairs with a null cell are skipped.
+        // Adjacent passes, until one swaps nothing, so the higher flowerLevel comes first, and on
+        // equal level the lower id. Pairs with an empty cell are skipped.
+        for (bool swapped = true; swapped;)
+        {
+        swapped = false;
         for (int i = 0; i < currentFlowerBasketList.Count-1; i++)
         {
-            if (currentFlowerBasketList[i] != null && currentFlowerBasketList[i + 1] != null)
+            if (currentFlowerBasketList[i]?.flowerData != null && currentFlowerBasketList[i + 1]?.flowerData != null)
             {
                 if (currentFlowerBasketList[i].flowerData.flowerLevel < currentFlowerBasketList[i + 1].flowerData.flowerLevel)
                 {
-                    // Only flowerData moves between the two cells. flowerNum and cellId stay with
-                    // their cell.
+                    // flowerData and flowerNum move between the two cells; cellId stays with its cell.
                     var flower = currentFlowerBasketList[i].flowerData;
                     currentFlowerBasketList[i].flowerData = currentFlowerBasketList[i + 1].flowerData;
                     currentFlowerBasketList[i + 1].flowerData = flower;
+                    (currentFlowerBasketList[i].flowerNum, currentFlowerBasketList[i + 1].flowerNum) = (currentFlowerBasketList[i + 1].flowerNum, currentFlowerBasketList[i].flowerNum);
+                    swapped = true;
                 }
                 else if (currentFlowerBasketList[i].flowerData.flowerLevel == currentFlowerBasketList[i + 1].flowerData.flowerLevel&&currentFlowerBasketList[i].flowerData.id> currentFlowerBasketList[i + 1].flowerData.id)
                 {
                     var flower = currentFlowerBasketList[i].flowerData;
                     currentFlowerBasketList[i].flowerData = currentFlowerBasketList[i + 1].flowerData;
                     currentFlowerBasketList[i + 1].flowerData = flower;
+                    (currentFlowerBasketList[i].flowerNum, currentFlowerBasketList[i + 1].flowerNum) = (currentFlowerBasketList[i + 1].flowerNum, currentFlowerBasketList[i].flowerNum);
+                    swapped = true;
                 }
             }
          
+        }
         }
         // Jump back to the first page so the reordered cells are shown from the start.
         flowerBasketPanel.CurrentPage = 1;
@@ -115,26 +122,34 @@ public class FlowerBasketManager : Singleton<FlowerBasketManager>
     //按时间排序
     public void SortForSpawnTime()
     {
-        // One adjacent pass that swaps neighbours so the earlier spawnTime comes first. As in
-        // SortForLevel, only flowerData moves.
+        // As in SortForLevel, adjacent passes until one swaps nothing, so the earlier spawnTime
+        // comes first, and on equal time the lower id.
+        for (bool swapped = true; swapped;)
+        {
+        swapped = false;
         for (int i = 0; i < currentFlowerBasketList.Count - 1; i++)
         {
-            if (currentFlowerBasketList[i] != null && currentFlowerBasketList[i + 1] != null)
+            if (currentFlowerBasketList[i]?.flowerData != null && currentFlowerBasketList[i + 1]?.flowerData != null)
             {
                 if (currentFlowerBasketList[i].flowerData.spawnTime>currentFlowerBasketList[i + 1].flowerData.spawnTime)
                 {
                     var flower = currentFlowerBasketList[i].flowerData;
                     currentFlowerBasketList[i].flowerData = currentFlowerBasketList[i + 1].flowerData;
                     currentFlowerBasketList[i + 1].flowerData = flower;
+                    (currentFlowerBasketList[i].flowerNum, currentFlowerBasketList[i + 1].flowerNum) = (currentFlowerBasketList[i + 1].flowerNum, currentFlowerBasketList[i].flowerNum);
+                    swapped = true;
                 }
-                else if (currentFlowerBasketList[i].flowerData.spawnTime>currentFlowerBasketList[i + 1].flowerData.spawnTime && currentFlowerBasketList[i].flowerData.id > currentFlowerBasketList[i + 1].flowerData.id)
+                else if (currentFlowerBasketList[i].flowerData.spawnTime==currentFlowerBasketList[i + 1].flowerData.spawnTime && currentFlowerBasketList[i].flowerData.id > currentFlowerBasketList[i + 1].flowerData.id)
                 {
                     var flower = currentFlowerBasketList[i].flowerData;
                     currentFlowerBasketList[i].flowerData = currentFlowerBasketList[i + 1].flowerData;
                     currentFlowerBasketList[i + 1].flowerData = flower;
+                    (currentFlowerBasketList[i].flowerNum, currentFlowerBasketList[i + 1].flowerNum) = (currentFlowerBasketList[i + 1].flowerNum, currentFlowerBasketList[i].flowerNum);
+                    swapped = true;
                 }
             }
 
+        }
         }
         flowerBasketPanel.CurrentPage = 1;
         flowerBasketPanel.InitCell();

@@ -29,10 +29,10 @@ public class FlowerBasketPanel : BasePanel {
 	public override void OnEnter ()
 	{
 		base.OnEnter ();
-		// Turning the seed toggle on here makes the seed tab the default each time the panel
-		// opens.
+		// Turning the seed toggle on here makes the seed tab, page one, the default each time the
+		// panel opens.
 		seekTog.isOn = true;
-		InitCell ();
+		OnSeek ();
 	}
 
 	public void Show()

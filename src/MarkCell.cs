@@ -362,7 +362,11 @@ public class MarkCell : MonoBehaviour
                 // The seed id is written onto the shared flower record that is added to the
                 // basket.
                 flowerData.seekId = _seekData.id;
-                Singleton<FlowerBasketManager>.Instance.AddBasket(BasketType.种子, flowerData, 1);
+                // A full bag refuses the seed with its tip, and then nothing is paid.
+                if (!Singleton<FlowerBasketManager>.Instance.AddBasket(BasketType.种子, flowerData, 1))
+                {
+                    break;
+                }
                 PlayerData.ChangeCoin(_seekData.buyPrice, false);
                 GameObject go = Singleton<PoolManager>.Instance.GetObj(PoolType.GetSeekFx);
                 go.transform.SetParent(enterBtn.transform, false);

@@ -62,21 +62,19 @@ public class MarketPanel : BasePanel
     public void OnSell()
     {
         //条件判断
-        if (Singleton<FlowerBasketManager>.Instance.seekList.Where(a => a.Value != null).ToList().Count > 0)
+        if (Singleton<FlowerBasketManager>.Instance.seekList.Where(a => a.Value != null && a.Value.flowerData != null).ToList().Count > 0)
         {
             sellHide.SetActive(false);
             buyHide.SetActive(true);
             sellShow.SetActive(true);
             buyShow.SetActive(false);
             Singleton<MarketManager>.Instance.marketType = MarketType.SellSeek;
-            // The page is reset before ChangeMaxPage so that NextAndLastShow compares page 1 with
-            // the new count.
+            // The sell list is rebuilt and the page reset before ChangeMaxPage, so that
+            // NextAndLastShow compares page 1 with the new count.
+            Singleton<MarketManager>.Instance.ResetSellSeek();
             CurrentPage = 1;
             ChangeMaxPage();
             NextAndLastShow();
-            // The sell list is rebuilt after maxPage has been worked out, so this page count comes
-            // from the list as it was before the rebuild.
-            Singleton<MarketManager>.Instance.ResetSellSeek();
             InitCell();
             togle.SetActive(false);
         }

@@ -60,16 +60,17 @@ public class SellPanel : MonoBehaviour
             Singleton<MarketManager>.Instance.marketPanel.currentMarkCell._sellSeekData.flowerData.seekId).sellPrice *
                                                                    sellNum).ToString();
         addCoin.transform.GetComponent<SimpleFade>().Show(PoolType.AddCoin);
-        // The seeds are removed after payment, and then the cells are rebuilt from the manager's
-        // lists.
+        // The seeds are removed after payment, the sell list is built again from the bag, and then
+        // the cells are rebuilt from it.
         Singleton<FlowerBasketManager>.Instance.RemoveFlower(FlowerState.种子,
             Singleton<MarketManager>.Instance.marketPanel.currentMarkCell._sellSeekData, sellNum);
+        Singleton<MarketManager>.Instance.ResetSellSeek();
         Singleton<MarketManager>.Instance.marketPanel.InitCell();
         Helper.Save();
         Hide();
         // When the last seed has been sold, the panel goes back to the buy view, because the sell
         // view would be empty.
-        if (Singleton<FlowerBasketManager>.Instance.seekList.Where(a => a.Value != null).ToList().Count <= 0)
+        if (Singleton<FlowerBasketManager>.Instance.seekList.Where(a => a.Value != null && a.Value.flowerData != null).ToList().Count <= 0)
         {
             Singleton<MarketManager>.Instance.marketPanel.OnBuy();
         }

@@ -37,27 +37,41 @@ public class MarketTests
             game.Run("call FlowerBasketPanel OnLast");
             Assert.Equal("1/11", game.Text("FlowerBasketPanel/pageText"));
             Assert.False(game.Find("FlowerBasketPanel/lastBtn").activeSelf);
+            // Left on page 2, the bag opens again on page 1 with its page text and arrows.
+            game.Run("call FlowerBasketPanel OnNext", "call FlowerBasketPanel Hide", "call FlowerBasketPanel Show");
+            Assert.Equal("1/11", game.Text("FlowerBasketPanel/pageText"));
+            Assert.False(game.Find("FlowerBasketPanel/lastBtn").activeSelf);
+            Assert.Equal("2", game.Text("FlowerBasketCell0/itemNum"));
         }
     }
 
+    static (int, int)[] Stacks()
+    {
+        return FlowerBasketManager.Instance.seekList.Values.Where(c => c?.flowerData != null).Select(c => (c.flowerData.seekId, c.flowerNum)).ToArray();
+    }
+
     [Fact]
-    public void SortingReordersTheBagAndResetMergesEqualStacksFromTheFirstCell()
+    public void SortingMovesEachCountWithItsFlowerAndResetMergesEqualStacksFromTheFirstCell()
     {
         using (var game = Game.Started())
         {
+            AddSeeds(2002, 4);
             AddSeeds(2001, 2);
             AddSeeds(2006, 1);
             var bag = FlowerBasketManager.Instance.seekList;
-            bag[5] = new FlowerBasketData(Helper.Copy(bag[0].flowerData), 3) { cellId = 5 };
-            game.Run("call FlowerBasketPanel Show", "call FlowerBasketManager SortForLevel");
-            Assert.Equal(FlowerLevel.传说, bag[0].flowerData.flowerLevel);
-            game.Run("call FlowerBasketManager SortForSpawnTime");
-            Assert.Equal(60, bag[0].flowerData.spawnTime);
+            bag[5] = new FlowerBasketData(Helper.Copy(bag[1].flowerData), 3) { cellId = 5 };
+            // Equal growing times go by id; the level sort needs more than one pass.
+            game.Run("call FlowerBasketPanel Show", "call FlowerBasketManager SortForSpawnTime");
+            Assert.Equal(new[] { (2001, 2), (2002, 4), (2006, 1), (2001, 3) }, Stacks());
+            game.Run("call FlowerBasketManager SortForLevel");
+            Assert.Equal(new[] { (2006, 1), (2001, 2), (2002, 4), (2001, 3) }, Stacks());
             game.Run("call FlowerBasketPanel Reset");
-            Assert.Equal(2006, bag[0].flowerData.seekId);
-            Assert.Equal((2001, 5), (bag[1].flowerData.seekId, bag[1].flowerNum));
-            Assert.Null(bag[2].flowerData);
+            Assert.Equal(new[] { (2006, 1), (2001, 5), (2002, 4) }, Stacks());
+            Assert.Null(bag[3].flowerData);
             Assert.Equal("5", game.Text("FlowerBasketCell1/itemNum"));
+            // The tidied bag's empty cells are passed over.
+            game.Run("call FlowerBasketManager SortForSpawnTime");
+            Assert.Equal(new[] { (2001, 5), (2002, 4), (2006, 1) }, Stacks());
         }
     }
 
@@ -81,6 +95,7 @@ public class MarketTests
         using (var game = Game.Started())
         {
             game.Run("call UIManager ShowMarkPanel", "call MarketPanel OnFurniture", "call MarkCell0 OnBtn");
+            Assert.False(game.Get<MarkCell>("MarkCell0").text2Content.gameObject.activeInHierarchy);
             Assert.Contains("coinText: 400", game.Run("show UIManager"));
             Assert.False(game.Find("MarkCell2").activeSelf);
             game.Run("call MarketPanel OnTrval", "call MarkCell0 OnBtn");
@@ -98,7 +113,7 @@ public class MarketTests
     }
 
     [Fact]
-    public void BuyingShortOfCoinsOpensTheLowCoinPanelAndBuysNothing()
+    public void BuyingShortOfCoinsOrIntoAFullBagBuysNothingAndKeepsTheCoins()
     {
         using (var game = Game.Started())
         {
@@ -107,6 +122,12 @@ public class MarketTests
             Assert.True(UIManager.Instance.ConstainPanel(PanelName.LittleMoneyPanel));
             Assert.Null(FlowerBasketManager.Instance.seekList[0]);
             Assert.False(game.Get<Button>("MarkCell0/enterBtn").interactable);
+            PlayerData.ChangeCoin(490, true);
+            for (int i = 0; i < PlayerData.cellNum; i++) AddSeeds(2006, GameConfig.maxFlowerNum);
+            var shown = game.Run("call LittleMoney Hide", "call MarkCell0 OnBtn", "wait 0.1", "show UIManager", "show LittleTipPanel");
+            Assert.Contains("coinText: 500", shown);
+            Assert.Contains(LocalizationManager.GetInstance.GetValue("LowSpace"), shown);
+            Assert.DoesNotContain(FlowerBasketManager.Instance.seekList.Values, c => c.flowerData.seekId == 2001);
         }
     }
 
@@ -124,7 +145,9 @@ public class MarketTests
             Assert.Equal(new[] { 2003, 2004 }, MarketManager.Instance.m_SeekDataList.Select(s => s.id));
             game.Run("call MarketPanel OnChoiceBtn", "call ScreenPanel SorForColor 白", "call ScreenPanel OnEnterBtn");
             Assert.Equal(new[] { 2003, 2006 }, MarketManager.Instance.m_SeekDataList.Select(s => s.id));
-            game.Run("call MarketPanel OnTrval", "call MarketPanel OnChoiceBtn", "call ScreenPanel TravelSort 食物", "call ScreenPanel OnEnterBtn");
+            game.Run("call MarketPanel OnTrval", "call MarketPanel OnChoiceBtn");
+            Assert.Equal(new[] { "Travel" }, game.Get<ScreenPanel>("ScreenPanel").allObj.Where(g => g.activeSelf).Select(g => g.name));
+            game.Run("call ScreenPanel TravelSort 食物", "call ScreenPanel OnEnterBtn");
             Assert.Equal(new[] { 7001, 7005 }, MarketManager.Instance.m_TravelItemDataList.Select(s => s.id));
             game.Run("call MarketPanel OnChoiceBtn", "call ScreenPanel OnReset");
             Assert.Equal(5, MarketManager.Instance.m_TravelItemDataList.Count);
@@ -156,21 +179,37 @@ public class MarketTests
     {
         using (var game = Game.Started())
         {
-            Assert.Contains(LocalizationManager.GetInstance.GetValue("LowSeek"),
-                game.Run("call UIManager ShowMarkPanel", "call MarketPanel OnSell", "show LittleTipPanel"));
-            game.Run("call LittleTipPanel Hide");
             AddSeeds(2004, 3);
-            game.Run("call MarketPanel OnSell", "call MarkCell0 OnBtn");
+            game.Run("call UIManager ShowMarkPanel", "call MarketPanel OnSell", "call MarkCell0 OnBtn");
             Assert.Equal("1", game.Text("SellPanel/showText"));
             game.Run("call SellPanel Add", "call SellPanel Add", "call SellPanel Add");
             Assert.Equal("3", game.Text("SellPanel/showText"));
             game.Run("call SellPanel Reduce", "call SellPanel OnEnterBtn", "wait 0.5");
             Assert.Contains("coinText: 550", game.Run("show UIManager"));
             Assert.Equal(1, FlowerBasketManager.Instance.seekList[0].flowerNum);
-            game.Run("call MarkCell0 OnBtn", "call SellPanel OnEnterBtn", "wait 0.5");
+            // A tidied bag's empty cells hold no seed.
+            game.Run("call FlowerBasketPanel Reset", "call MarkCell0 OnBtn", "call SellPanel OnEnterBtn", "wait 0.5");
             Assert.Null(FlowerBasketManager.Instance.seekList[0]);
             Assert.Equal(MarketType.Seek, MarketManager.Instance.marketType);
             Assert.True(game.Find("MarketPanel/sellHide").activeSelf);
+            Assert.Contains(LocalizationManager.GetInstance.GetValue("LowSeek"), game.Run("call MarketPanel OnSell", "show LittleTipPanel"));
+        }
+    }
+
+    [Fact]
+    public void SellingAWholeStackDropsItsRowAndSixKindsPageFromTheFirstPress()
+    {
+        using (var game = Game.Started())
+        {
+            game.Run("call UIManager ShowMarkPanel");
+            AddSeeds(2001, 2);
+            foreach (var id in new[] { 2002, 2003, 2004, 2005, 2006 }) AddSeeds(id, 1);
+            game.Run("call MarketPanel OnSell");
+            Assert.True(game.Find("MarketPanel/nextBtn").activeSelf);
+            game.Run("call MarkCell0 OnBtn", "call SellPanel Add", "call SellPanel OnEnterBtn", "wait 0.5");
+            Assert.Contains("coinText: 520", game.Run("show UIManager"));
+            Assert.Equal(new[] { 2002, 2003, 2004, 2005, 2006 }, MarketManager.Instance.m_FlowerBasketDataList.Select(c => c.flowerData.seekId));
+            Assert.Equal("1", game.Text("MarkCell0/seekNum"));
         }
     }
 }
