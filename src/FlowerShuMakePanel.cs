@@ -149,7 +149,7 @@ public class FlowerShuMakePanel : BasePanel
     /// </summary>
     void ChangeMax()
     {
-        maxPage = PlayerData.cellNum % 12 == 0 ? PlayerData.cellNum / 12 : PlayerData.cellNum / 12 + 1;
+        maxPage = PlayerData.cellNum % 9 == 0 ? PlayerData.cellNum / 9 : PlayerData.cellNum / 9 + 1;
     }
 
     /// <summary>
@@ -338,6 +338,7 @@ public class FlowerShuMakePanel : BasePanel
             FlowerShuCellList[2].Rerew();
             FlowerShuCellList.Remove(2);
         }
+        ShowMark();
     }
 
     public void Hide()

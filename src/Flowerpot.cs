@@ -227,7 +227,9 @@ public class Flowerpot : MonoBehaviour
         if (!flowerpotData.isHave)
         {
             shop.currenttFlowerpot = this;
-            if (Singleton<FlowerBasketManager>.Instance.flowerList.Where(a => a.Value != null).ToList().Count > 0)
+            // A bouquet pot is stocked from the bouquet bag, a flower pot from the flower bag.
+            var bag = flowerState == FlowerState.花束 ? Singleton<FlowerBasketManager>.Instance.flowerShuList : Singleton<FlowerBasketManager>.Instance.flowerList;
+            if (bag.Where(a => a.Value != null).ToList().Count > 0)
                 Singleton<UIManager>.Instance.ShowPanel(PanelName.PutawayPanel);
             else{
                 Singleton<UIManager>.Instance.ShowTip(LocalizationManager.GetInstance.GetValue("ShopLowFlower"));

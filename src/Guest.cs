@@ -181,8 +181,9 @@ public class Guest : MonoBehaviour
     public void Hide()
     {
         // The guest count and the AIDestinationSetter target are given back along with the
-        // customer itself, because both are pooled per visit.
+        // customer itself, because both are pooled per visit, and the customer leaves AllGuest.
         Singleton<ShopManager>.Instance.guestNum--;
+        Singleton<ShopManager>.Instance.RemoveGuest(this);
         Singleton<ShopManager>.Instance.ClearGuest();
         Singleton<PoolManager>.Instance.ReturnPool(PoolType.moveTran, target.gameObject);
         Singleton<PoolManager>.Instance.ReturnPool(poolType, gameObject);

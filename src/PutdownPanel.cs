@@ -7,19 +7,24 @@ public class PutdownPanel : MonoBehaviour {
     public Text content;
     public void OnDown()
     {
-        // Empties the current pot back into the basket of the matching type; RemoveFlower and
-        // RemoveFlowerShu lower the shop's item count.
+        // Empties the current pot back into the basket of the matching type, when the basket takes
+        // it (a full one refuses with its tip); RemoveFlower and RemoveFlowerShu lower the shop's
+        // item count.
         FlowerpotData flowerpotData = Singleton<ShopManager>.Instance.shopUIManager.currenttFlowerpot.GetFlowerpotData();
         // States other than flower and bouquet fall through.
         switch (Singleton<ShopManager>.Instance.shopUIManager.currenttFlowerpot.flowerState)
         {
             case FlowerState.花朵:
-                Singleton<FlowerBasketManager>.Instance.AddBasket(BasketType.花朵, flowerpotData.flowerData, flowerpotData.flowerNum);
-                Singleton<ShopManager>.Instance.RemoveFlower(flowerpotData.id);
+                if (Singleton<FlowerBasketManager>.Instance.AddBasket(BasketType.花朵, flowerpotData.flowerData, flowerpotData.flowerNum))
+                {
+                    Singleton<ShopManager>.Instance.RemoveFlower(flowerpotData.id);
+                }
                 break;
             case FlowerState.花束:
-                Singleton<FlowerBasketManager>.Instance.AddBasket(BasketType.花束, flowerpotData.flowerData, flowerpotData.flowerNum);
-                Singleton<ShopManager>.Instance.RemoveFlowerShu(flowerpotData.id);
+                if (Singleton<FlowerBasketManager>.Instance.AddBasket(BasketType.花束, flowerpotData.flowerData, flowerpotData.flowerNum))
+                {
+                    Singleton<ShopManager>.Instance.RemoveFlowerShu(flowerpotData.id);
+                }
                 break;
         }
         Singleton<ShopManager>.Instance.shopUIManager.currenttFlowerpot.ChangeContent();

@@ -167,7 +167,8 @@ public class ShopManager : Singleton<ShopManager>
         //当店里拥有顾客时
         if (AllGuest != null && AllGuest.Count > 0)
         {
-            foreach (var variable in AllGuest)
+            // A copy, because each customer takes itself out of AllGuest as it hides.
+            foreach (var variable in AllGuest.ToArray())
             {
                 variable.Hide();
             }

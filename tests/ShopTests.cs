@@ -38,6 +38,12 @@ public class ShopTests
             Assert.Equal(0, ShopManager.Instance.FlowerNum);
             game.Run("tap Flowerpot1", "tap PutawayCell0");
             Assert.Equal(1, ShopManager.Instance.FlowerNum);
+            // A full bag refuses the flowers, and they stay in their pot.
+            while (FlowerBasketManager.Instance.AddBasket(BasketType.花朵, GameTool.Instance.GetFlower(1002), GameConfig.maxFlowerNum)) { }
+            game.Run("call LittleTipPanel Hide", "wait 0.5", "tap Flowerpot1", "call PutdownPanel OnDown", "wait 0.5");
+            Assert.Equal(LocalizationManager.GetInstance.GetValue("LowSpace"), game.Text("LittleTipPanel/content"));
+            Assert.Equal("10", game.Text("Flowerpot1/numText"));
+            Assert.Equal(1, ShopManager.Instance.FlowerNum);
         }
     }
 
@@ -49,7 +55,6 @@ public class ShopTests
             game.Run("call UIManager ShowShop", "tap Flowerpot0");
             Assert.Equal(LocalizationManager.GetInstance.GetValue("ShopLowFlower"), game.Text("LittleTipPanel/content"));
             game.Run("call LittleTipPanel Hide", "wait 0.5");
-            FlowerBasketManager.Instance.AddBasket(BasketType.花朵, GameTool.Instance.GetFlower(1001), 1);
             FlowerBasketManager.Instance.AddBasket(BasketType.花束, new FlowerData { flowerShuId = 3001 }, 2);
             game.Run("tap FlowerpotShu0", "tap PutawayCell0", "wait 0.5");
             Assert.Equal("1", game.Text("FlowerpotShu0/numText"));
@@ -127,13 +132,16 @@ public class ShopTests
     }
 
     [Fact]
-    public void ALevelUpKeepsCustomersComing()
+    public void ALevelUpSendsOutOnlyTheCustomersStillInTheShopAndKeepsCustomersComing()
     {
         using (var game = WithFlowers(1001, 10))
         {
-            PlayerData.level = 4;
-            PlayerData.ChangeLevel(4);
-            game.Run("call UIManager ShowShop", "tap Flowerpot0", "tap PutawayCell0", "wait 11");
+            game.Run("call UIManager ShowShop", "wait 40");
+            PlayerData.ChangeLevel(3);
+            game.Run("wait 0.1");
+            Assert.Equal(0, ShopManager.Instance.guestNum);
+            Assert.Empty(ShopManager.Instance.AllGuest);
+            game.Run("tap Flowerpot0", "tap PutawayCell0", "wait 11");
             Assert.Contains(PoolType.Guest_Dog, ShopManager.Instance.PeopleList);
             Assert.DoesNotContain(PoolType.Main_dog, ShopManager.Instance.PeopleList);
             Assert.NotNull(OnlyGuest());
@@ -153,6 +161,7 @@ public class ShopTests
             Assert.True(game.Get<Button>("FlowerShuMakePanel/markBtn").interactable);
             game.Run("tap MergeCell0");
             Assert.False(game.Get<Image>("MergeCell0/flowerImage").enabled);
+            Assert.False(game.Get<Button>("FlowerShuMakePanel/markBtn").interactable);
             Assert.Equal("1", game.Text("FlowerShuCell0/flowerNum"));
             var made = game.Run("tap FlowerShuCell0", "call FlowerShuMakePanel OnMark", "show SuccessMarkPanel");
             Assert.Contains("红色花束", made);
@@ -178,6 +187,21 @@ public class ShopTests
             game.Run("call FlowerShuMakePanel OnMark", "call SuccessMarkPanel PutAway");
             Assert.Equal(LocalizationManager.GetInstance.GetValue("LowFlowerShu"), game.Text("LittleTipPanel/content"));
             Assert.True(game.Find("SuccessMarkPanel").activeSelf);
+        }
+    }
+
+    [Fact]
+    public void TheBouquetMakerPagesTheWholeFlowerBagNineCellsAPage()
+    {
+        using (var game = Game.Started())
+        {
+            FlowerBasketManager.Instance.flowerList[98] = new FlowerBasketData(GameTool.Instance.GetFlower(1001), 4) { cellId = 98 };
+            game.Run("call FlowerShuMakePanel Show");
+            for (int page = 1; page < 10; page++) game.Run("call FlowerShuMakePanel OnNext");
+            Assert.True(game.Find("FlowerShuMakePanel/nextBtn").activeSelf);
+            game.Run("call FlowerShuMakePanel OnNext");
+            Assert.False(game.Find("FlowerShuMakePanel/nextBtn").activeSelf);
+            Assert.Equal("4", game.Text("FlowerShuCell8/flowerNum"));
         }
     }
 }
