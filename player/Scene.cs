@@ -281,6 +281,15 @@ public static class Scene
             cell.text1Content.transform.SetParent(cell.text1.transform, false);
             cell.text2Content.transform.SetParent(cell.text2.transform, false);
         }
+        // An achievement row's claim button belongs to its unlocked visuals.
+        foreach (var cell in canvas.GetComponentsInChildren<AchievementCell>(true))
+            cell.getRewardBtn.transform.SetParent(cell.UnlockArry[0].transform, false);
+        // A travel chooser slot's name, count and use button sit under its icon.
+        foreach (var cell in canvas.GetComponentsInChildren<TravelCell>(true))
+            foreach (var part in new Component[] { cell.name, cell.itemNum, cell.useBtn })
+                part.transform.SetParent(cell.icon.transform, false);
+        // A letter's send button starts off until its flowers are chosen.
+        postbox.DistributionPanel.distributionBtn.interactable = false;
         foreach (var root in new[] { managers, canvas, ads }) Engine.AddToScene(root);
     }
 

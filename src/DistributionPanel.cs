@@ -203,7 +203,10 @@ public class DistributionPanel : MonoBehaviour
         }
         else
         {
-            FlowerData flowerData = new FlowerData() { seekId =  int.Parse(letterDataStruct.LetterData.reward)};
+            // The seed is its flower's record stamped with the seed id, as a trip's seeds are.
+            int seekId = int.Parse(letterDataStruct.LetterData.reward);
+            FlowerData flowerData = GameTool.Instance.FlowerGrounp.GetFlower(GameTool.Instance.GetSeek(seekId).flowerId);
+            flowerData.seekId = seekId;
             
             Singleton<FlowerBasketManager>.Instance.AddBasket(BasketType.种子,flowerData, letterDataStruct.LetterData.rewardNum);
         }

@@ -64,7 +64,7 @@ public class Postbox : MonoBehaviour
                 if (LetterData.LetterData.isReply && !complte.gameObject.activeSelf)
                 {
                     complte.gameObject.SetActive(true);
-                }else if(complte.gameObject.activeSelf)
+                }else if(!LetterData.LetterData.isReply && complte.gameObject.activeSelf)
                 {
                     complte.gameObject.SetActive(false);
                 }
@@ -76,7 +76,7 @@ public class Postbox : MonoBehaviour
                 {
                     complte.gameObject.SetActive(true);
                 }
-                else if (complte.gameObject.activeSelf)
+                else if (!LetterData.LetterData.complete && complte.gameObject.activeSelf)
                 {
                     complte.gameObject.SetActive(false);
                 }
@@ -209,7 +209,9 @@ public class PostboxManager : Singleton<PostboxManager>
         }
         else
         {
+            // The reply arrives as a new letter, unread.
             LetterDataStruct x = Helper.Copy(letterData);
+            x.LetterData.isFirst = true;
             openLetterDataList.Add(x);
             ChangeNewNum(1);
         }

@@ -300,14 +300,12 @@ public class TravelPanel : BasePanel
         int yangeAddPer = 20;
         int hanwuAddPer = 20;
         int juqingAddPer = 10;
-        // Town and story bonuses leave timer at 0, so such trips end almost immediately.
-        int timer = 0;
+        // A trip without a rarity bonus (none, a town or the story) takes the time of row 0. The
+        // max is increased by one because the int overload of Random.Range excludes its upper bound.
+        int timer = Random.Range(GameTool.Instance.TravelTimeDataList[0].minTime, GameTool.Instance.TravelTimeDataList[0].maxTime + 1);
         switch (addPerType)
         {
             case AddPerType.无:
-                // The max is increased by one because the int overload of Random.Range excludes
-                // its upper bound.
-                timer = Random.Range(GameTool.Instance.TravelTimeDataList[0].minTime, GameTool.Instance.TravelTimeDataList[0].maxTime + 1);
                 break;
             case AddPerType.稀有花种:
                 common -= perNum;

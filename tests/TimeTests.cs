@@ -159,7 +159,7 @@ public class TimeTests
             game.Run("call UIManager ShowMarkPanel", "call MarketPanel OnTrval");
             foreach (int i in new[] { 0, 1, 1, 2, 3 }) game.Run("call MarkCell" + i + " OnBtn");
             game.Run("call MarketPanel Hide", "call TravelPanel Show");
-            for (int i = 0; i < 5; i++) game.Run("tap TravelChoiceCell" + i, "tap TravelCell0/useBtn", "wait 0.3");
+            for (int i = 0; i < 5; i++) game.Run("tap TravelChoiceCell" + i, "tap TravelCell0/icon/useBtn", "wait 0.3");
             game.Run("call TravelPanel OnChoiceGroundBtn", "call TravelPanel OnMap1", "call TravelPanel OnGoBtn");
             int left = PlayerData.startTrvelTime;
             game.Away(60);

@@ -30,13 +30,13 @@ public class TravelTests
             game.Run("call TravelPanel OnChoiceGroundBtn", "call TravelPanel OnMap2", "call TravelPanel OnMap2");
             Assert.False(game.Get<Button>("TravelPanel/goBtn").interactable);
             game.Run("call TravelPanel OnMap2");
-            UnityEngine.Random.InitState(7);
+            UnityEngine.Random.InitState(13);
             game.Run("call TravelPanel OnGoBtn");
             Assert.True(PlayerData.toTravel);
-            Assert.Equal(189, PlayerData.startTrvelTime);
+            Assert.Equal(234, PlayerData.startTrvelTime);
             Assert.Empty(TravelManager.Instance.TravelItemDataList);
             Assert.False(game.Get<Button>("TravelPanel/travelBtn").interactable);
-            game.Run("wait 189");
+            game.Run("wait 234");
             Assert.True(game.Get<Button>("TravelPanel/travelBtn").interactable);
             Assert.True(game.Find("TravelEndPanel").activeSelf);
             Assert.Equal("2", game.Text("GainCell0/ItemNum"));
@@ -53,6 +53,19 @@ public class TravelTests
     }
 
     [Fact]
+    public void ATripWithATownBonusTakesTheTimeOfATripWithoutOne()
+    {
+        using (var game = Game.Started())
+        {
+            game.Run("call TravelPanel Show", "tap TravelChoiceCell0", "call MarkCell1 OnBtn");
+            for (int i = 1; i < 5; i++) game.Run("tap TravelChoiceCell" + i, "call MarkCell0 OnBtn");
+            game.Run("call TravelPanel OnChoiceGroundBtn", "call TravelPanel OnMap2", "call TravelPanel OnGoBtn");
+            Assert.True(PlayerData.toTravel);
+            Assert.InRange(PlayerData.startTrvelTime, 60, 120);
+        }
+    }
+
+    [Fact]
     public void AStockedItemIsChosenFromTheChooserFourAPage()
     {
         using (var game = Game.Started())
@@ -61,9 +74,10 @@ public class TravelTests
             Assert.Equal(2, TravelManager.Instance.TravelItemDataList.Single().ItemNum);
             game.Run("call TravelPanel Show", "tap TravelChoiceCell0", "wait 0.5");
             Assert.True(game.Find("TravelChoicePanel").activeSelf);
-            Assert.Equal("2", game.Text("TravelCell0/itemNum"));
+            Assert.Equal("2", game.Text("TravelCell0/icon/itemNum"));
             Assert.False(game.Find("TravelCell1/icon").activeSelf);
-            game.Run("tap TravelCell0/useBtn", "wait 0.5");
+            Assert.False(game.Get<TravelCell>("TravelCell1").useBtn.gameObject.activeInHierarchy);
+            game.Run("tap TravelCell0/icon/useBtn", "wait 0.5");
             Assert.True(game.Get<TravelChoiceCell>("TravelChoiceCell0").isHave);
             Assert.Equal(1, TravelManager.Instance.TravelItemDataList.Single().ItemNum);
             game.Run("call TravelPanel Hide", "wait 0.5");
@@ -81,13 +95,14 @@ public class TravelTests
             Assert.Equal(LocalizationManager.GetInstance.GetValue("NewAchievement"), game.Text("GetTip/content"));
             game.Run("call AchievementPanel Show");
             Assert.Contains("老练园丁", game.Text("AchievementCell0/titleText"));
+            Assert.False(game.Get<AchievementCell>("AchievementCell1").getRewardBtn.gameObject.activeInHierarchy);
             Assert.False(game.Find("NewItem").activeSelf);
-            game.Run("tap AchievementCell0/getRewardBtn", "wait 0.5");
+            game.Run("tap AchievementCell0/UnlockArry0/getRewardBtn", "wait 0.5");
             Assert.Contains("spCoinText: 7", game.Run("show UIManager"));
             Assert.True(AchievementManager.Instance.achievementDataList.Single(a => a.id == 30028).isGetReward);
             Assert.Empty(AchievementManager.Instance.unGetRewardDataList);
             Assert.Equal(30028, AchievementManager.Instance.otherAchievementDataList[2].id);
-            Assert.False(game.Find("AchievementCell2/getRewardBtn").activeSelf);
+            Assert.False(game.Find("AchievementCell2/UnlockArry0/getRewardBtn").activeSelf);
             Assert.True(game.Find("AchievementCell2/compelete").activeSelf);
         }
     }
@@ -133,12 +148,34 @@ public class TravelTests
             Assert.Equal(3, PostboxManager.Instance.openLetterDataList.Count);
             Assert.True(game.Find("NewLetter2").activeSelf);
             Assert.Equal("谢谢你的玫瑰", game.Text("Postbox2/title"));
+            Assert.True(game.Get<Image>("Postbox2/red").enabled);
             game.Run("call DistributionPanel Hide", "wait 0.5", "call Postbox2 OnBtn", "wait 0.5");
+            Assert.False(game.Find("NewLetter2").activeSelf);
             Assert.True(game.Find("DistributionPanel/reply").activeSelf);
             game.Run("call DistributionPanel OnGetReward");
             Assert.Contains("coinText: 700", game.Run("show UIManager"));
             Assert.False(game.Find("DistributionPanel/getBtn").activeSelf);
             Assert.True(game.Find("DistributionPanel/alreadyBtn").activeSelf);
+            // The answered marks stay on however often the postbox is drawn.
+            game.Run("call PostboxPanel InitCell", "call PostboxPanel InitCell");
+            Assert.True(game.Find("Postbox0/complte").activeSelf);
+            Assert.True(game.Find("Postbox2/complte").activeSelf);
+        }
+    }
+
+    [Fact]
+    public void ALetterThatRewardsSeedsGivesSeedsOfTheirFlowerAndSendsOnlyWhenTheFlowersAreChosen()
+    {
+        using (var game = Game.Started())
+        {
+            FlowerBasketManager.Instance.AddBasket(BasketType.花朵, GameTool.Instance.GetFlower(1002), 3);
+            game.Run("call UIManager ShowPostcard", "call Postbox1 OnBtn");
+            Assert.False(game.Get<Button>("DistributionPanel/distributionBtn").interactable);
+            game.Run("call DistributionPanel OnAddItem", "call DistributionPanel OnDistributionBtn", "call DistributionPanel Hide", "wait 0.5");
+            game.Run("call Postbox2 OnBtn", "call DistributionPanel OnGetReward");
+            var seeds = FlowerBasketManager.Instance.seekList[0];
+            Assert.Equal((2004, 1004, 2), (seeds.flowerData.seekId, seeds.flowerData.id, seeds.flowerNum));
+            Assert.Equal(120, seeds.flowerData.spawnTime);
         }
     }
 }
