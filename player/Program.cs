@@ -50,7 +50,15 @@ public static class Program
                 Engine.Frame();
                 break;
             case "call":
-                Find(words[1], false).SendMessage(words[2], words.Length > 3 ? string.Join(" ", words.Skip(3)) : null);
+                // A method that throws is logged and play goes on, as in Unity.
+                try
+                {
+                    Find(words[1], false).SendMessage(words[2], words.Length > 3 ? string.Join(" ", words.Skip(3)) : null);
+                }
+                catch (System.Reflection.TargetInvocationException ex)
+                {
+                    output.AppendLine("error: " + ex.InnerException.GetType().Name + ": " + ex.InnerException.Message);
+                }
                 Engine.Frame();
                 break;
             case "drag":

@@ -105,7 +105,9 @@ public class AstarMgr : Singleton1<AstarMgr>
         startNode.h = 0;
         startNode.g = 0;
         closeList.Add(startNode);
-        do
+        // The end is checked before the neighbours are expanded, so a start equal to the end
+        // needs no search.
+        while (startNode != endNode)
         {
             //左上
             FindeNearlyNodeToOpenList(startNode.X - 1, startNode.y - 1, 1.4f, startNode, endNode);
@@ -134,7 +136,7 @@ public class AstarMgr : Singleton1<AstarMgr>
             closeList.Add(openList[0]);//把开启列表中的第一个添加到关闭列表
             startNode = openList[0];//将第一个作为新的当前节点
             openList.RemoveAt(0);//把开启列表中的第一个删掉
-        } while (startNode != endNode);
+        }
         List<AstarNode> path = new List<AstarNode>();
         path.Add(endNode);
         // Walks father links from end back to start, then reverses; a start equal to the end gives

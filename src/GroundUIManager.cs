@@ -67,9 +67,9 @@ public class GroundUIManager : BasePanel
                 // and offlineTimer becomes 2 × totalSec.
                 PlayerData.upSpeedTimer -= (int)totalSec;
                 offlineTimer += (int)totalSec;
-                // SpawnScale is multiplied, not set, so each pass through here doubles it again;
+                // A running speed-up grows at double speed, however often the app comes back;
                 // UpdateUpSpeed resets it to 1 when the timer ends.
-                GameConfig.SpawnScale *= 2;
+                GameConfig.SpawnScale = 2;
                 // Mask fill is the share of the full speed-up still left, e.g. 30 of 120 seconds
                 // gives 0.25.
                 mask.fillAmount = (float)PlayerData.upSpeedTimer / GameConfig.UpSpeedTime;

@@ -115,13 +115,14 @@ public class ShopManager : Singleton<ShopManager>
         var coin = 0;
         if (num > 0 && FlowerNum > 0)
         {
+            // Each sale's price is read before SellFlower, which clears an emptied pot's flower.
             for (var i = 0; i < num; i++)
             {
                 if (FlowerNum <= 0)
                 {
-                    // Stops early once every pot is empty; the coins summed so far are not
-                    // credited on this path.
-                    return;
+                    // Stops early once every pot is empty; the coins summed so far are still
+                    // credited below.
+                    break;
                 }
 
                 FlowerpotData flowerpot;
@@ -132,27 +133,27 @@ public class ShopManager : Singleton<ShopManager>
                     if (UnityEngine.Random.Range(0, 2) > 0)
                     {
                         flowerpot = ChoiceFlower();
-                        SellFlower(flowerpot);
                         coin += flowerpot.flowerData.flowerPrice;
+                        SellFlower(flowerpot);
                     }
                     else
                     {
                         flowerpot = ChoiceFlowerShu();
-                        SellFlower(flowerpot);
                         coin += GameTool.Instance.GetFlowerShu(flowerpot.flowerData.flowerShuId).sellPrice;
+                        SellFlower(flowerpot);
                     }
                 }
                 else if (CheckFlower())
                 {
                     flowerpot = ChoiceFlower();
-                    SellFlower(flowerpot);
                     coin += flowerpot.flowerData.flowerPrice;
+                    SellFlower(flowerpot);
                 }
                 else if (CheckFlowerShu())
                 {
                     flowerpot = ChoiceFlowerShu();
-                    SellFlower(flowerpot);
                     coin += GameTool.Instance.GetFlowerShu(flowerpot.flowerData.flowerShuId).sellPrice;
+                    SellFlower(flowerpot);
                 }
             }
 

@@ -44,9 +44,10 @@ public class TestVersion : MonoBehaviour
         string jsondata = request.downloadHandler.text;
         _version = JsonUtility.FromJson<Versions>(jsondata);
 
-        // Compares versions as floats, so "1.10" parses as 1.1 and counts lower than "1.9"; a
-        // string float.Parse cannot read throws here.
-        if (float.Parse(_version.Version) > float.Parse(Application.version))
+        // Compares versions as floats, read with the invariant culture whatever the system's
+        // language, so "1.10" parses as 1.1 and counts lower than "1.9"; a string float.Parse
+        // cannot read throws here.
+        if (float.Parse(_version.Version, System.Globalization.CultureInfo.InvariantCulture) > float.Parse(Application.version, System.Globalization.CultureInfo.InvariantCulture))
         {
             panel.SetActive(true);
             Debug.Log("Less Version");

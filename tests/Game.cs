@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.IO;
 using System.Reflection;
 using UnityEngine;
@@ -70,19 +71,25 @@ public sealed class Game : IDisposable
         Run("resume");
     }
 
-    /// <summary>Runs the body under a system language (LANG), chosen again as at a start of the process.</summary>
+    /// <summary>
+    /// Runs the body under a system language (LANG), chosen again with its culture as at a start
+    /// of the process.
+    /// </summary>
     public static void InLanguage(string lang, Action body)
     {
         var before = Environment.GetEnvironmentVariable("LANG");
+        var culture = CultureInfo.CurrentCulture;
         try
         {
             Environment.SetEnvironmentVariable("LANG", lang);
+            CultureInfo.CurrentCulture = new CultureInfo(lang.Split('.')[0].Replace('_', '-'));
             ResetLanguage();
             body();
         }
         finally
         {
             Environment.SetEnvironmentVariable("LANG", before);
+            CultureInfo.CurrentCulture = culture;
             ResetLanguage();
         }
     }

@@ -80,6 +80,8 @@ public class SettingsTests
             game.Run("call TutorialPanel Next");
             Assert.True(game.Find("TutorialManager/CompelteBtn").activeSelf);
             Assert.False(game.Find("TutorialManager/nextBtn").activeSelf);
+            // Past the last page the method fails; the player prints it and plays on.
+            Assert.StartsWith("error: IndexOutOfRangeException", game.Run("call TutorialPanel Next"));
             game.Run("call TutorialPanel OnComplete", "wait 1");
             Assert.False(UIManager.Instance.ConstainPanel(PanelName.TutorialPanel));
         }

@@ -19,15 +19,18 @@ public class StreetTests
     }
 
     [Fact]
-    public void AHigherVersionOnTheServerShowsTheUpdatePanel()
+    public void AHigherVersionOnTheServerShowsTheUpdatePanelWhateverTheSystemLanguage()
     {
-        using (var game = WithVersionServer("1.1"))
+        Game.InLanguage("ru_RU.UTF-8", () =>
         {
-            game.Run("wait 0.1");
-            Assert.True(game.Find("UpdatePanel").activeSelf);
-            game.Run("call TestVersion Exit");
-            Assert.True(Engine.QuitRequested);
-        }
+            using (var game = WithVersionServer("1.1"))
+            {
+                game.Run("wait 0.1");
+                Assert.True(game.Find("UpdatePanel").activeSelf);
+                game.Run("call TestVersion Exit");
+                Assert.True(Engine.QuitRequested);
+            }
+        });
     }
 
     [Fact]
@@ -110,6 +113,7 @@ public class StreetTests
             Assert.Null(AstarMgr.Instance.FinPath(new Vector2(0, 5), new Vector2(3, 2)));
             Assert.Null(AstarMgr.Instance.FinPath(new Vector2(0, 5), new Vector2(10, 5)));
             Assert.Equal(10, AstarMgr.Instance.FinPath(new Vector2(0, 4), new Vector2(9, 11)).Count);
+            Assert.Equal(new[] { (3, 8) }, AstarMgr.Instance.FinPath(new Vector2(3, 8), new Vector2(3, 8)).Select(n => (n.X, n.y)));
         }
     }
 

@@ -129,6 +129,21 @@ public class TimeTests
     }
 
     [Fact]
+    public void TimeAwayThatEmptiesThePotsPaysEverySaleAndStillBringsTheRestUpToDate()
+    {
+        using (var game = Game.Started())
+        {
+            FlowerBasketManager.Instance.AddBasket(BasketType.花朵, GameTool.Instance.GetFlower(1001), 1);
+            game.Run("call UIManager ShowShop", "tap Flowerpot0", "tap PutawayCell0", "call UIManager ShowMain", "wait 0.5");
+            int season = PlayerData.seasonTime;
+            game.Away(600);
+            Assert.Equal(0, ShopManager.Instance.FlowerNum);
+            Assert.Contains("coinText: 510", game.Run("show UIManager"));
+            Assert.Equal(season - 600, PlayerData.seasonTime);
+        }
+    }
+
+    [Fact]
     public void ALaterStartAppliesTheTimeAway()
     {
         string folder;
@@ -174,11 +189,14 @@ public class TimeTests
     }
 
     [Fact]
-    public void ASpeedUpThatRanOutWhileAwaySettles()
+    public void ASpeedUpRunsAtDoubleSpeedAfterEachReturnAndSettlesOnceItRanOutAway()
     {
         using (var game = Game.WithOpenPlot())
         {
             game.Run("call GroundFlower AddSupeed", "call UpSeedPanel OnYes", "wait 10");
+            game.Away(5);
+            game.Away(5);
+            Assert.Equal(2, GameConfig.SpawnScale);
             game.Away(600);
             game.Run("wait 2");
             Assert.False(PlayerData.upSpeed);
