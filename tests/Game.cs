@@ -22,6 +22,8 @@ public sealed class Game : IDisposable
         Environment.SetEnvironmentVariable("http_proxy", Environment.GetEnvironmentVariable("TEST_VERSION_PROXY") ?? "http://127.0.0.1:9");
         EventCenter.RemoveAllListener();
         GameConfig.SpawnScale = 1;
+        // The same random rolls in every run, whatever ran before.
+        UnityEngine.Random.InitState(1);
         Engine.Errors.Clear();
         Scene.Register();
         Engine.LoadScene(0);
