@@ -87,31 +87,31 @@ public class FlowerBasketManager : Singleton<FlowerBasketManager>
         // equal level the lower id. Pairs with an empty cell are skipped.
         for (bool swapped = true; swapped;)
         {
-        swapped = false;
-        for (int i = 0; i < currentFlowerBasketList.Count-1; i++)
-        {
-            if (currentFlowerBasketList[i]?.flowerData != null && currentFlowerBasketList[i + 1]?.flowerData != null)
+            swapped = false;
+            for (int i = 0; i < currentFlowerBasketList.Count-1; i++)
             {
-                if (currentFlowerBasketList[i].flowerData.flowerLevel < currentFlowerBasketList[i + 1].flowerData.flowerLevel)
+                if (currentFlowerBasketList[i]?.flowerData != null && currentFlowerBasketList[i + 1]?.flowerData != null)
                 {
-                    // flowerData and flowerNum move between the two cells; cellId stays with its cell.
-                    var flower = currentFlowerBasketList[i].flowerData;
-                    currentFlowerBasketList[i].flowerData = currentFlowerBasketList[i + 1].flowerData;
-                    currentFlowerBasketList[i + 1].flowerData = flower;
-                    (currentFlowerBasketList[i].flowerNum, currentFlowerBasketList[i + 1].flowerNum) = (currentFlowerBasketList[i + 1].flowerNum, currentFlowerBasketList[i].flowerNum);
-                    swapped = true;
+                    if (currentFlowerBasketList[i].flowerData.flowerLevel < currentFlowerBasketList[i + 1].flowerData.flowerLevel)
+                    {
+                        // flowerData and flowerNum move between the two cells; cellId stays with its cell.
+                        var flower = currentFlowerBasketList[i].flowerData;
+                        currentFlowerBasketList[i].flowerData = currentFlowerBasketList[i + 1].flowerData;
+                        currentFlowerBasketList[i + 1].flowerData = flower;
+                        (currentFlowerBasketList[i].flowerNum, currentFlowerBasketList[i + 1].flowerNum) = (currentFlowerBasketList[i + 1].flowerNum, currentFlowerBasketList[i].flowerNum);
+                        swapped = true;
+                    }
+                    else if (currentFlowerBasketList[i].flowerData.flowerLevel == currentFlowerBasketList[i + 1].flowerData.flowerLevel&&currentFlowerBasketList[i].flowerData.id> currentFlowerBasketList[i + 1].flowerData.id)
+                    {
+                        var flower = currentFlowerBasketList[i].flowerData;
+                        currentFlowerBasketList[i].flowerData = currentFlowerBasketList[i + 1].flowerData;
+                        currentFlowerBasketList[i + 1].flowerData = flower;
+                        (currentFlowerBasketList[i].flowerNum, currentFlowerBasketList[i + 1].flowerNum) = (currentFlowerBasketList[i + 1].flowerNum, currentFlowerBasketList[i].flowerNum);
+                        swapped = true;
+                    }
                 }
-                else if (currentFlowerBasketList[i].flowerData.flowerLevel == currentFlowerBasketList[i + 1].flowerData.flowerLevel&&currentFlowerBasketList[i].flowerData.id> currentFlowerBasketList[i + 1].flowerData.id)
-                {
-                    var flower = currentFlowerBasketList[i].flowerData;
-                    currentFlowerBasketList[i].flowerData = currentFlowerBasketList[i + 1].flowerData;
-                    currentFlowerBasketList[i + 1].flowerData = flower;
-                    (currentFlowerBasketList[i].flowerNum, currentFlowerBasketList[i + 1].flowerNum) = (currentFlowerBasketList[i + 1].flowerNum, currentFlowerBasketList[i].flowerNum);
-                    swapped = true;
-                }
-            }
          
-        }
+            }
         }
         // Jump back to the first page so the reordered cells are shown from the start.
         flowerBasketPanel.CurrentPage = 1;
@@ -126,30 +126,30 @@ public class FlowerBasketManager : Singleton<FlowerBasketManager>
         // comes first, and on equal time the lower id.
         for (bool swapped = true; swapped;)
         {
-        swapped = false;
-        for (int i = 0; i < currentFlowerBasketList.Count - 1; i++)
-        {
-            if (currentFlowerBasketList[i]?.flowerData != null && currentFlowerBasketList[i + 1]?.flowerData != null)
+            swapped = false;
+            for (int i = 0; i < currentFlowerBasketList.Count - 1; i++)
             {
-                if (currentFlowerBasketList[i].flowerData.spawnTime>currentFlowerBasketList[i + 1].flowerData.spawnTime)
+                if (currentFlowerBasketList[i]?.flowerData != null && currentFlowerBasketList[i + 1]?.flowerData != null)
                 {
-                    var flower = currentFlowerBasketList[i].flowerData;
-                    currentFlowerBasketList[i].flowerData = currentFlowerBasketList[i + 1].flowerData;
-                    currentFlowerBasketList[i + 1].flowerData = flower;
-                    (currentFlowerBasketList[i].flowerNum, currentFlowerBasketList[i + 1].flowerNum) = (currentFlowerBasketList[i + 1].flowerNum, currentFlowerBasketList[i].flowerNum);
-                    swapped = true;
+                    if (currentFlowerBasketList[i].flowerData.spawnTime>currentFlowerBasketList[i + 1].flowerData.spawnTime)
+                    {
+                        var flower = currentFlowerBasketList[i].flowerData;
+                        currentFlowerBasketList[i].flowerData = currentFlowerBasketList[i + 1].flowerData;
+                        currentFlowerBasketList[i + 1].flowerData = flower;
+                        (currentFlowerBasketList[i].flowerNum, currentFlowerBasketList[i + 1].flowerNum) = (currentFlowerBasketList[i + 1].flowerNum, currentFlowerBasketList[i].flowerNum);
+                        swapped = true;
+                    }
+                    else if (currentFlowerBasketList[i].flowerData.spawnTime==currentFlowerBasketList[i + 1].flowerData.spawnTime && currentFlowerBasketList[i].flowerData.id > currentFlowerBasketList[i + 1].flowerData.id)
+                    {
+                        var flower = currentFlowerBasketList[i].flowerData;
+                        currentFlowerBasketList[i].flowerData = currentFlowerBasketList[i + 1].flowerData;
+                        currentFlowerBasketList[i + 1].flowerData = flower;
+                        (currentFlowerBasketList[i].flowerNum, currentFlowerBasketList[i + 1].flowerNum) = (currentFlowerBasketList[i + 1].flowerNum, currentFlowerBasketList[i].flowerNum);
+                        swapped = true;
+                    }
                 }
-                else if (currentFlowerBasketList[i].flowerData.spawnTime==currentFlowerBasketList[i + 1].flowerData.spawnTime && currentFlowerBasketList[i].flowerData.id > currentFlowerBasketList[i + 1].flowerData.id)
-                {
-                    var flower = currentFlowerBasketList[i].flowerData;
-                    currentFlowerBasketList[i].flowerData = currentFlowerBasketList[i + 1].flowerData;
-                    currentFlowerBasketList[i + 1].flowerData = flower;
-                    (currentFlowerBasketList[i].flowerNum, currentFlowerBasketList[i + 1].flowerNum) = (currentFlowerBasketList[i + 1].flowerNum, currentFlowerBasketList[i].flowerNum);
-                    swapped = true;
-                }
-            }
 
-        }
+            }
         }
         flowerBasketPanel.CurrentPage = 1;
         flowerBasketPanel.InitCell();
