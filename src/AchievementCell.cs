@@ -108,8 +108,8 @@ public class AchievementCell : MonoBehaviour
     }
 
     /// <summary>
-    /// A locked row hides the unlocked visuals and the tip but still turns on the claim button
-    /// through unCompelteReward.
+    /// A locked row hides the unlocked visuals and the tip. unCompelteReward still turns on the
+    /// claim button, which stays out of sight and out of reach under the hidden unlocked visuals.
     /// </summary>
     void ShowLock()
     {
