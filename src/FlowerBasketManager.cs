@@ -83,74 +83,40 @@ public class FlowerBasketManager : Singleton<FlowerBasketManager>
     //按星级排序
     public void SortForLevel()
     {
-        // Adjacent passes, until one swaps nothing, so the higher flowerLevel comes first, and on
-        // equal level the lower id. Pairs with an empty cell are skipped.
-        for (bool swapped = true; swapped;)
-        {
-            swapped = false;
-            for (int i = 0; i < currentFlowerBasketList.Count-1; i++)
-            {
-                if (currentFlowerBasketList[i]?.flowerData != null && currentFlowerBasketList[i + 1]?.flowerData != null)
-                {
-                    if (currentFlowerBasketList[i].flowerData.flowerLevel < currentFlowerBasketList[i + 1].flowerData.flowerLevel)
-                    {
-                        // flowerData and flowerNum move between the two cells; cellId stays with its cell.
-                        var flower = currentFlowerBasketList[i].flowerData;
-                        currentFlowerBasketList[i].flowerData = currentFlowerBasketList[i + 1].flowerData;
-                        currentFlowerBasketList[i + 1].flowerData = flower;
-                        (currentFlowerBasketList[i].flowerNum, currentFlowerBasketList[i + 1].flowerNum) = (currentFlowerBasketList[i + 1].flowerNum, currentFlowerBasketList[i].flowerNum);
-                        swapped = true;
-                    }
-                    else if (currentFlowerBasketList[i].flowerData.flowerLevel == currentFlowerBasketList[i + 1].flowerData.flowerLevel&&currentFlowerBasketList[i].flowerData.id> currentFlowerBasketList[i + 1].flowerData.id)
-                    {
-                        var flower = currentFlowerBasketList[i].flowerData;
-                        currentFlowerBasketList[i].flowerData = currentFlowerBasketList[i + 1].flowerData;
-                        currentFlowerBasketList[i + 1].flowerData = flower;
-                        (currentFlowerBasketList[i].flowerNum, currentFlowerBasketList[i + 1].flowerNum) = (currentFlowerBasketList[i + 1].flowerNum, currentFlowerBasketList[i].flowerNum);
-                        swapped = true;
-                    }
-                }
-         
-            }
-        }
-        // Jump back to the first page so the reordered cells are shown from the start.
-        flowerBasketPanel.CurrentPage = 1;
-        flowerBasketPanel.InitCell();
-        Helper.Save();
+        // The higher flowerLevel comes first, and on equal level the lower id.
+        SortCells((a, b) => a.flowerLevel < b.flowerLevel || a.flowerLevel == b.flowerLevel && a.id > b.id);
     }
 
     //按时间排序
     public void SortForSpawnTime()
     {
-        // As in SortForLevel, adjacent passes until one swaps nothing, so the earlier spawnTime
-        // comes first, and on equal time the lower id.
+        // The earlier spawnTime comes first, and on equal time the lower id.
+        SortCells((a, b) => a.spawnTime > b.spawnTime || a.spawnTime == b.spawnTime && a.id > b.id);
+    }
+
+    /// <summary>
+    /// Adjacent passes over the current bag, until one swaps nothing, swapping neighbours whose
+    /// flowers are out of order. Pairs with an empty cell are skipped. flowerData and flowerNum
+    /// move between the two cells; cellId stays with its cell.
+    /// </summary>
+    private void SortCells(System.Func<FlowerData, FlowerData, bool> outOfOrder)
+    {
         for (bool swapped = true; swapped;)
         {
             swapped = false;
             for (int i = 0; i < currentFlowerBasketList.Count - 1; i++)
             {
-                if (currentFlowerBasketList[i]?.flowerData != null && currentFlowerBasketList[i + 1]?.flowerData != null)
+                var cell = currentFlowerBasketList[i];
+                var next = currentFlowerBasketList[i + 1];
+                if (cell?.flowerData != null && next?.flowerData != null && outOfOrder(cell.flowerData, next.flowerData))
                 {
-                    if (currentFlowerBasketList[i].flowerData.spawnTime>currentFlowerBasketList[i + 1].flowerData.spawnTime)
-                    {
-                        var flower = currentFlowerBasketList[i].flowerData;
-                        currentFlowerBasketList[i].flowerData = currentFlowerBasketList[i + 1].flowerData;
-                        currentFlowerBasketList[i + 1].flowerData = flower;
-                        (currentFlowerBasketList[i].flowerNum, currentFlowerBasketList[i + 1].flowerNum) = (currentFlowerBasketList[i + 1].flowerNum, currentFlowerBasketList[i].flowerNum);
-                        swapped = true;
-                    }
-                    else if (currentFlowerBasketList[i].flowerData.spawnTime==currentFlowerBasketList[i + 1].flowerData.spawnTime && currentFlowerBasketList[i].flowerData.id > currentFlowerBasketList[i + 1].flowerData.id)
-                    {
-                        var flower = currentFlowerBasketList[i].flowerData;
-                        currentFlowerBasketList[i].flowerData = currentFlowerBasketList[i + 1].flowerData;
-                        currentFlowerBasketList[i + 1].flowerData = flower;
-                        (currentFlowerBasketList[i].flowerNum, currentFlowerBasketList[i + 1].flowerNum) = (currentFlowerBasketList[i + 1].flowerNum, currentFlowerBasketList[i].flowerNum);
-                        swapped = true;
-                    }
+                    (cell.flowerData, next.flowerData) = (next.flowerData, cell.flowerData);
+                    (cell.flowerNum, next.flowerNum) = (next.flowerNum, cell.flowerNum);
+                    swapped = true;
                 }
-
             }
         }
+        // Jump back to the first page so the reordered cells are shown from the start.
         flowerBasketPanel.CurrentPage = 1;
         flowerBasketPanel.InitCell();
         Helper.Save();
