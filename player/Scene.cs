@@ -374,7 +374,7 @@ public static class Scene
         foreach (var type in new[] { PoolType.LeftDialogue, PoolType.RightDialogue })
         {
             var go = Obj(type.ToString(), null);
-            go.AddComponent<Dialogue>();
+            Set(go.AddComponent<Dialogue>(), "content", Obj("content", go.transform).AddComponent<Text>());
             list.Add(new PoolPrefab { poolType = type, obj = go });
         }
         return list.ToArray();

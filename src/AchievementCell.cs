@@ -108,8 +108,7 @@ public class AchievementCell : MonoBehaviour
     }
 
     /// <summary>
-    /// A locked row hides the unlocked visuals and the tip. unCompelteReward still turns on the
-    /// claim button, which stays out of sight and out of reach under the hidden unlocked visuals.
+    /// A locked row hides the unlocked visuals, the tip and the claim button.
     /// </summary>
     void ShowLock()
     {
@@ -129,6 +128,7 @@ public class AchievementCell : MonoBehaviour
         }
 
         unCompelteReward();
+        getRewardBtn.gameObject.SetActive(false);
     }
 
     void HideUnLock()

@@ -133,10 +133,10 @@ public class AchievementManager : Singleton<AchievementManager>
     public void AddGetReward(AchievementData achievementData)
     {
         unGetRewardDataList.Remove(achievementData);
-        // The insert slot is the id offset from the first entry; example: first id 100, id 103
-        // goes to index 3, and anything past Count is appended.
-        int index = achievementData.id - achievementDataList[0].id;
-        if (index > otherAchievementDataList.Count)
+        // The insert slot is before the first entry with a higher id, so the list keeps its id
+        // order; with none higher it is appended.
+        int index = otherAchievementDataList.FindIndex(a => a.id > achievementData.id);
+        if (index < 0)
         {
             otherAchievementDataList.Add(achievementData);
         }
@@ -159,27 +159,33 @@ public class AchievementManager : Singleton<AchievementManager>
     }
 
     /// <summary>
-    /// A single pass that swaps neighbours, highest level first and lower id first on ties; it
-    /// fully orders a list only when one element is out of place, which fits an add.
+    /// Passes that swap neighbours, highest level first and lower id first on ties, repeated
+    /// until one swaps nothing, so the whole list ends up ordered.
     /// </summary>
     private void SortFlower()
     {
         FlowerData temp;
-        for (int i = 0; i < _flowerDataList.Count-1; i++)
+        for (bool swapped = true; swapped;)
         {
-            if (_flowerDataList[i].flowerLevel < _flowerDataList[i + 1].flowerLevel)
+            swapped = false;
+            for (int i = 0; i < _flowerDataList.Count-1; i++)
             {
-                temp = _flowerDataList[i];
-                _flowerDataList[i]= _flowerDataList[i + 1];
-                _flowerDataList[i+1] = temp;
-            }
-            else
-            {
-                if (_flowerDataList[i].flowerLevel == _flowerDataList[i + 1].flowerLevel  && _flowerDataList[i].id > _flowerDataList[i + 1].id)
+                if (_flowerDataList[i].flowerLevel < _flowerDataList[i + 1].flowerLevel)
                 {
                     temp = _flowerDataList[i];
-                    _flowerDataList[i] = _flowerDataList[i + 1];
-                    _flowerDataList[i + 1] = temp;
+                    _flowerDataList[i]= _flowerDataList[i + 1];
+                    _flowerDataList[i+1] = temp;
+                    swapped = true;
+                }
+                else
+                {
+                    if (_flowerDataList[i].flowerLevel == _flowerDataList[i + 1].flowerLevel  && _flowerDataList[i].id > _flowerDataList[i + 1].id)
+                    {
+                        temp = _flowerDataList[i];
+                        _flowerDataList[i] = _flowerDataList[i + 1];
+                        _flowerDataList[i + 1] = temp;
+                        swapped = true;
+                    }
                 }
             }
         }

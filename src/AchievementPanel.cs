@@ -110,7 +110,10 @@ public class AchievementPanel : BasePanel
     {
         foreach (var item in allChanges)
         {
-            item.SetActive(true);
+            if (item != null)
+            {
+                item.SetActive(true);
+            }
         }
     }
 

@@ -128,6 +128,11 @@ public class ArchiveCell : MonoBehaviour
         }
         else
         {
+            if (!gameObject.activeSelf)
+            {
+                gameObject.SetActive(true);
+            }
+
             if (icon.enabled)
             {
                 icon.enabled = false;

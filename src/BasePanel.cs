@@ -14,6 +14,7 @@ public abstract class BasePanel : MonoBehaviour
     public PanelName panelName;
     public PanelType panelType;
     public Transform startTrans;
+    Tweener hideTweener;
 
     public virtual void Init()
     {
@@ -91,7 +92,8 @@ public abstract class BasePanel : MonoBehaviour
     void OnPopUp()
     {
         // startTrans must be assigned for PopUp panels. It restarts from zero scale so every open
-        // grows from nothing.
+        // grows from nothing, and a shrink still running from a close ends without hiding it.
+        hideTweener?.Kill();
         startTrans.localScale = Vector3.zero;
         // SetUpdate(false) ties the tween to scaled time, so a timeScale of 0 freezes it.
         startTrans.DOScale(1f, 0.2f).SetEase(Ease.OutQuad).SetUpdate(false).OnComplete(() =>
@@ -100,7 +102,7 @@ public abstract class BasePanel : MonoBehaviour
     }
     void OnPopHide(System.Action action)
     {
-        startTrans.DOScale(0, 0.2f).SetEase(Ease.OutQuad).SetUpdate(false).OnComplete(() =>
+        hideTweener = startTrans.DOScale(0, 0.2f).SetEase(Ease.OutQuad).SetUpdate(false).OnComplete(() =>
         {
             action?.Invoke();
         });

@@ -49,8 +49,8 @@ public class ChanZi : MonoBehaviour,IBeginDragHandler,IDragHandler,IEndDragHandl
     public void OnEndDrag(PointerEventData eventData)
     {
         // A plot is recognised only by "ground" appearing in its object name, and it must also
-        // carry a Ground component.
-        if (eventData.pointerEnter.gameObject.name.Contains("ground"))
+        // carry a Ground component; a drop over empty space has nothing under the pointer.
+        if (eventData.pointerEnter != null && eventData.pointerEnter.gameObject.name.Contains("ground"))
         {
             Ground currentGround = eventData.pointerEnter.gameObject.GetComponent<Ground>();
             Singleton<GroundManager>.Instance.currentGround = currentGround;

@@ -6,6 +6,7 @@ using UnityEngine.UI;
 /// </summary>
 public class Dialogue : MonoBehaviour
 {
+    [SerializeField]
     private Text content;
 
     public void Init(string content)

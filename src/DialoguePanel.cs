@@ -20,6 +20,7 @@ public class DialoguePanel : BasePanel
     {
         storyList = storyData;
         DialogueNum = 0;
+        _dialogues = new Dialogue[storyList.Count];
         //UI设置
         right = storyList[0].name;
         left = storyList[1].name;
@@ -55,7 +56,7 @@ public class DialoguePanel : BasePanel
     private void SpawnDialogue(GameObject dialogue)
     {
         _dialogues[DialogueNum] = dialogue.GetComponent<Dialogue>();
-        _dialogues[DialogueNum].Init(storyList[0].content);
+        _dialogues[DialogueNum].Init(storyList[DialogueNum].content);
         _dialogues[DialogueNum].transform.SetParent(dialoguesTrans);
     }
 }

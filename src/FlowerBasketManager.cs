@@ -174,9 +174,9 @@ public class FlowerBasketManager : Singleton<FlowerBasketManager>
                 list = flowerShuList;
                 break;
         }
-        // Only non-null cells are read, but each must have non-null flowerData, or the id
-        // comparison throws.
-        var allList =list.Where(a => a.Value != null).ToList().Select(a=>a.Value).ToList<FlowerBasketData>();
+        // Only cells holding a flower are read; cells emptied by a tidy or a drained stack are
+        // skipped.
+        var allList =list.Where(a => a.Value != null && a.Value.flowerData != null).ToList().Select(a=>a.Value).ToList<FlowerBasketData>();
         var current= new List<FlowerBasketData>();
         foreach (var item in allList)
         {
@@ -294,9 +294,9 @@ public class FlowerBasketManager : Singleton<FlowerBasketManager>
     private bool AddSeek(FlowerData flowerData, int num)
     {
         var list = seekList.Where(a => a.Value != null && a.Value.flowerData != null).ToList<KeyValuePair<int, FlowerBasketData>>();
-        // Capacity is counted in occupied cells, not items. A full bag refuses the add even when a
-        // matching stack still has room.
-        if (list.Count >=PlayerData.cellNum  )
+        // Capacity is counted in occupied cells, not items. A full bag refuses the add unless a
+        // matching stack still has room for all of it.
+        if (list.Count >=PlayerData.cellNum && !list.Exists(a => a.Value.flowerData.seekId == flowerData.seekId && a.Value.flowerNum + num <= GameConfig.maxFlowerNum))
         {
             UIManager.Instance.ShowTip(LocalizationManager.GetInstance.GetValue("LowSpace"));//空间不足
             return false;
@@ -355,7 +355,7 @@ public class FlowerBasketManager : Singleton<FlowerBasketManager>
     private bool AddFlower(FlowerData flowerData, int num)
     {
         var list = flowerList.Where(a => a.Value != null && a.Value.flowerData != null).ToList<KeyValuePair<int, FlowerBasketData>>();
-        if (list.Count >= PlayerData.cellNum)
+        if (list.Count >= PlayerData.cellNum && !list.Exists(a => a.Value.flowerData.id == flowerData.id && a.Value.flowerNum + num <= GameConfig.maxFlowerNum))
         {
             UIManager.Instance.ShowTip(LocalizationManager.GetInstance.GetValue("LowSpace"));//空间不足
             return false;
@@ -408,7 +408,7 @@ public class FlowerBasketManager : Singleton<FlowerBasketManager>
     private bool AddFlowerShu(FlowerData flowerData, int num)
     {
         var list = flowerShuList.Where(a => a.Value != null && a.Value.flowerData != null).ToList<KeyValuePair<int, FlowerBasketData>>();
-        if (list.Count >= PlayerData.cellNum)
+        if (list.Count >= PlayerData.cellNum && !list.Exists(a => a.Value.flowerData.flowerShuId == flowerData.flowerShuId && a.Value.flowerNum + num <= GameConfig.maxFlowerNum))
         {
             UIManager.Instance.ShowTip(LocalizationManager.GetInstance.GetValue("LowSpace"));//空间不足
             return false;
@@ -477,10 +477,10 @@ public class FlowerBasketManager : Singleton<FlowerBasketManager>
                 tempList = seekList;
                 break;
         }
-        // True as soon as any cell object exists, even one whose flowerData is null.
+        // True as soon as any cell holds a flower; empty cell objects left by a tidy do not count.
         for (int i = 0; i < tempList.Count; i++)
         {
-            if (tempList[i] != null)
+            if (tempList[i] != null && tempList[i].flowerData != null)
             {
                 return true;
             }
@@ -491,12 +491,12 @@ public class FlowerBasketManager : Singleton<FlowerBasketManager>
     public int CheckSeekNum()
     {
         int num = 0;
-        // Counts non-null cell objects, not seeds; stack sizes are ignored.
+        // Counts the seeds of every cell holding one, stack sizes included.
         for (int i = 0; i < seekList.Count; i++)
         {
-            if (seekList[i] != null)
+            if (seekList[i] != null && seekList[i].flowerData != null)
             {
-                num++;
+                num += seekList[i].flowerNum;
             }
         }
         return num;
@@ -506,7 +506,7 @@ public class FlowerBasketManager : Singleton<FlowerBasketManager>
     {
         // Sums flowerNum over every stack with this id. For example, stacks of 3 and 5 satisfy num
         // = 8 but not num = 9.
-        var allList = flowerList.Where(a => a.Value != null).ToList().Select(a => a.Value).ToList<FlowerBasketData>();
+        var allList = flowerList.Where(a => a.Value != null && a.Value.flowerData != null).ToList().Select(a => a.Value).ToList<FlowerBasketData>();
         var current = new List<FlowerBasketData>();
         foreach (var item in allList)
         {
@@ -542,7 +542,7 @@ public class FlowerBasketManager : Singleton<FlowerBasketManager>
     {
         // Colour matching uses a substring test on flowerColor. The first matching flower whose id
         // totals reach num is returned, or null if none does.
-        var allList = flowerList.Where(a => a.Value != null).ToList().Select(a => a.Value).ToList<FlowerBasketData>().Where(a=>a.flowerData.flowerColor.Contains(color)).ToList();
+        var allList = flowerList.Where(a => a.Value != null && a.Value.flowerData != null).ToList().Select(a => a.Value).ToList<FlowerBasketData>().Where(a=>a.flowerData.flowerColor.Contains(color)).ToList();
         if (allList.Count>0)
         {
             foreach (var item in allList)
@@ -617,8 +617,7 @@ public class FlowerBasketManager : Singleton<FlowerBasketManager>
 
         print(seekList.Count);
         // Packed stacks are written from cell 0 with cellId rewritten to match. Every later cell
-        // gets a new FlowerBasketData with no data, which Check and CheckSeekNum still count as
-        // non-null.
+        // gets a new FlowerBasketData with no data, which Check and CheckSeekNum count as empty.
         for (int i = 0; i < seekList.Count; i++)
         {
             if (i < allListOfLis.Count)

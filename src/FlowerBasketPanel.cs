@@ -168,7 +168,7 @@ public class FlowerBasketPanel : BasePanel {
 			return;
 		}
 		Hide();
-		PlayerData.ChangeCoin (GameConfig.changeGroundCoin,false);
+		PlayerData.ChangeSpCoin (GameConfig.changeGroundCoin,false);
 		Singleton<GroundManager>.Instance.currentGround.ChangeGround();
 		// Saves only after coins are spent and the ground has changed, so both persist together.
 		Helper.Save ();

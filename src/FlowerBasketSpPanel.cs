@@ -134,18 +134,21 @@ public class FlowerBasketSpPanel : BasePanel {
 	//切换种子
 	public void OnSeek()
 	{
-		// This tab switch resets the page but neither refreshes the page buttons nor the page
-		// text.
+		// A tab switch goes back to page one with its buttons and text.
 		Singleton<FlowerBasketManager>.Instance.ChangeFlowerBasketList (BasketType.种子);
 		CurrentPage = 1;
+		NextAndLastShow ();
 		InitCell ();
+		pageText.text = string.Format ("{0}/{1}", CurrentPage, maxPage);
 	}
 	//切换花蕾
 	public void OnFlower()
 	{
 		Singleton<FlowerBasketManager>.Instance.ChangeFlowerBasketList (BasketType.花朵);
 		CurrentPage = 1;
+		NextAndLastShow ();
 		InitCell ();
+		pageText.text = string.Format ("{0}/{1}", CurrentPage, maxPage);
 	}
 	//选中背包
 	public void OnBasket()
@@ -207,7 +210,9 @@ public class FlowerBasketSpPanel : BasePanel {
 	{
 		Singleton<FlowerBasketManager>.Instance.ChangeFlowerBasketList (BasketType.花束);
 		CurrentPage = 1;
+		NextAndLastShow ();
 		InitCell ();
+		pageText.text = string.Format ("{0}/{1}", CurrentPage, maxPage);
 	}
 
 	public void Hide()

@@ -73,11 +73,11 @@ public class FlowerDes : MonoBehaviour {
 				if (temp == 1000) {
 					Singleton<AchievementManager>.Instance.AddAchievement (30030);
 				}
-				// Per-flower checks run only from the second planting on.
 				AllNeedCheck (Singleton<FlowerBasketManager>.Instance.mFlowerBasketData.flowerData.id);
 				PlayerPrefs.SetInt ("GroundNum", temp);
 			} else {
 				Singleton<AchievementManager>.Instance.AddAchievement (30026);
+				AllNeedCheck (Singleton<FlowerBasketManager>.Instance.mFlowerBasketData.flowerData.id);
 				PlayerPrefs.SetInt ("GroundNum", 1);
 			}
 		} else {

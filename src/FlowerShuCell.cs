@@ -38,6 +38,7 @@ public class FlowerShuCell : MonoBehaviour, IPointerClickHandler
     {
         _flowerShuMakePanel = flowerShuMakePanel;
         _flowerBasketData = flowerBasketData;
+        this.cellId = cellId;
         ChangeContent();
     }
 

@@ -4,7 +4,7 @@ using UnityEngine;
 /// <summary>
 /// Bouquet definition; its type is always the bouquet state.
 /// </summary>
-[SerializeField]
+[Serializable]
 public class FlowerShuData
 {
     public int id;

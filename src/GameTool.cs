@@ -342,9 +342,8 @@ public List<SeekData> SeekDatas {get=>seekDatas ;
             var sps=Resources.LoadAll<Sprite>(path);
             for (int i = 0; i < sps.Length; i++)
             {
-                // Returns the first sprite whose name contains either the name or the id text, so
-                // id 1 also matches names with 10 or 21 in them.
-                if(sps[i].name.Contains(spName)||sps[i].name.Contains(id.ToString()))
+                // Returns the first sprite named either the name or the id text.
+                if(sps[i].name == spName || sps[i].name == id.ToString())
                 return sps[i];
             }
             return null;

@@ -127,7 +127,7 @@ public class Ground : MonoBehaviour {
 		flowerImage [1].sprite = GameTool.Instance.GetFlowerSpawn (groundData.flowerData).GetSp2();
 		flowerImage [1].SetNativeSize ();
 		// num is 1-based and comes from CheckAni, which must run first.
-		if (num < AllFlower.Length) {
+		if (num <= AllFlower.Length) {
 			// Flower 1017 hides its final-stage image and shows the gan object instead.
 			if (groundData.flowerData.id == 1017 && !gan.activeSelf) {
 				flowerImage [num - 1].enabled = false;

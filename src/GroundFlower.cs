@@ -46,7 +46,12 @@ public class GroundFlower : MonoBehaviour
         harvestNum.text = string.Format("{0}{1}{2}", LocalizationManager.GetInstance.GetValue("ZhiJieShouHuo"), num, LocalizationManager.GetInstance.GetValue("株"));
 
         ChangeHarvest();
-        // The returned handle is kept so OnDisable can stop this loop when the panel hides.
+        // The returned handle is kept so OnDisable can stop this loop when the panel hides, and
+        // a Show on the open panel stops the loop it started before.
+        if (timeCoroutine != null)
+        {
+            StopCoroutine(timeCoroutine);
+        }
         timeCoroutine = StartCoroutine(UpdateTime());
         StarSilder();
     }
@@ -109,24 +114,17 @@ public class GroundFlower : MonoBehaviour
     /// </summary>
     public void WaterAdsForHarvest()
     {
-        // Basket space is checked here before the video, and GetLotHarvest adds to the basket
-        // again through GetHarvest, so AddBasket runs twice on this path.
-        if (Singleton1<FlowerBasketManager>.Instance.AddBasket(BasketType.花朵, Singleton1<GroundManager>.Instance.currentGround.GetGroundData().flowerData, num))
-        {
-            //观看广告
-            AdmobInterface.instance.ShowRewardVideo(GetLotHarvest);
-        }
-        else
-        {
-            Singleton1<UIManager>.Instance.ShowTip(LocalizationManager.GetInstance.GetValue("LowBasketSpace"));
-        }
+        // Nothing is added before the video: GetLotHarvest harvests the whole crop, with the
+        // quarter more, through GetHarvest once the video is watched, and that checks the space.
+        //观看广告
+        AdmobInterface.instance.ShowRewardVideo(GetLotHarvest);
     }
 
     public void GetLotHarvest()
     {
         gameObject.SetActive(false);
-        // Integer truncation: num 10 becomes 2, and any num below 4 becomes 0.
-        num = (int)(num * 0.25f);
+        // Integer truncation of the quarter: num 10 becomes 12, and any num below 4 stays as is.
+        num += (int)(num * 0.25f);
         GetHarvest();
     }
 
@@ -149,7 +147,11 @@ public class GroundFlower : MonoBehaviour
         // give 0.6; spawnTime 0 divides by zero.
         slider.value = 1 - (float)Singleton1<GroundManager>.Instance.currentGround.GetGroundData().plantTime / Singleton1<GroundManager>.Instance.currentGround.GetGroundData().flowerData.spawnTime;
         // The tween runs for plantTime seconds at time scale 1; ChangerSliderChange then applies
-        // the current speed-up.
+        // the current speed-up. A bar still running from an earlier Show is stopped first.
+        if (tweener != null)
+        {
+            tweener.Kill(false);
+        }
         tweener = slider.DOValue(1, Singleton1<GroundManager>.Instance.currentGround.GetGroundData().plantTime).SetEase(Ease.Linear);
         ChangerSliderChange();
     }

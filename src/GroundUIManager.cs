@@ -53,6 +53,7 @@ public class GroundUIManager : BasePanel
                 groundFlower.ChangeUpSpeed(true);
                 upseedIcon.SetActive(false);
                 offlineTimer += PlayerData.upSpeedTimer;
+                GameConfig.SpawnScale = 1;
                 PlayerData.upSpeed = false;
                 PlayerData.upSpeedTimer = 0;
                 PlayerData.Save();
@@ -140,7 +141,7 @@ public class GroundUIManager : BasePanel
         PlayerData.upSpeed = true;
         PlayerData.SaveUpspeed();
         upseedIcon.SetActive(true);
-        GameConfig.SpawnScale *= 2;
+        GameConfig.SpawnScale = 2;
         PlayerData.upSpeedTimer = GameConfig.UpSpeedTime;
         StartCoroutine("UpdateUpSpeed");
         mask.fillAmount = 1;

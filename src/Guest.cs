@@ -49,6 +49,7 @@ public class Guest : MonoBehaviour
         // Every field is reset here because pooled instances are reused and would otherwise carry
         // state from their previous visit.
         isSell = false;
+        flower = null;
         // The spawn position is remembered as the exit point that MoveEnd later sends the customer
         // back to.
         end = transform.position;
@@ -66,7 +67,7 @@ public class Guest : MonoBehaviour
         stop.enabled = false;
         move.enabled = true;
         // With no flowers on sale, both flower bubbles are hidden and the walk-in ends straight in
-        // MoveEnd, since flower stays null.
+        // MoveEnd, since flower stays null, even when flowers are stocked during the walk-in.
         if (Singleton<ShopManager>.Instance.FlowerNum <= 0)
         {
             normal_GuestSp.gameObject.SetActive(false);
@@ -266,11 +267,11 @@ public class Guest : MonoBehaviour
                     move.enabled = false;
                     if (transform.localPosition.x > 0)
                     {
-                        transform.localRotation = Quaternion.Euler(0, 180, 0);
+                        transform.localRotation = Quaternion.Euler(0, 0, 0);
                     }
                     else if (transform.localPosition.x < 0)
                     {
-                        transform.localRotation = Quaternion.Euler(0, 0, 0);
+                        transform.localRotation = Quaternion.Euler(0, 180, 0);
                     }
                 }
             }

@@ -29,7 +29,7 @@ public partial class LocalizationManager
         // The resource name is the language code, so a file named after each code must exist under
         // Resources.
         TextAsset textAsset = Resources.Load<TextAsset>(language);
-        // Splitting on '\n' alone leaves any '\r' at the end of each value in CRLF files.
+        // Split on '\n'; the '\r' of a CRLF file is trimmed from each value below.
         string[] lines = textAsset.text.Split('\n');
         foreach (string line in lines)
         {
@@ -37,10 +37,14 @@ public partial class LocalizationManager
             {
                 continue;
             }
-            // Only the first two parts are used; a line with no '=' throws, a second '=' cuts the
-            // value short, and a repeated key throws in Add.
-            string[] keys = line.Split('=');
-            dic.Add(keys[0], keys[1]);
+            // The key ends at the first '=', and the value keeps any later '='; a line with no '='
+            // is skipped, and a repeated key throws in Add.
+            string[] keys = line.Split(new[] { '=' }, 2);
+            if (keys.Length < 2)
+            {
+                continue;
+            }
+            dic.Add(keys[0], keys[1].TrimEnd('\r'));
         }
     }
 

@@ -58,8 +58,8 @@ public class MarkCell : MonoBehaviour
             return;
         }
         // priceText must hold a plain integer, or int.Parse throws; the button is disabled while
-        // coins are below the price.
-        if (Helper.IsSmaller(PlayerData.coin, PlayerData.coinUnit, int.Parse(priceText.text)))
+        // coins are below the price, except when selling, which costs nothing.
+        if (Singleton<MarketManager>.Instance.marketType != MarketType.SellSeek && Helper.IsSmaller(PlayerData.coin, PlayerData.coinUnit, int.Parse(priceText.text)))
         {
             if (enterBtn.interactable)
             {
@@ -268,6 +268,11 @@ public class MarkCell : MonoBehaviour
             else
             {
                 btnText.text = LocalizationManager.GetInstance.GetValue("unLock");
+            }
+
+            if (!gameObject.activeSelf)
+            {
+                gameObject.SetActive(true);
             }
         }
         else

@@ -233,12 +233,12 @@ public class MarketManager : Singleton1<MarketManager>
     }
 
     /// <summary>
-    /// Unlike the seed filters, this reset ignores the player level, so filtered furniture can
-    /// include higher levels.
+    /// Resets to the furniture of the player's level and below, as at initialisation, before the
+    /// filter runs.
     /// </summary>
     void FurnitureSort(Action action)
     {
-        m_FurnitureDataList = new List<FurnitureData>(market.furnitureList);
+        m_FurnitureDataList = new List<FurnitureData>(market.furnitureList).Where(a => a.level <= PlayerData.level).ToList();
         action();
         m_FurnitureDataList.Sort((a, b) => a.id.CompareTo(b.id));
     }

@@ -89,8 +89,8 @@ public class MarketPanel : BasePanel
     public void OnBuy()
     {
 
-        // OnBuy does not reset CurrentPage. Callers such as OnSeek set it first, and the sell flow
-        // keeps whatever page was open.
+        // Coming back from the sell list starts the seeds on page one.
+        CurrentPage = 1;
         sellHide.SetActive(true);
         buyHide.SetActive(false);
         sellShow.SetActive(false);

@@ -82,7 +82,7 @@ public static class PlayerData
         // which Load reads as first play.
         PlayerPrefs.SetInt(firstKey, isFirst ? 0 : 1);
         PlayerPrefs.SetInt(cellKey, cellNum);
-        PlayerPrefs.SetInt(shopLevelKey, GameConfig.startShopLevel);
+        PlayerPrefs.SetInt(shopLevelKey, shopLevel);
         PlayerPrefs.SetInt(LevelKey, level);
         PlayerPrefs.SetInt(startTrvelTimeKey, startTrvelTime);
         PlayerPrefs.SetFloat(musiceKey, music);

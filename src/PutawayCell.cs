@@ -90,7 +90,7 @@ public class PutawayCell : MonoBehaviour, IPointerClickHandler
 
     public void OnPointerClick(PointerEventData eventData)
     {
-        if (flowerBasketData == null)
+        if (flowerBasketData == null || flowerBasketData.flowerData == null)
             return;
         if (Singleton<ShopManager>.Instance.shopUIManager.currenttFlowerpot.flowerState == FlowerState.花朵)
         {

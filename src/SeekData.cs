@@ -3,7 +3,7 @@ using UnityEngine;
 /// <summary>
 /// Seed shop entry tied to a flower through flowerId.
 /// </summary>
-[SerializeField]
+[System.Serializable]
 public class SeekData
 {
     public int id;

@@ -186,7 +186,7 @@ public class ShopManager : Singleton<ShopManager>
         // Stopping before starting keeps a single spawn loop running.
         StopCoroutine("SpawnGuest");
         StartCoroutine("SpawnGuest");
-        if (PlayerData.level > 3)
+        if (PlayerData.level >= 3)
         {
             if (!PeopleList.Contains(PoolType.Guest_Mian))
             {

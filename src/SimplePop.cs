@@ -25,8 +25,9 @@ public class SimplePop : MonoBehaviour
     /// </summary>
     public void PopUp()
     {
-        // Does nothing if the object is already active.
-        if (!gameObject.activeSelf)
+        // Does nothing if the object is already active and popping; an object just enabled with
+        // isEnable pops from here.
+        if (!gameObject.activeSelf || !isPop)
         {
             // isPop is set before SetActive, so the OnEnable that SetActive triggers does not
             // start a second tween.

@@ -24,7 +24,8 @@ public class TravelChoiceCell : MonoBehaviour
         Reset();
         _travelPanel = travelPanel;
         _travelItemData = travelItemData;
-        // Each Init adds another click listener to the button.
+        // The click listener is taken off before it is added, so the button keeps only one.
+        GetComponent<Button>().onClick.RemoveListener(OnBtn);
         GetComponent<Button>().onClick.AddListener(OnBtn);
         ChangeContent();
     }

@@ -257,6 +257,7 @@ public class TravelPanel : BasePanel
     /// </summary>
     public void OnGoBtn()
     {
+        travelData = new TravelData() { addPerType = AddPerType.无 };
         for (int y = 0; y < GameTool.Instance.TravelDataList.Count; y++)
         {
             if (TravelChoiceCells[0]._travelItemData.id == GameTool.Instance.TravelDataList[y].foodId
@@ -264,8 +265,8 @@ public class TravelPanel : BasePanel
                 && TravelChoiceCells[3]._travelItemData.id == GameTool.Instance.TravelDataList[y].luckId
                 && TravelChoiceCells[4]._travelItemData.id == GameTool.Instance.TravelDataList[y].flowerBoxId)
             {
-                // If several recipes match, the last one wins; with none, the previous travelData,
-                // initially AddPerType.无, is kept.
+                // If several recipes match, the last one wins; with none, the trip has no bonus
+                // (AddPerType.无).
                 travelData = GameTool.Instance.TravelDataList[y];
             }
         }

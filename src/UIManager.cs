@@ -95,8 +95,8 @@ public class UIManager : Singleton<UIManager>
 
         if (PlayerData.isFirst)
         {
-            // On a first run the merchant is scheduled for the next hour of the current day.
-            PlayerData.nextShoperSpawnTime = DateTime.Now.Hour + 1;
+            // On a first run the merchant is scheduled for the next hour, 0 after 23.
+            PlayerData.nextShoperSpawnTime = (DateTime.Now.Hour + 1) % 24;
         }
 
         AddListening();
@@ -199,7 +199,8 @@ public class UIManager : Singleton<UIManager>
         {
             if (nowTime.Hour - PlayerData.nextShoperSpawnTime >= 1 && nowTime.Hour - PlayerData.nextShoperSpawnTime < 2)
             {
-                if (shoper.enabled) return;
+                // The same day as a visit, the merchant does not come again.
+                if (shoper.enabled || PlayerData.shoperSpawn) return;
                 ShowShoper();
             }
             else
@@ -230,8 +231,7 @@ public class UIManager : Singleton<UIManager>
     private void HideShoper()
     {
         PlayerData.nextShoperSpawnTime = UnityEngine.Random.Range(8, 21);
-        shoper.DOFade(0f, 2);
-        shoper.enabled = false;
+        shoper.DOFade(0f, 2).OnComplete(delegate { shoper.enabled = false; });
     }
 
     /// <summary>
@@ -295,7 +295,8 @@ public class UIManager : Singleton<UIManager>
     private void HideLoading()
     {
         Loading.SetActive(false);
-        if (PlayerData.isFirst)
+        bool first = PlayerData.isFirst;
+        if (first)
         {
             PlayerData.isFirst = false;
             PlayerData.Save();
@@ -306,7 +307,7 @@ public class UIManager : Singleton<UIManager>
 
         GetPanel<TutorialManager>().Check(PanelName.Main);
 
-        if (PlayerData.isFirst)
+        if (first)
         {
             ChangeMusic();
         }
@@ -642,8 +643,8 @@ public class UIManager : Singleton<UIManager>
     }
 
     /// <summary>
-    /// Reads the "time_count" record; once a day or more has passed the count resets to 0,
-    /// otherwise the offer is shown only while fewer than 3 bonuses were taken.
+    /// Reads the "time_count" record; once a day or more has passed the count resets to 0 and the
+    /// offer is shown, otherwise it is shown only while fewer than 3 bonuses were taken.
     /// </summary>
     public void ShowAddCoinPanel()
     {
@@ -662,6 +663,7 @@ public class UIManager : Singleton<UIManager>
             if (span.Days >= 1)
             {
                 addCoinNum = 0;
+                addCoinPanel.PopUp();
                 PlayerPrefs.SetString("AddCoinTime", Helper.GetUtcTimeString() + string.Format("_{0}", addCoinNum));
             }
             else

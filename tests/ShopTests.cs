@@ -38,8 +38,10 @@ public class ShopTests
             Assert.Equal(0, ShopManager.Instance.FlowerNum);
             game.Run("tap Flowerpot1", "tap PutawayCell0");
             Assert.Equal(1, ShopManager.Instance.FlowerNum);
-            // A full bag refuses the flowers, and they stay in their pot.
+            // A full bag whose stack of the pot's flower is full too refuses them, and they stay in
+            // their pot.
             while (FlowerBasketManager.Instance.AddBasket(BasketType.花朵, GameTool.Instance.GetFlower(1002), GameConfig.maxFlowerNum)) { }
+            FlowerBasketManager.Instance.AddBasket(BasketType.花朵, GameTool.Instance.GetFlower(1001), GameConfig.maxFlowerNum - 2);
             game.Run("call LittleTipPanel Hide", "wait 0.5", "tap Flowerpot1", "call PutdownPanel OnDown", "wait 0.5");
             Assert.Equal(LocalizationManager.GetInstance.GetValue("LowSpace"), game.Text("LittleTipPanel/content"));
             Assert.Equal("10", game.Text("Flowerpot1/numText"));
