@@ -229,7 +229,7 @@ public class Flowerpot : MonoBehaviour
             shop.currenttFlowerpot = this;
             // A bouquet pot is stocked from the bouquet bag, a flower pot from the flower bag.
             var bag = flowerState == FlowerState.花束 ? Singleton<FlowerBasketManager>.Instance.flowerShuList : Singleton<FlowerBasketManager>.Instance.flowerList;
-            if (bag.Where(a => a.Value != null).ToList().Count > 0)
+            if (bag.Where(a => a.Value != null && a.Value.flowerData != null).ToList().Count > 0)
                 Singleton<UIManager>.Instance.ShowPanel(PanelName.PutawayPanel);
             else{
                 Singleton<UIManager>.Instance.ShowTip(LocalizationManager.GetInstance.GetValue("ShopLowFlower"));

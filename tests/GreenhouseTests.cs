@@ -24,6 +24,13 @@ public class GreenhouseTests
             Assert.False(game.Find("ground0/lockImage").activeSelf);
             Assert.NotNull(game.Find("ground0").transform.Find("SaoDi(Clone)"));
             Assert.Contains("coin: 200", game.Run("drag ChanZi ground1", "show BuyGround"));
+            // Dropped over empty space, the handle goes back as it was.
+            var chanzi = game.Get<ChanZi>("ChanZi");
+            var drop = new UnityEngine.EventSystems.PointerEventData(null);
+            chanzi.OnBeginDrag(drop);
+            chanzi.OnEndDrag(drop);
+            Assert.Equal(Vector3.one, chanzi.transform.localScale);
+            Assert.True(chanzi.GetComponent<Image>().raycastTarget);
         }
     }
 
@@ -72,6 +79,23 @@ public class GreenhouseTests
     }
 
     [Fact]
+    public void AFlowerWhoseLookIsTheLastStageObjectRipensIntoIt()
+    {
+        using (var game = Game.WithOpenPlot())
+        {
+            GameTool.Instance.GetFlowerSpawn(GameTool.Instance.GetFlower(1017)).aniName = "Tree";
+            var seed = GameTool.Instance.GetFlower(1017);
+            seed.seekId = 2017;
+            FlowerBasketManager.Instance.AddBasket(BasketType.种子, seed, 1);
+            game.Run("tap ground0", "tap Cell0", "call FlowerDes Plant");
+            Assert.True(game.Find("ground0/gan").activeSelf);
+            Assert.False(game.Get<Image>("ground0/Tree").enabled);
+            game.Run("wait 61");
+            Assert.True(game.Find("ground0/Tree").activeSelf);
+        }
+    }
+
+    [Fact]
     public void The50thPlantingAndAFlowersFirstRepeatPlantingGrantTheirAchievements()
     {
         using (var game = Game.WithOpenPlot())
@@ -110,7 +134,11 @@ public class GreenhouseTests
             Assert.True(GroundManager.Instance.groundDataArray[0].isHave);
             Assert.Equal(LocalizationManager.GetInstance.GetValue("LowBasketSpace"), game.Text("LittleTipPanel/content"));
             PlayerData.cellNum = cells;
-            game.Run("call LittleTipPanel Hide", "call GroundFlower WaterAdsForHarvest", "wait 1.5");
+            game.Run("call LittleTipPanel Hide", "call GroundFlower WaterAdsForHarvest");
+            // Nothing is harvested before the video is watched.
+            Assert.Null(FlowerBasketManager.Instance.flowerList[0]);
+            Assert.True(GroundManager.Instance.groundDataArray[0].isHave);
+            game.Run("wait 1.5");
             Assert.False(GroundManager.Instance.groundDataArray[0].isHave);
             Assert.Equal(5, FlowerBasketManager.Instance.flowerList[0].flowerNum);
         }
@@ -133,6 +161,11 @@ public class GreenhouseTests
             Assert.False(PlayerData.upSpeed);
             Assert.Equal(1, GameConfig.SpawnScale);
             Assert.True(game.Get<Button>("GroundFlower/upSpeed").interactable);
+            // A speed-up bought while one runs starts the time again at double speed.
+            PlayerData.ChangeSpCoin(1);
+            game.Run("call GroundFlower AddSupeed", "call UpSeedPanel OnYes", "call GroundFlower AddSupeed", "call UpSeedPanel OnYes");
+            Assert.Equal(2, GameConfig.SpawnScale);
+            Assert.Equal(GameConfig.UpSpeedTime, PlayerData.upSpeedTimer);
         }
     }
 
@@ -148,6 +181,31 @@ public class GreenhouseTests
             game.Run("call LittleSpMoney WhateAdsForUpSpeed", "wait 1.5");
             Assert.Equal(3, (int)PlayerData.spCoin);
             Assert.False(UIManager.Instance.ConstainPanel(PanelName.LittleSpMoneyPanel));
+        }
+    }
+
+    [Fact]
+    public void ASecondTapOnAGrowingPlotLeavesOneGrowthBar()
+    {
+        using (var game = Game.WithOpenPlot())
+        {
+            BuySeed(game, 0);
+            game.Run("tap ground0", "tap Cell0", "call FlowerDes Plant", "tap ground0", "tap ground0", "wait 1", "call GroundFlower Hide");
+            var bar = game.Get<Slider>("GroundFlower/slider").value;
+            game.Run("wait 5");
+            Assert.Equal(bar, game.Get<Slider>("GroundFlower/slider").value);
+        }
+    }
+
+    [Fact]
+    public void ThePlantingBagsTabsStartOnPageOne()
+    {
+        using (var game = Game.WithOpenPlot())
+        {
+            game.Run("tap ground0", "call FlowerBasketSpPanel OnNext", "call FlowerBasketSpPanel OnFlower");
+            Assert.Equal("1/9", game.Text("FlowerBasketSpPanel/pageText"));
+            Assert.False(game.Find("FlowerBasketSpPanel/lastBtn").activeSelf);
+            Assert.True(game.Find("FlowerBasketSpPanel/nextBtn").activeSelf);
         }
     }
 
@@ -193,6 +251,11 @@ public class GreenhouseTests
             game.Run("tap ground0", "call FlowerBasketSpPanel ShowGaiZao", "call FlowerBasketSpPanel OnYes");
             Assert.True(UIManager.Instance.ConstainPanel(PanelName.LittleMoneyPanel));
             Assert.Equal(GroundType.土地, GroundManager.Instance.groundDataArray[0].groundType);
+            // The bag's plot change is paid in special coins.
+            game.Run("call LittleMoney Hide", "call FlowerBasketPanel OnYes", "wait 0.5");
+            Assert.Equal(GroundType.水田, GroundManager.Instance.groundDataArray[0].groundType);
+            Assert.Contains("coinText: 20", game.Run("show UIManager"));
+            Assert.Equal(1, (int)PlayerData.spCoin);
         }
     }
 }

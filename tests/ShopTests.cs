@@ -36,7 +36,11 @@ public class ShopTests
             Assert.Equal(12, FlowerBasketManager.Instance.flowerList[0].flowerNum);
             Assert.False(game.Find("Flowerpot0/numText").activeSelf);
             Assert.Equal(0, ShopManager.Instance.FlowerNum);
-            game.Run("tap Flowerpot1", "tap PutawayCell0");
+            // An empty cell of the tidied bag stocks nothing.
+            game.Run("call FlowerBasketPanel OnFlower", "call FlowerBasketPanel Reset", "tap Flowerpot1", "tap PutawayCell1");
+            Assert.Equal(0, ShopManager.Instance.FlowerNum);
+            Assert.False(game.Find("Flowerpot1/numText").activeSelf);
+            game.Run("tap PutawayCell0");
             Assert.Equal(1, ShopManager.Instance.FlowerNum);
             // A full bag whose stack of the pot's flower is full too refuses them, and they stay in
             // their pot.
@@ -54,8 +58,11 @@ public class ShopTests
     {
         using (var game = Game.Started())
         {
-            game.Run("call UIManager ShowShop", "tap Flowerpot0");
+            // The empty cells of a tidied bag hold no flower.
+            game.Run("call FlowerBasketPanel OnFlower", "call FlowerBasketPanel Reset", "call UIManager ShowShop", "tap Flowerpot0");
             Assert.Equal(LocalizationManager.GetInstance.GetValue("ShopLowFlower"), game.Text("LittleTipPanel/content"));
+            game.Run("call Flowerpot0 ShowFlower");
+            Assert.False(UIManager.Instance.ConstainPanel(PanelName.PutawayPanel));
             game.Run("call LittleTipPanel Hide", "wait 0.5");
             FlowerBasketManager.Instance.AddBasket(BasketType.花束, new FlowerData { flowerShuId = 3001 }, 2);
             game.Run("tap FlowerpotShu0", "tap PutawayCell0", "wait 0.5");
@@ -116,6 +123,32 @@ public class ShopTests
             Assert.Equal(0, ShopManager.Instance.FlowerNum);
             game.Run("wait 8");
             Assert.False(guest.gameObject.activeInHierarchy);
+        }
+    }
+
+    static void TapBubble(Game game)
+    {
+        var guest = OnlyGuest();
+        game.Run("tap " + guest.name + "/" + guest.GetComponentsInChildren<GuestSp>().Single().name);
+    }
+
+    [Fact]
+    public void ACustomerBackFromThePoolToAnEmptyShopWantsNothingStockedDuringItsWalkIn()
+    {
+        using (var game = WithFlowers(1001, 2))
+        {
+            game.Run("call UIManager ShowShop", "tap Flowerpot0", "tap PutawayCell0", "wait 0.5", "wait 12");
+            TapBubble(game);
+            game.Run("wait 29");
+            var guest = OnlyGuest();
+            TapBubble(game);
+            Assert.Equal(0, ShopManager.Instance.FlowerNum);
+            game.Run("wait 16");
+            Assert.Same(guest, OnlyGuest());
+            FlowerBasketManager.Instance.AddBasket(BasketType.花朵, GameTool.Instance.GetFlower(1001), 1);
+            game.Run("tap Flowerpot0", "tap PutawayCell0", "wait 10");
+            Assert.False(guest.gameObject.activeInHierarchy);
+            Assert.Equal(1, ShopManager.Instance.FlowerNum);
         }
     }
 
@@ -204,6 +237,11 @@ public class ShopTests
             game.Run("call FlowerShuMakePanel OnNext");
             Assert.False(game.Find("FlowerShuMakePanel/nextBtn").activeSelf);
             Assert.Equal("4", game.Text("FlowerShuCell8/flowerNum"));
+            // Cells past the bag's size are hidden.
+            PlayerData.cellNum = 4;
+            game.Run("call FlowerShuMakePanel Hide", "call FlowerShuMakePanel Show");
+            Assert.True(game.Find("FlowerShuCell4").activeSelf);
+            Assert.False(game.Find("FlowerShuCell5").activeSelf);
         }
     }
 }
