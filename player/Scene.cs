@@ -99,7 +99,7 @@ public static class Scene
         Set(regist, "musicList", Clips(SoundType.Spring, SoundType.Summer, SoundType.Autumn, SoundType.winter));
         var pool = tools.Shared<PoolManager>(managers.transform);
         pool.pool = Obj("Pool", pool.transform, false).transform;
-        pool.poolPrefabs = Prefabs(blank);
+        pool.poolPrefabs = Prefabs(blank, tools);
         tools.Shared<GroundManager>(managers.transform);
         tools.Shared<FlowerBasketManager>(managers.transform);
         tools.Shared<MarketManager>(managers.transform);
@@ -327,7 +327,7 @@ public static class Scene
     }
 
     /// <summary>The pool's prefabs: templates outside the live scene.</summary>
-    static PoolPrefab[] Prefabs(Sprite blank)
+    static PoolPrefab[] Prefabs(Sprite blank, SceneTools tools)
     {
         var list = new List<PoolPrefab>();
         foreach (var type in new[] { PoolType.Guest_Dog, PoolType.Guest_Beer, PoolType.Guest_Mian, PoolType.Guest_Tu })
@@ -374,7 +374,7 @@ public static class Scene
         foreach (var type in new[] { PoolType.LeftDialogue, PoolType.RightDialogue })
         {
             var go = Obj(type.ToString(), null);
-            Set(go.AddComponent<Dialogue>(), "content", Obj("content", go.transform).AddComponent<Text>());
+            tools.Wire(go.AddComponent<Dialogue>());
             list.Add(new PoolPrefab { poolType = type, obj = go });
         }
         return list.ToArray();

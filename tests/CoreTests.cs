@@ -41,6 +41,17 @@ public class CoreTests
     }
 
     [Fact]
+    public void ADialogueLineShowsTheTextItIsGiven()
+    {
+        using (var game = Game.Started())
+        {
+            var line = PoolManager.Instance.GetObj(PoolType.LeftDialogue).GetComponent<Dialogue>();
+            line.Init("你好");
+            Assert.Equal("你好", line.GetComponentInChildren<UnityEngine.UI.Text>().text);
+        }
+    }
+
+    [Fact]
     public void AnEventHoldsListenersOfOneTypeOnly()
     {
         EventCenter.RemoveAllListener();

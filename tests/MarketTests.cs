@@ -152,6 +152,11 @@ public class MarketTests
             game.Run("call MarketPanel OnChoiceBtn", "call ScreenPanel OnReset");
             Assert.Equal(5, MarketManager.Instance.m_TravelItemDataList.Count);
             Assert.Equal(7, MarketManager.Instance.m_SeekDataList.Count);
+            // A row hidden by a filter that leaves nothing shows again for the expansion.
+            game.Run("call MarketPanel OnSeek", "call MarketPanel OnChoiceBtn", "call ScreenPanel SorForColor 黑", "call ScreenPanel OnEnterBtn");
+            Assert.False(game.Find("MarkCell0").activeSelf);
+            Assert.Contains("扩建二层", game.Run("call MarketPanel OnHome", "show MarkCell0"));
+            Assert.True(game.Find("MarkCell0").activeSelf);
         }
     }
 
@@ -180,7 +185,12 @@ public class MarketTests
         using (var game = Game.Started())
         {
             AddSeeds(2004, 3);
-            game.Run("call UIManager ShowMarkPanel", "call MarketPanel OnSell", "call MarkCell0 OnBtn");
+            game.Run("call UIManager ShowMarkPanel", "call MarketPanel OnSell");
+            // Selling needs no coins.
+            PlayerData.ChangeCoin(500, false);
+            Assert.True(game.Get<Button>("MarkCell0/enterBtn").interactable);
+            PlayerData.ChangeCoin(500);
+            game.Run("call MarkCell0 OnBtn");
             Assert.Equal("1", game.Text("SellPanel/showText"));
             game.Run("call SellPanel Add", "call SellPanel Add", "call SellPanel Add");
             Assert.Equal("3", game.Text("SellPanel/showText"));
@@ -206,6 +216,9 @@ public class MarketTests
             foreach (var id in new[] { 2002, 2003, 2004, 2005, 2006 }) AddSeeds(id, 1);
             game.Run("call MarketPanel OnSell");
             Assert.True(game.Find("MarketPanel/nextBtn").activeSelf);
+            // Back to buying from the sell list's second page, the seeds start on page one.
+            Assert.Contains("玫瑰种子", game.Run("call MarketPanel OnNext", "call MarketPanel OnBuy", "show MarkCell0"));
+            game.Run("call MarketPanel OnSell");
             game.Run("call MarkCell0 OnBtn", "call SellPanel Add", "call SellPanel OnEnterBtn", "wait 0.5");
             Assert.Contains("coinText: 520", game.Run("show UIManager"));
             Assert.Equal(new[] { 2002, 2003, 2004, 2005, 2006 }, MarketManager.Instance.m_FlowerBasketDataList.Select(c => c.flowerData.seekId));

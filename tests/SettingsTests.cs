@@ -171,6 +171,12 @@ public class SettingsTests
             game.Run("call UIManager ShowAddCoinPanel", "wait 0.3");
             Assert.False(game.Find("AddCoinPanel").activeSelf);
             Assert.Equal(LocalizationManager.GetInstance.GetValue("LowAd"), game.Text("LittleTipPanel/content"));
+            // A pop-up that pops when enabled grows back from nothing.
+            var pop = game.Get<SimplePop>("AddCoinPanel");
+            pop.isEnable = true;
+            pop.gameObject.SetActive(true);
+            game.Run("wait 0.5");
+            Assert.Equal(Vector3.one, pop.start.localScale);
         }
     }
 

@@ -105,6 +105,14 @@ public class TimeTests
             game.Run("wait 1");
             Assert.False(game.Get<Image>("shoper").enabled);
         }
+        // Within its hour, but the same day as a visit, the merchant does not come again.
+        PlayerPrefs.SetInt("nextShoperSpawnTime", DateTime.Now.Hour - 1);
+        PlayerPrefs.SetInt("shoperSpawn", 1);
+        using (var game = new Game(folder))
+        {
+            game.Run("wait 1");
+            Assert.False(game.Get<Image>("shoper").enabled);
+        }
     }
 
     [Fact]
@@ -199,6 +207,7 @@ public class TimeTests
             Assert.Equal(2, GameConfig.SpawnScale);
             game.Away(600);
             game.Run("wait 2");
+            Assert.Equal(1, GameConfig.SpawnScale);
             Assert.False(PlayerData.upSpeed);
             Assert.Equal(0, PlayerData.upSpeedTimer);
             Assert.False(game.Find("GroundUIManager/upseedIcon").activeSelf);

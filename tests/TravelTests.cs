@@ -57,6 +57,11 @@ public class TravelTests
     {
         using (var game = Game.Started())
         {
+            // The trip before made a recipe; this one's items make none.
+            FillSlots(game);
+            game.Run("call TravelPanel OnChoiceGroundBtn", "call TravelPanel OnMap2", "call TravelPanel OnGoBtn");
+            game.Run("wait " + PlayerData.startTrvelTime, "call TravelEndPanel Hide", "wait 0.5");
+            Assert.False(PlayerData.toTravel);
             game.Run("call TravelPanel Show", "tap TravelChoiceCell0", "call MarkCell1 OnBtn");
             for (int i = 1; i < 5; i++) game.Run("tap TravelChoiceCell" + i, "call MarkCell0 OnBtn");
             game.Run("call TravelPanel OnChoiceGroundBtn", "call TravelPanel OnMap2", "call TravelPanel OnGoBtn");
@@ -95,7 +100,7 @@ public class TravelTests
             Assert.Equal(LocalizationManager.GetInstance.GetValue("NewAchievement"), game.Text("GetTip/content"));
             game.Run("call AchievementPanel Show");
             Assert.Contains("老练园丁", game.Text("AchievementCell0/titleText"));
-            Assert.False(game.Get<AchievementCell>("AchievementCell1").getRewardBtn.gameObject.activeInHierarchy);
+            Assert.False(game.Get<AchievementCell>("AchievementCell1").getRewardBtn.gameObject.activeSelf);
             Assert.False(game.Find("NewItem").activeSelf);
             game.Run("tap AchievementCell0/UnlockArry0/getRewardBtn", "wait 0.5");
             Assert.Contains("spCoinText: 7", game.Run("show UIManager"));
@@ -114,7 +119,10 @@ public class TravelTests
         {
             PlayerPrefs.SetInt("Flower_1002", 1);
             AchievementManager.Instance.AddPostCard(4003);
+            // An empty slot of the album's tab objects is passed over.
+            game.Get<AchievementPanel>("AchievementPanel").allChanges[2] = null;
             game.Run("call AchievementPanel Show", "call AchievementPanel ShowArchiveContent");
+            Assert.Equal("1/1", game.Text("AchievementPanel/pageText"));
             Assert.False(game.Get<Button>("ArchiveCell0/OnBtn").enabled);
             Assert.True(game.Get<Button>("ArchiveCell1/OnBtn").enabled);
             Assert.False(game.Find("ArchiveCell8").activeSelf);
@@ -143,6 +151,8 @@ public class TravelTests
             Assert.Equal(LocalizationManager.GetInstance.GetValue("LowItem"), game.Text("LittleTipPanel/content"));
             game.Run("call LittleTipPanel Hide", "wait 0.5");
             FlowerBasketManager.Instance.AddBasket(BasketType.花朵, GameTool.Instance.GetFlower(1001), 3);
+            // The empty cells of a tidied bag are passed over.
+            game.Run("call FlowerBasketPanel OnFlower", "call FlowerBasketPanel Reset");
             game.Run("call DistributionPanel OnAddItem", "call DistributionPanel OnDistributionBtn");
             Assert.Equal(1, FlowerBasketManager.Instance.flowerList[0].flowerNum);
             Assert.Equal(3, PostboxManager.Instance.openLetterDataList.Count);
