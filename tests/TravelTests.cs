@@ -57,11 +57,25 @@ public class TravelTests
     {
         using (var game = Game.Started())
         {
-            // The trip before made a recipe; this one's items make none.
+            game.Run("call TravelPanel Show", "tap TravelChoiceCell0", "call MarkCell1 OnBtn");
+            for (int i = 1; i < 5; i++) game.Run("tap TravelChoiceCell" + i, "call MarkCell0 OnBtn");
+            game.Run("call TravelPanel OnChoiceGroundBtn", "call TravelPanel OnMap2", "call TravelPanel OnGoBtn");
+            Assert.True(PlayerData.toTravel);
+            Assert.InRange(PlayerData.startTrvelTime, 60, 120);
+        }
+    }
+
+    [Fact]
+    public void ATripWhoseItemsMakeNoRecipeHasNoBonusAfterOneThatDid()
+    {
+        using (var game = Game.Started())
+        {
             FillSlots(game);
             game.Run("call TravelPanel OnChoiceGroundBtn", "call TravelPanel OnMap2", "call TravelPanel OnGoBtn");
+            Assert.InRange(PlayerData.startTrvelTime, 120, 300);
             game.Run("wait " + PlayerData.startTrvelTime, "call TravelEndPanel Hide", "wait 0.5");
-            Assert.False(PlayerData.toTravel);
+            // Without the town recipe, the next trip's items make none.
+            GameTool.Instance.TravelDataList.RemoveAll(r => r.foodId == 7005);
             game.Run("call TravelPanel Show", "tap TravelChoiceCell0", "call MarkCell1 OnBtn");
             for (int i = 1; i < 5; i++) game.Run("tap TravelChoiceCell" + i, "call MarkCell0 OnBtn");
             game.Run("call TravelPanel OnChoiceGroundBtn", "call TravelPanel OnMap2", "call TravelPanel OnGoBtn");
