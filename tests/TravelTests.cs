@@ -19,6 +19,14 @@ public class TravelTests
         }
     }
 
+    /// <summary>Buys a bento for the food slot and the first item for the others, then goes to the second town.</summary>
+    static void GoWithABento(Game game)
+    {
+        game.Run("call TravelPanel Show", "tap TravelChoiceCell0", "call MarkCell1 OnBtn");
+        for (int i = 1; i < 5; i++) game.Run("tap TravelChoiceCell" + i, "call MarkCell0 OnBtn");
+        game.Run("call TravelPanel OnChoiceGroundBtn", "call TravelPanel OnMap2", "call TravelPanel OnGoBtn");
+    }
+
     [Fact]
     public void ATripUsesTheItemsAndBringsBackSeedsAndAPostcard()
     {
@@ -57,9 +65,7 @@ public class TravelTests
     {
         using (var game = Game.Started())
         {
-            game.Run("call TravelPanel Show", "tap TravelChoiceCell0", "call MarkCell1 OnBtn");
-            for (int i = 1; i < 5; i++) game.Run("tap TravelChoiceCell" + i, "call MarkCell0 OnBtn");
-            game.Run("call TravelPanel OnChoiceGroundBtn", "call TravelPanel OnMap2", "call TravelPanel OnGoBtn");
+            GoWithABento(game);
             Assert.True(PlayerData.toTravel);
             Assert.InRange(PlayerData.startTrvelTime, 60, 120);
         }
@@ -76,9 +82,7 @@ public class TravelTests
             game.Run("wait " + PlayerData.startTrvelTime, "call TravelEndPanel Hide", "wait 0.5");
             // Without the town recipe, the next trip's items make none.
             GameTool.Instance.TravelDataList.RemoveAll(r => r.foodId == 7005);
-            game.Run("call TravelPanel Show", "tap TravelChoiceCell0", "call MarkCell1 OnBtn");
-            for (int i = 1; i < 5; i++) game.Run("tap TravelChoiceCell" + i, "call MarkCell0 OnBtn");
-            game.Run("call TravelPanel OnChoiceGroundBtn", "call TravelPanel OnMap2", "call TravelPanel OnGoBtn");
+            GoWithABento(game);
             Assert.True(PlayerData.toTravel);
             Assert.InRange(PlayerData.startTrvelTime, 60, 120);
         }
