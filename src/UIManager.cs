@@ -225,13 +225,16 @@ public class UIManager : Singleton<UIManager>
     }
 
     /// <summary>
-    /// Picks the next hour from 8 to 20 inclusive, since the upper bound of the int Range is
-    /// exclusive.
+    /// After the fade out, picks the next hour from 8 to 20 inclusive, since the upper bound of the
+    /// int Range is exclusive; picked earlier, the merchant check would hide him mid-fade.
     /// </summary>
     private void HideShoper()
     {
-        PlayerData.nextShoperSpawnTime = UnityEngine.Random.Range(8, 21);
-        shoper.DOFade(0f, 2).OnComplete(delegate { shoper.enabled = false; });
+        shoper.DOFade(0f, 2).OnComplete(delegate
+        {
+            shoper.enabled = false;
+            PlayerData.nextShoperSpawnTime = UnityEngine.Random.Range(8, 21);
+        });
     }
 
     /// <summary>
