@@ -7,7 +7,7 @@ using UnityEngine;
 /// Grid pathfinder over a width by heigh array of nodes; FinPath returns null until InitMap has
 /// run.
 /// </summary>
-public class AstarMgr : Singleton1<AstarMgr>
+public class AstarMgr : Singleton<AstarMgr>
 {
     public Transform[] wayPos;
 

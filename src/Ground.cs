@@ -21,7 +21,7 @@ public class Ground : MonoBehaviour {
 	public Sprite water;
 	public GameObject gan;
 	private GameObject current;
-	private int num;
+	private int aniIndex;
 
 	//初始化
 	public void Init(GroundData ground,GroundUIManager groundPanel)
@@ -126,19 +126,19 @@ public class Ground : MonoBehaviour {
 		flowerImage [0].SetNativeSize ();
 		flowerImage [1].sprite = GameTool.Instance.GetFlowerSpawn (groundData.flowerData).GetSp2();
 		flowerImage [1].SetNativeSize ();
-		// num is 1-based and comes from CheckAni, which must run first.
-		if (num <= AllFlower.Length) {
+		// aniIndex is 1-based and comes from CheckAni, which must run first.
+		if (aniIndex <= AllFlower.Length) {
 			// Flower 1017 hides its final-stage image and shows the gan object instead.
 			if (groundData.flowerData.id == 1017 && !gan.activeSelf) {
-				flowerImage [num - 1].enabled = false;
+				flowerImage [aniIndex - 1].enabled = false;
 				gan.SetActive (true);
 			}else if (groundData.flowerData.id != 1017) {
 				if (gan.activeSelf)
 					gan.SetActive (false);
-				if (!flowerImage [num - 1].enabled)
-					flowerImage [num - 1].enabled = true;
+				if (!flowerImage [aniIndex - 1].enabled)
+					flowerImage [aniIndex - 1].enabled = true;
 			}
-			flowerImage [num - 1].sprite = GameTool.Instance.GetFlowerSpawn (groundData.flowerData).GetSp3_2 ();
+			flowerImage [aniIndex - 1].sprite = GameTool.Instance.GetFlowerSpawn (groundData.flowerData).GetSp3_2 ();
 		}
 		AllFlower [0].SetActive (true);
 		StopCoroutine ("StartPlant");
@@ -184,7 +184,7 @@ public class Ground : MonoBehaviour {
 	}
 
 	//移除种植物
-	public  void RemovePlante()
+	public  void RemovePlant()
 	{
 		groundData.isHave = false;
 		groundData.isRipe = false;
@@ -222,7 +222,7 @@ public class Ground : MonoBehaviour {
 		}
 		// Changing the type removes any crop, ripe or not.
 		if (groundData.isHave) {
-			RemovePlante ();
+			RemovePlant ();
 		}
 	}
 
@@ -241,7 +241,7 @@ public class Ground : MonoBehaviour {
 		for (int i = 0; i < AllFlower.Length; ++i) {
 			// The first child whose name contains the animation name is chosen.
 			if (AllFlower[i].name.Contains (GameTool.Instance.GetFlowerSpawn (groundData.flowerData).aniName)) {
-				num = i + 1;
+				aniIndex = i + 1;
 				current = AllFlower [i];
 				break;
 			}

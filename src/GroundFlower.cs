@@ -30,18 +30,18 @@ public class GroundFlower : MonoBehaviour
     {
         gameObject.SetActive(true);
 
-        flowerName.text = Singleton1<GroundManager>.Instance.currentGround.GetGroundData().flowerData.name;
-        floweImage.sprite = GameTool.Instance.GetFlower(Singleton1<GroundManager>.Instance.currentGround.GetGroundData().flowerData).GetSp();
+        flowerName.text = Singleton<GroundManager>.Instance.currentGround.GetGroundData().flowerData.name;
+        floweImage.sprite = GameTool.Instance.GetFlower(Singleton<GroundManager>.Instance.currentGround.GetGroundData().flowerData).GetSp();
 
         // A flower planted in its own season yields MaxSpawnFlowerNum, in any other season
         // MinSpawnFlowerNum.
-        if (PlayerData.currentSeason == Singleton1<GroundManager>.Instance.currentGround.GetGroundData().flowerData.season)
+        if (PlayerData.currentSeason == Singleton<GroundManager>.Instance.currentGround.GetGroundData().flowerData.season)
         {
-            num = Singleton1<GroundManager>.Instance.currentGround.GetGroundData().flowerData.MaxSpawnFlowerNum;
+            num = Singleton<GroundManager>.Instance.currentGround.GetGroundData().flowerData.MaxSpawnFlowerNum;
         }
         else
         {
-            num = Singleton1<GroundManager>.Instance.currentGround.GetGroundData().flowerData.MinSpawnFlowerNum;
+            num = Singleton<GroundManager>.Instance.currentGround.GetGroundData().flowerData.MinSpawnFlowerNum;
         }
         harvestNum.text = string.Format("{0}{1}{2}", LocalizationManager.GetInstance.GetValue("ZhiJieShouHuo"), num, LocalizationManager.GetInstance.GetValue("株"));
 
@@ -53,16 +53,16 @@ public class GroundFlower : MonoBehaviour
             StopCoroutine(timeCoroutine);
         }
         timeCoroutine = StartCoroutine(UpdateTime());
-        StarSilder();
+        StartSlider();
     }
 
     public void ChangeHarvest()
     {
-        if (Singleton1<GroundManager>.Instance.currentGround ==null)
+        if (Singleton<GroundManager>.Instance.currentGround ==null)
         {
             return;
         }
-        if (Singleton1<GroundManager>.Instance.currentGround.GetGroundData().isRipe)
+        if (Singleton<GroundManager>.Instance.currentGround.GetGroundData().isRipe)
         {
             harvest.SetActive(true);
             notHarvest.SetActive(false);
@@ -87,24 +87,24 @@ public class GroundFlower : MonoBehaviour
     {
         // Harvest goes ahead only if the basket accepts num flowers; otherwise the plot keeps its
         // flower and a space tip is shown.
-        if (Singleton1<FlowerBasketManager>.Instance.AddBasket(BasketType.花朵, Singleton1<GroundManager>.Instance.currentGround.GetGroundData().flowerData, num))
+        if (Singleton<FlowerBasketManager>.Instance.AddBasket(BasketType.花朵, Singleton<GroundManager>.Instance.currentGround.GetGroundData().flowerData, num))
         {
-            Singleton1<UIManager>.Instance.SpawnGetFx(floweImage.transform.position);
+            Singleton<UIManager>.Instance.SpawnGetFx(floweImage.transform.position);
             gameObject.SetActive(false);
             // The plot is cleared before AddFlower, which still reads flowerData from the same
-            // plot afterwards, so RemovePlante must leave that data readable.
-            Singleton1<GroundManager>.Instance.currentGround.RemovePlante();
-            if (Singleton1<AchievementManager>.Instance.AddFlower(Singleton1<GroundManager>.Instance.currentGround.GetGroundData().flowerData))
+            // plot afterwards, so RemovePlant must leave that data readable.
+            Singleton<GroundManager>.Instance.currentGround.RemovePlant();
+            if (Singleton<AchievementManager>.Instance.AddFlower(Singleton<GroundManager>.Instance.currentGround.GetGroundData().flowerData))
             {
-                Singleton1<UIManager>.Instance.ShowGetTip(LocalizationManager.GetInstance.GetValue("NewIlluhandbookFlower"));
+                Singleton<UIManager>.Instance.ShowGetTip(LocalizationManager.GetInstance.GetValue("NewIlluhandbookFlower"));
                 // This key is set only the first time AchievementManager reports the flower as
                 // new.
-                PlayerPrefs.SetInt(string.Format("Flower_{0}", Singleton1<GroundManager>.Instance.currentGround.GetGroundData().flowerData.id), 1);
+                PlayerPrefs.SetInt(string.Format("Flower_{0}", Singleton<GroundManager>.Instance.currentGround.GetGroundData().flowerData.id), 1);
             }
         }
         else
         {
-            Singleton1<UIManager>.Instance.ShowTip(LocalizationManager.GetInstance.GetValue("LowBasketSpace"));
+            Singleton<UIManager>.Instance.ShowTip(LocalizationManager.GetInstance.GetValue("LowBasketSpace"));
         }
         Helper.Save();
         TDGAMission.OnBegin("");
@@ -133,7 +133,7 @@ public class GroundFlower : MonoBehaviour
     /// </summary>
     public void AddSupeed()
     {
-        Singleton1<UIManager>.Instance.ShowPanel(PanelName.UpSeedPanel);
+        Singleton<UIManager>.Instance.ShowPanel(PanelName.UpSeedPanel);
     }
 
     public void ChangeUpSpeed(bool isSpeed)
@@ -141,22 +141,22 @@ public class GroundFlower : MonoBehaviour
         upSpeed.interactable = isSpeed;
     }
 
-    public void StarSilder()
+    public void StartSlider()
     {
         // Starts the bar at the share already grown, e.g. spawnTime 100 and plantTime 40 remaining
         // give 0.6; spawnTime 0 divides by zero.
-        slider.value = 1 - (float)Singleton1<GroundManager>.Instance.currentGround.GetGroundData().plantTime / Singleton1<GroundManager>.Instance.currentGround.GetGroundData().flowerData.spawnTime;
-        // The tween runs for plantTime seconds at time scale 1; ChangerSliderChange then applies
+        slider.value = 1 - (float)Singleton<GroundManager>.Instance.currentGround.GetGroundData().plantTime / Singleton<GroundManager>.Instance.currentGround.GetGroundData().flowerData.spawnTime;
+        // The tween runs for plantTime seconds at time scale 1; ChangeSliderSpeed then applies
         // the current speed-up. A bar still running from an earlier Show is stopped first.
         if (tweener != null)
         {
             tweener.Kill(false);
         }
-        tweener = slider.DOValue(1, Singleton1<GroundManager>.Instance.currentGround.GetGroundData().plantTime).SetEase(Ease.Linear);
-        ChangerSliderChange();
+        tweener = slider.DOValue(1, Singleton<GroundManager>.Instance.currentGround.GetGroundData().plantTime).SetEase(Ease.Linear);
+        ChangeSliderSpeed();
     }
 
-    public void ChangerSliderChange()
+    public void ChangeSliderSpeed()
     {
         if (tweener != null)
         {
@@ -171,12 +171,12 @@ public class GroundFlower : MonoBehaviour
         while (true)
         {
             // Stops once the plot is ripe; until then the remaining time is redrawn every frame.
-            if (Singleton1<GroundManager>.Instance.currentGround.GetGroundData().isRipe)
+            if (Singleton<GroundManager>.Instance.currentGround.GetGroundData().isRipe)
             {
                 yield break;
             }
             yield return 0;
-            ChangeContent(Singleton1<GroundManager>.Instance.currentGround.GetGroundData().plantTime);
+            ChangeContent(Singleton<GroundManager>.Instance.currentGround.GetGroundData().plantTime);
         }
     }
 
@@ -201,12 +201,12 @@ public class GroundFlower : MonoBehaviour
 
     public void OnRemove()
     {
-        Singleton1<GroundManager>.Instance.groundUIManager.removePlantPanel.SetActive(true);
+        Singleton<GroundManager>.Instance.groundUIManager.removePlantPanel.SetActive(true);
     }
     public void RemoveFlower()
     {
-        Singleton1<GroundManager>.Instance.currentGround.RemovePlante();
-        Singleton1<GroundManager>.Instance.groundUIManager.removePlantPanel.SetActive(false);
+        Singleton<GroundManager>.Instance.currentGround.RemovePlant();
+        Singleton<GroundManager>.Instance.groundUIManager.removePlantPanel.SetActive(false);
         Hide();
     }
 }

@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using UnityEngine;
 
-public class GroundManager : Singleton1<GroundManager>
+public class GroundManager : Singleton<GroundManager>
 {
     [HideInInspector]
     public List<GroundData> groundDataArray;
@@ -29,11 +29,10 @@ public class GroundManager : Singleton1<GroundManager>
             groundDataArray = GameManager.gameData.groundDataList = new List<GroundData>();
             for (int i = 0; i < groundUIManager.grounds.Length; i++)
             {
-                GroundData gData = new GroundData
+                groundDataArray.Add(new GroundData
                 {
                     groundName = "ground"+i
-                };
-                groundDataArray.Add(gData);
+                });
             }
         }
         else
@@ -59,7 +58,7 @@ public class GroundManager : Singleton1<GroundManager>
         }
         else
         {
-            Singleton1<UIManager>.Instance.ShowPanel(PanelName.FlowerBasketSpPanel);
+            Singleton<UIManager>.Instance.ShowPanel(PanelName.FlowerBasketSpPanel);
         }
     }
 

@@ -108,13 +108,13 @@ public class GroundUIManager : BasePanel
         {
             // Plots are matched to data by index, so grounds and groundDataArray must keep the
             // same order.
-            grounds[i].Init(Singleton1<GroundManager>.Instance.groundDataArray[i], this);
+            grounds[i].Init(Singleton<GroundManager>.Instance.groundDataArray[i], this);
         }
     }
 
     public void ShowBuyGround()
     {
-        Singleton1<UIManager>.Instance.ShowPanel(PanelName.BuyGround);
+        Singleton<UIManager>.Instance.ShowPanel(PanelName.BuyGround);
     }
 
     public override void OnEnter()
@@ -146,7 +146,7 @@ public class GroundUIManager : BasePanel
         StartCoroutine("UpdateUpSpeed");
         mask.fillAmount = 1;
         _tweener = mask.DOFillAmount(0, PlayerData.upSpeedTimer).SetEase(Ease.Linear);
-        groundFlower.ChangerSliderChange();
+        groundFlower.ChangeSliderSpeed();
         groundFlower.ChangeUpSpeed(false);
     }
 

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 
-public class MarketManager : Singleton1<MarketManager>
+public class MarketManager : Singleton<MarketManager>
 {
     [HideInInspector]
     public MarketData market;
@@ -77,7 +77,7 @@ public class MarketManager : Singleton1<MarketManager>
     public void ResetSellSeek()
     {
         // Sellable entries are basket slots holding a flower; empty slots are dropped.
-        m_FlowerBasketDataList = Singleton1<FlowerBasketManager>.Instance.seekList.ToList().Where(a => a.Value != null &&a.Value.flowerData !=null).Select(a => a.Value).ToList();
+        m_FlowerBasketDataList = Singleton<FlowerBasketManager>.Instance.seekList.ToList().Where(a => a.Value != null &&a.Value.flowerData !=null).Select(a => a.Value).ToList();
         List<FlowerData> flowerList = m_FlowerBasketDataList.Select(a => a.flowerData).ToList();
         if (m_sellSeekDataList == null)
         {

@@ -31,7 +31,7 @@ public class ScreenBtn : MonoBehaviour
          print(321);
         shadowImage.gameObject.SetActive(true);
         // The panel is told which button is current, and it can call Hide on the previous one.
-        Singleton1<UIManager>.Instance.GetPanel<ScreenPanel>().SetCurrentScreenBtn(this);
+        Singleton<UIManager>.Instance.GetPanel<ScreenPanel>().SetCurrentScreenBtn(this);
 
         }
      

@@ -26,7 +26,7 @@ public class ShowArchiPanel : MonoBehaviour
     /// </summary>
     private void ChangeContent()
     {
-        switch (Singleton1<AchievementManager>.Instance.currentArchieveType)
+        switch (Singleton<AchievementManager>.Instance.currentArchieveType)
         {
             case ArchieveType.花:
                 if(flower.activeSelf==false){

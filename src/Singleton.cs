@@ -13,10 +13,3 @@ public class Singleton<T> : MonoBehaviour where T : Singleton<T>
         Instance = (T)this;
     }
 }
-
-/// <summary>
-/// The same singleton under its other name, so Singleton1&lt;T&gt;.Instance is Singleton&lt;T&gt;.Instance.
-/// </summary>
-public class Singleton1<T> : Singleton<T> where T : Singleton<T>
-{
-}
