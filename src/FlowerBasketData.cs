@@ -4,7 +4,7 @@ using UnityEngine;
 /// <summary>
 /// Level and capacity record for a basket cell.
 /// </summary>
-public class FlowerBaskerCellData
+public class FlowerBasketCellData
 {
     public int level;
     public int cellNum;

@@ -72,13 +72,13 @@ public class FlowerBasketManager : Singleton<FlowerBasketManager>
     {
         mFlowerBasketData = basketData;
         // Selection goes to the shared mFlowerBasketData, and only the main panel refreshes.
-        flowerBasketPanel.ShowFloweDes();
+        flowerBasketPanel.ShowFlowerDes();
     }
     public void SetCurrentSpFlowerBasketData(FlowerBasketData basketData)
     {
         mFlowerBasketData = basketData;
         // Same shared selection, refreshing the special panel instead.
-        flowerBasketSpPanel.ShowFloweDes();
+        flowerBasketSpPanel.ShowFlowerDes();
     }
     //按星级排序
     public void SortForLevel()
@@ -176,7 +176,7 @@ public class FlowerBasketManager : Singleton<FlowerBasketManager>
         }
         // Only cells holding a flower are read; cells emptied by a tidy or a drained stack are
         // skipped.
-        var allList =list.Where(a => a.Value != null && a.Value.flowerData != null).ToList().Select(a=>a.Value).ToList<FlowerBasketData>();
+        var allList =list.Where(a => a.Value != null && a.Value.flowerData != null).Select(a => a.Value).ToList();
         var current= new List<FlowerBasketData>();
         foreach (var item in allList)
         {
@@ -199,23 +199,23 @@ public class FlowerBasketManager : Singleton<FlowerBasketManager>
             else
             {
                 // When several stacks share the id, they are drained in dictionary order. For
-                // example, removing 6 from stacks of 3 and 5 empties the first (ret = 3) and
+                // example, removing 6 from stacks of 3 and 5 empties the first (taken = 3) and
                 // leaves 2 in the second. If the total is below num, every stack is marked for
                 // removal.
-                List<int> rem = new List<int>();
-                int ret = 0;
+                List<int> emptiedCellIds = new List<int>();
+                int taken = 0;
                 for (int i = 0; i < current.Count; i++)
                 {
-                    // A stack smaller than what is still owed (num - ret) is used up completely,
+                    // A stack smaller than what is still owed (num - taken) is used up completely,
                     // and its cell is cleared after the loop.
-                    if (current[i].flowerNum < num - ret)
+                    if (current[i].flowerNum < num - taken)
                     {
-                        ret += current[i].flowerNum;
-                        rem.Add(current[i].cellId);
+                        taken += current[i].flowerNum;
+                        emptiedCellIds.Add(current[i].cellId);
                     }
                     else
                     {
-                            list[current[i].cellId].flowerNum -= num - ret;
+                            list[current[i].cellId].flowerNum -= num - taken;
                             if (list[current[i].cellId].flowerNum <= 0)
                             {
                                 // This path clears the stack by nulling flowerData and keeps the
@@ -227,7 +227,7 @@ public class FlowerBasketManager : Singleton<FlowerBasketManager>
                     }
                    
                 }
-                foreach (var cellId in rem)
+                foreach (var cellId in emptiedCellIds)
                 {
                     list[cellId] = null;
                 }
@@ -293,7 +293,7 @@ public class FlowerBasketManager : Singleton<FlowerBasketManager>
     //添加种子
     private bool AddSeek(FlowerData flowerData, int num)
     {
-        var list = seekList.Where(a => a.Value != null && a.Value.flowerData != null).ToList<KeyValuePair<int, FlowerBasketData>>();
+        var list = seekList.Where(a => a.Value != null && a.Value.flowerData != null).ToList();
         // Capacity is counted in occupied cells, not items. A full bag refuses the add unless a
         // matching stack still has room for all of it.
         if (list.Count >=PlayerData.cellNum && !list.Exists(a => a.Value.flowerData.seekId == flowerData.seekId && a.Value.flowerNum + num <= GameConfig.maxFlowerNum))
@@ -354,7 +354,7 @@ public class FlowerBasketManager : Singleton<FlowerBasketManager>
     //添加花朵
     private bool AddFlower(FlowerData flowerData, int num)
     {
-        var list = flowerList.Where(a => a.Value != null && a.Value.flowerData != null).ToList<KeyValuePair<int, FlowerBasketData>>();
+        var list = flowerList.Where(a => a.Value != null && a.Value.flowerData != null).ToList();
         if (list.Count >= PlayerData.cellNum && !list.Exists(a => a.Value.flowerData.id == flowerData.id && a.Value.flowerNum + num <= GameConfig.maxFlowerNum))
         {
             UIManager.Instance.ShowTip(LocalizationManager.GetInstance.GetValue("LowSpace"));//空间不足
@@ -407,7 +407,7 @@ public class FlowerBasketManager : Singleton<FlowerBasketManager>
     //添加花束瓶子
     private bool AddFlowerShu(FlowerData flowerData, int num)
     {
-        var list = flowerShuList.Where(a => a.Value != null && a.Value.flowerData != null).ToList<KeyValuePair<int, FlowerBasketData>>();
+        var list = flowerShuList.Where(a => a.Value != null && a.Value.flowerData != null).ToList();
         if (list.Count >= PlayerData.cellNum && !list.Exists(a => a.Value.flowerData.flowerShuId == flowerData.flowerShuId && a.Value.flowerNum + num <= GameConfig.maxFlowerNum))
         {
             UIManager.Instance.ShowTip(LocalizationManager.GetInstance.GetValue("LowSpace"));//空间不足
@@ -506,7 +506,7 @@ public class FlowerBasketManager : Singleton<FlowerBasketManager>
     {
         // Sums flowerNum over every stack with this id. For example, stacks of 3 and 5 satisfy num
         // = 8 but not num = 9.
-        var allList = flowerList.Where(a => a.Value != null && a.Value.flowerData != null).ToList().Select(a => a.Value).ToList<FlowerBasketData>();
+        var allList = flowerList.Where(a => a.Value != null && a.Value.flowerData != null).Select(a => a.Value).ToList();
         var current = new List<FlowerBasketData>();
         foreach (var item in allList)
         {
@@ -542,7 +542,7 @@ public class FlowerBasketManager : Singleton<FlowerBasketManager>
     {
         // Colour matching uses a substring test on flowerColor. The first matching flower whose id
         // totals reach num is returned, or null if none does.
-        var allList = flowerList.Where(a => a.Value != null && a.Value.flowerData != null).ToList().Select(a => a.Value).ToList<FlowerBasketData>().Where(a=>a.flowerData.flowerColor.Contains(color)).ToList();
+        var allList = flowerList.Where(a => a.Value != null && a.Value.flowerData != null).Select(a => a.Value).Where(a=>a.flowerData.flowerColor.Contains(color)).ToList();
         if (allList.Count>0)
         {
             foreach (var item in allList)
@@ -591,26 +591,26 @@ public class FlowerBasketManager : Singleton<FlowerBasketManager>
 
         // After merging, only cells holding data are kept, and cells with null flowerData drop out
         // here.
-        List<FlowerBasketData> allListOfLis = seekList.Where(a => a.Value != null && a.Value.flowerData != null).ToList().Select(a => a.Value).ToList<FlowerBasketData>();
+        List<FlowerBasketData> filledCells = seekList.Where(a => a.Value != null && a.Value.flowerData != null).Select(a => a.Value).ToList();
         //按照稀有度排序
         FlowerBasketData fbd;
-        for (int i = 0; i < allListOfLis.Count - 1; i++)
+        for (int i = 0; i < filledCells.Count - 1; i++)
         {
-            for (int j = i + 1; j < allListOfLis.Count; j++)
+            for (int j = i + 1; j < filledCells.Count; j++)
             {
                 // Sorted by the level of GameTool.GetFlower for each seed, highest first. Equal
                 // levels are ordered by lower seekId first.
-                if (GameTool.Instance.GetFlower(allListOfLis[i].flowerData).flowerLevel < GameTool.Instance.GetFlower(allListOfLis[j].flowerData).flowerLevel)
+                if (GameTool.Instance.GetFlower(filledCells[i].flowerData).flowerLevel < GameTool.Instance.GetFlower(filledCells[j].flowerData).flowerLevel)
                 {
-                    fbd = allListOfLis[i];
-                    allListOfLis[i] = allListOfLis[j];
-                    allListOfLis[j] = fbd;
+                    fbd = filledCells[i];
+                    filledCells[i] = filledCells[j];
+                    filledCells[j] = fbd;
                 }
-                else if (GameTool.Instance.GetFlower(allListOfLis[i].flowerData).flowerLevel == GameTool.Instance.GetFlower(allListOfLis[j].flowerData).flowerLevel && allListOfLis[i].flowerData.seekId >allListOfLis[j].flowerData.seekId)
+                else if (GameTool.Instance.GetFlower(filledCells[i].flowerData).flowerLevel == GameTool.Instance.GetFlower(filledCells[j].flowerData).flowerLevel && filledCells[i].flowerData.seekId >filledCells[j].flowerData.seekId)
                 {
-                    fbd = allListOfLis[i];
-                    allListOfLis[i] = allListOfLis[j];
-                    allListOfLis[j] = fbd;
+                    fbd = filledCells[i];
+                    filledCells[i] = filledCells[j];
+                    filledCells[j] = fbd;
                 }
             }
         }
@@ -620,10 +620,10 @@ public class FlowerBasketManager : Singleton<FlowerBasketManager>
         // gets a new FlowerBasketData with no data, which Check and CheckSeekNum count as empty.
         for (int i = 0; i < seekList.Count; i++)
         {
-            if (i < allListOfLis.Count)
+            if (i < filledCells.Count)
             {
-                allListOfLis[i].cellId = i;
-                seekList[i] = allListOfLis[i];
+                filledCells[i].cellId = i;
+                seekList[i] = filledCells[i];
             }
             else
             {
@@ -657,34 +657,34 @@ public class FlowerBasketManager : Singleton<FlowerBasketManager>
                 }
             }
         }
-        List<FlowerBasketData> allListOfLis = flowerList.Where(a => a.Value != null && a.Value.flowerData != null).ToList().Select(a => a.Value).ToList<FlowerBasketData>();
+        List<FlowerBasketData> filledCells = flowerList.Where(a => a.Value != null && a.Value.flowerData != null).Select(a => a.Value).ToList();
         //按照稀有度排序
         FlowerBasketData fbd;
-        for (int i = 0; i < allListOfLis.Count - 1; i++)
+        for (int i = 0; i < filledCells.Count - 1; i++)
         {
-            for (int j = i + 1; j < allListOfLis.Count; j++)
+            for (int j = i + 1; j < filledCells.Count; j++)
             {
                 // Sorted by the stored flowerLevel, highest first, then by lower id first.
-                if (allListOfLis[i].flowerData.flowerLevel < allListOfLis[j].flowerData.flowerLevel)
+                if (filledCells[i].flowerData.flowerLevel < filledCells[j].flowerData.flowerLevel)
                 {
-                    fbd = allListOfLis[i];
-                    allListOfLis[i] = allListOfLis[j];
-                    allListOfLis[j] = fbd;
+                    fbd = filledCells[i];
+                    filledCells[i] = filledCells[j];
+                    filledCells[j] = fbd;
                 }
-                else if (allListOfLis[i].flowerData.flowerLevel == allListOfLis[j].flowerData.flowerLevel && allListOfLis[i].flowerData.id > allListOfLis[j].flowerData.id)
+                else if (filledCells[i].flowerData.flowerLevel == filledCells[j].flowerData.flowerLevel && filledCells[i].flowerData.id > filledCells[j].flowerData.id)
                 {
-                    fbd = allListOfLis[i];
-                    allListOfLis[i] = allListOfLis[j];
-                    allListOfLis[j] = fbd;
+                    fbd = filledCells[i];
+                    filledCells[i] = filledCells[j];
+                    filledCells[j] = fbd;
                 }
             }
         }
         for (int i = 0; i < flowerList.Count; i++)
         {
-            if (i < allListOfLis.Count)
+            if (i < filledCells.Count)
             {
-                allListOfLis[i].cellId = i;
-                flowerList[i] = allListOfLis[i];
+                filledCells[i].cellId = i;
+                flowerList[i] = filledCells[i];
             }
             else
             {
@@ -721,29 +721,29 @@ public class FlowerBasketManager : Singleton<FlowerBasketManager>
             }
         }
 
-        List<FlowerBasketData> allListOfLis = flowerShuList.Where(a => a.Value != null && a.Value.flowerData != null).ToList().Select(a => a.Value).ToList<FlowerBasketData>();
+        List<FlowerBasketData> filledCells = flowerShuList.Where(a => a.Value != null && a.Value.flowerData != null).Select(a => a.Value).ToList();
         //按照稀有度排序
         FlowerBasketData fbd;
-        for (int i = 0; i < allListOfLis.Count - 1; i++)
+        for (int i = 0; i < filledCells.Count - 1; i++)
         {
-            for (int j = i + 1; j < allListOfLis.Count; j++)
+            for (int j = i + 1; j < filledCells.Count; j++)
             {
                 // Bouquets are ordered only by flowerShuId, highest first, with no level key.
-                if (allListOfLis[i].flowerData.flowerShuId < allListOfLis[j].flowerData.flowerShuId)
+                if (filledCells[i].flowerData.flowerShuId < filledCells[j].flowerData.flowerShuId)
                 {
-                    fbd = allListOfLis[i];
-                    allListOfLis[i] = allListOfLis[j];
-                    allListOfLis[j] = fbd;
+                    fbd = filledCells[i];
+                    filledCells[i] = filledCells[j];
+                    filledCells[j] = fbd;
                 }
             }
         }
         // Same packing as ResetSeek, with empty trailing cells filled by new objects.
         for (int i = 0; i < flowerShuList.Count; i++)
         {
-            if (i < allListOfLis.Count)
+            if (i < filledCells.Count)
             {
-                allListOfLis[i].cellId = i;
-                flowerShuList[i] = allListOfLis[i];
+                filledCells[i].cellId = i;
+                flowerShuList[i] = filledCells[i];
             }
             else
             {
