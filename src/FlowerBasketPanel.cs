@@ -43,21 +43,20 @@ public class FlowerBasketPanel : BasePanel {
 	//初始化
 	public void InitCell()
 	{
-		int a = 0;
 		for (int i = 0; i < cellArray.Length; ++i) {
 			// Global slot index for this cell, e.g. 9 cells on page 2 gives indices 9 to 17.
-			a = i + (CurrentPage - 1) * cellArray.Length;
+			int slot = i + (CurrentPage - 1) * cellArray.Length;
 			// Slots past the end of the current list get null data, so the last page shows empty
 			// cells.
-			if (a <= Singleton<FlowerBasketManager>.Instance.currentFlowerBasketList.Count - 1) {
-				cellArray [i].Init (Singleton<FlowerBasketManager>.Instance.GetFlowerData (a),this,a);
+			if (slot <= Singleton<FlowerBasketManager>.Instance.currentFlowerBasketList.Count - 1) {
+				cellArray [i].Init (Singleton<FlowerBasketManager>.Instance.GetFlowerData (slot),this,slot);
 			} else {
-				cellArray [i].Init (null,this,a);
+				cellArray [i].Init (null,this,slot);
 			}
 		}
 	}
 	//显示去详情
-	public void ShowFloweDes()
+	public void ShowFlowerDes()
 	{
 		flowerDes.Show ();
 	}

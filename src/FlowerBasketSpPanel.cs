@@ -98,19 +98,18 @@ public class FlowerBasketSpPanel : BasePanel {
 	//初始化cell
 	public void InitCell()
 	{
-		int a = 0;
 		for (int i = 0; i < cellArray.Length; ++i) {
 			// Global slot index for this cell, e.g. 12 cells on page 2 gives indices 12 to 23.
-			a = i + (CurrentPage - 1) * cellArray.Length;
-			if (a <= Singleton<FlowerBasketManager>.Instance.currentFlowerBasketList.Count - 1) {
-				cellArray [i].Init (Singleton<FlowerBasketManager>.Instance.GetFlowerData (a),this,a);
+			int slot = i + (CurrentPage - 1) * cellArray.Length;
+			if (slot <= Singleton<FlowerBasketManager>.Instance.currentFlowerBasketList.Count - 1) {
+				cellArray [i].Init (Singleton<FlowerBasketManager>.Instance.GetFlowerData (slot),this,slot);
 			} else {
-				cellArray [i].Init (null,this,a);
+				cellArray [i].Init (null,this,slot);
 			}
 		}
 	}
 	//显示去详情
-	public void ShowFloweDes()
+	public void ShowFlowerDes()
 	{
 		flowerDes.Show ();
 	}

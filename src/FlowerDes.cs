@@ -58,23 +58,23 @@ public class FlowerDes : MonoBehaviour {
 			// With no saved count this is the first planting: grant 30026 and start the count at
 			// 1.
 			if (PlayerPrefs.HasKey ("GroundNum")) {
-				int temp = PlayerPrefs.GetInt ("GroundNum");
-				temp++;
+				int plantedCount = PlayerPrefs.GetInt ("GroundNum");
+				plantedCount++;
 				//开启该其他的种植成就
-				if (temp == 50) {
+				if (plantedCount == 50) {
 					Singleton<AchievementManager>.Instance.AddAchievement (30027);
 				}
-				if (temp == 100) {
+				if (plantedCount == 100) {
 					Singleton<AchievementManager>.Instance.AddAchievement (30028);
 				}
-				if (temp == 500) {
+				if (plantedCount == 500) {
 					Singleton<AchievementManager>.Instance.AddAchievement (30029);
 				}
-				if (temp == 1000) {
+				if (plantedCount == 1000) {
 					Singleton<AchievementManager>.Instance.AddAchievement (30030);
 				}
 				AllNeedCheck (Singleton<FlowerBasketManager>.Instance.mFlowerBasketData.flowerData.id);
-				PlayerPrefs.SetInt ("GroundNum", temp);
+				PlayerPrefs.SetInt ("GroundNum", plantedCount);
 			} else {
 				Singleton<AchievementManager>.Instance.AddAchievement (30026);
 				AllNeedCheck (Singleton<FlowerBasketManager>.Instance.mFlowerBasketData.flowerData.id);
@@ -93,21 +93,21 @@ public class FlowerDes : MonoBehaviour {
 			name = Singleton<FlowerBasketManager>.Instance.mFlowerBasketData.flowerData.name;
 		}
 		// A missing key reads as 0; the count is kept under the flower's name.
-		int temp = PlayerPrefs.GetInt (name);
-		int currrentNum;
+		int plantedCount = PlayerPrefs.GetInt (name);
+		int nextMilestone;
 		// Next milestone from the old count: first planting, then 50, then 100.
-		if (temp < 1) {
-			currrentNum = 1;
-		} else if (temp < 50) {
-			currrentNum = 50;
+		if (plantedCount < 1) {
+			nextMilestone = 1;
+		} else if (plantedCount < 50) {
+			nextMilestone = 50;
 		} else {
-			currrentNum = 100;
+			nextMilestone = 100;
 		}
-		temp++;
-		if (temp == currrentNum) {
+		plantedCount++;
+		if (plantedCount == nextMilestone) {
 			Singleton<AchievementManager>.Instance.AddAchievement (id);
 		}
-		PlayerPrefs.SetInt (name, temp);
+		PlayerPrefs.SetInt (name, plantedCount);
 	}
 
 	private void AllNeedCheck(int id)

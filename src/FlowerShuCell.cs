@@ -89,7 +89,7 @@ public class FlowerShuCell : MonoBehaviour, IPointerClickHandler
     /// <summary>
     /// 加一朵
     /// </summary>
-    public void Rerew()
+    public void AddOne()
     {
         useNum++;
         flowerNum.text = useNum.ToString();

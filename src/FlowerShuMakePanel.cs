@@ -102,10 +102,10 @@ public class FlowerShuMakePanel : BasePanel
         ChangeFlowerBasket();
         for (int i = 0; i < FlowerShuCellArray.Length; i++)
         {
-            int a = i + (currentPage - 1) * 9;
-            if (a <= Singleton<FlowerBasketManager>.Instance.flowerList.Count - 1)
+            int slot = i + (currentPage - 1) * 9;
+            if (slot <= Singleton<FlowerBasketManager>.Instance.flowerList.Count - 1)
             {
-                FlowerShuCellArray[i].Init(this, Singleton<FlowerBasketManager>.Instance.flowerList[a], a);
+                FlowerShuCellArray[i].Init(this, Singleton<FlowerBasketManager>.Instance.flowerList[slot], slot);
             }
             else
             {
@@ -120,7 +120,7 @@ public class FlowerShuMakePanel : BasePanel
     public void ChangeFlowerBasket()
     {
         m_flowerShuDic = Singleton<FlowerBasketManager>.Instance.flowerShuList
-            .Where(a => { if (a.Value == null) return false; return true; })
+            .Where(a => a.Value != null)
             .ToDictionary(c => c.Key, c => c.Value);
     }
 
@@ -314,7 +314,7 @@ public class FlowerShuMakePanel : BasePanel
     /// </summary>
     public void Reset()
     {
-        RestFlowerShu();
+        ResetFlowerShu();
         for(int i = 0; i < MergeCellArray.Length; i++)
         {
             MergeCellArray[i].ChangeContent(null, i,this);
@@ -325,17 +325,17 @@ public class FlowerShuMakePanel : BasePanel
         if(id == 0)
         {
             flowerData1 = null;
-            FlowerShuCellList[0].Rerew();
+            FlowerShuCellList[0].AddOne();
             FlowerShuCellList.Remove(0);
         }else if (id == 1)
         {
             flowerData2 = null;
-            FlowerShuCellList[1].Rerew();
+            FlowerShuCellList[1].AddOne();
             FlowerShuCellList.Remove(1);
         }else
         {
             flowerData3 = null;
-            FlowerShuCellList[2].Rerew();
+            FlowerShuCellList[2].AddOne();
             FlowerShuCellList.Remove(2);
         }
         ShowMark();
@@ -346,7 +346,7 @@ public class FlowerShuMakePanel : BasePanel
         Singleton<UIManager>.Instance.HidePanel(panelName);
     }
 
-    void RestFlowerShu()
+    void ResetFlowerShu()
     {
         flowerData1 = null;
         flowerData2 = null;

@@ -17,11 +17,11 @@ public class MergeCell : MonoBehaviour,IPointerClickHandler
     /// <summary>
     /// 编号
     /// </summary>
-    int num;
+    int slotIndex;
 
-    public void ChangeContent(FlowerData flowerData,int num,FlowerShuMakePanel flowerShuMakePanel)
+    public void ChangeContent(FlowerData flowerData,int slotIndex,FlowerShuMakePanel flowerShuMakePanel)
     {
-        this.num = num;
+        this.slotIndex = slotIndex;
         _flowerShuMakePanel = flowerShuMakePanel;
         if (flowerData != null)
         {
@@ -42,10 +42,10 @@ public class MergeCell : MonoBehaviour,IPointerClickHandler
 
     public void OnPointerClick(PointerEventData eventData)
     {
-        print(num);
+        print(slotIndex);
         if (flowerImage.enabled)
         {
-            _flowerShuMakePanel.RemoveMergeFlower(num);
+            _flowerShuMakePanel.RemoveMergeFlower(slotIndex);
             flowerImage.enabled = false;
         }
     }

@@ -11,7 +11,7 @@ public class testSp : MonoBehaviour {
         }
     }
     /// <summary>
-    /// Scales the sprite so its drawn width is always 2 units, keeping aspect; c times width always
+    /// Scales the sprite so its drawn width is always 2 units, keeping aspect; scale times width always
     /// prints 2.
     /// </summary>
     private void ChangeSp()
@@ -19,8 +19,8 @@ public class testSp : MonoBehaviour {
         sr.sprite = sp;
         var width = sp.bounds.size.x;
         var height = sp.bounds.size.y;
-        var c = 2 / width;
-        print(c*width);
-        sr.size = new Vector2(width * c, height * c);
+        var scale = 2 / width;
+        print(scale*width);
+        sr.size = new Vector2(width * scale, height * scale);
     }
 }
