@@ -29,14 +29,14 @@ public class ADPanel : BasePanel
     public void ChangeContent()
     {
         HideAll();
-        if (Singleton<UIManager>.Instance.ConstainPanel(PanelName.GroundUIManager))
+        if (Singleton<UIManager>.Instance.ContainsPanel(PanelName.GroundUIManager))
         {
             contentGround.SetActive(true);
             backCall = ADGround;
             return;
         }
 
-        if (Singleton<UIManager>.Instance.ConstainPanel(PanelName.ShopPanel))
+        if (Singleton<UIManager>.Instance.ContainsPanel(PanelName.ShopPanel))
         {
             contentShop.SetActive(true);
             backCall = AdShop;
@@ -163,8 +163,8 @@ public class ADPanel : BasePanel
     /// </summary>
     public void Show()
     {
-        if (Singleton<UIManager>.Instance.ConstainPanel(PanelName.ShopPanel) ||
-            Singleton<UIManager>.Instance.ConstainPanel(PanelName.GroundUIManager))
+        if (Singleton<UIManager>.Instance.ContainsPanel(PanelName.ShopPanel) ||
+            Singleton<UIManager>.Instance.ContainsPanel(PanelName.GroundUIManager))
         {
             Singleton<UIManager>.Instance.ShowPanel(panelName);
             return;

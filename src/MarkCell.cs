@@ -39,18 +39,18 @@ public class MarkCell : MonoBehaviour
     {
         // Button state follows coin changes; the listener is removed in OnDestroy so destroyed
         // cells are not called.
-        EventCenter.AddListener(EventType.E_UPDATE_COIN, ChangeBuyStaste);
+        EventCenter.AddListener(EventType.E_UPDATE_COIN, ChangeBuyState);
     }
 
     public void Init(MarketPanel marketPanel)
     {
-        // Content must be set before ChangeBuyStaste, which parses priceText.
+        // Content must be set before ChangeBuyState, which parses priceText.
         ChangeContent();
         _marketPanel = marketPanel;
-        ChangeBuyStaste();
+        ChangeBuyState();
     }
 
-    void ChangeBuyStaste()
+    void ChangeBuyState()
     {
         // Inactive cells may hold stale or empty price text, so the check is skipped for them.
         if (!gameObject.activeInHierarchy)
@@ -381,24 +381,24 @@ public class MarkCell : MonoBehaviour
                 break;
             case MarketType.Furniture:
                 PlayerData.ChangeCoin(_furnitureData.sellPrice, false);
-                GameObject furnituerFx = Singleton<PoolManager>.Instance.GetObj(PoolType.GetOtherFx);
-                furnituerFx.transform.SetParent(enterBtn.transform, false);
-                furnituerFx.transform.localPosition = new Vector3(0, 50, 0);
-                furnituerFx.GetComponent<SimpleFade>().Change(_furnitureData.GetSp());
-                furnituerFx.GetComponent<SimpleFade>().Show(PoolType.GetOtherFx);
+                GameObject furnitureFx = Singleton<PoolManager>.Instance.GetObj(PoolType.GetOtherFx);
+                furnitureFx.transform.SetParent(enterBtn.transform, false);
+                furnitureFx.transform.localPosition = new Vector3(0, 50, 0);
+                furnitureFx.GetComponent<SimpleFade>().Change(_furnitureData.GetSp());
+                furnitureFx.GetComponent<SimpleFade>().Show(PoolType.GetOtherFx);
 
                 break;
             case MarketType.Travel:
                 _travelItemData.ItemNum = 1;
                 PlayerData.ChangeCoin(_travelItemData.price, false);
-                GameObject tarvelFx = Singleton<PoolManager>.Instance.GetObj(PoolType.GetOtherFx);
-                tarvelFx.transform.SetParent(enterBtn.transform, false);
-                tarvelFx.transform.localPosition = new Vector3(0, 50, 0);
-                tarvelFx.GetComponent<SimpleFade>().Change(_travelItemData.GetSp());
-                tarvelFx.GetComponent<SimpleFade>().Show(PoolType.GetOtherFx);
+                GameObject travelFx = Singleton<PoolManager>.Instance.GetObj(PoolType.GetOtherFx);
+                travelFx.transform.SetParent(enterBtn.transform, false);
+                travelFx.transform.localPosition = new Vector3(0, 50, 0);
+                travelFx.GetComponent<SimpleFade>().Change(_travelItemData.GetSp());
+                travelFx.GetComponent<SimpleFade>().Show(PoolType.GetOtherFx);
                 // When the travel panel is open, the purchase fills its cell and the market
                 // closes; otherwise the item is added to the travel list.
-                if (Singleton<UIManager>.Instance.ConstainPanel(PanelName.TravelPanel))
+                if (Singleton<UIManager>.Instance.ContainsPanel(PanelName.TravelPanel))
                 {
                     Singleton<TravelManager>.Instance.travelPanel.ChangeCellContent(_travelItemData);
                     Singleton<UIManager>.Instance.HidePanel(PanelName.MarketPanel);
@@ -444,6 +444,6 @@ public class MarkCell : MonoBehaviour
 
     private void OnDestroy()
     {
-        EventCenter.RemoveListener(EventType.E_UPDATE_COIN, ChangeBuyStaste);
+        EventCenter.RemoveListener(EventType.E_UPDATE_COIN, ChangeBuyState);
     }
 }

@@ -19,8 +19,8 @@ public static class PlayerData
     const string cellKey = "cell";
     const string shopLevelKey = "shopLevel";
     const string LevelKey = "level";
-    const string startTrvelTimeKey = "startTrvelTime";
-    const string musiceKey = "music";
+    const string startTravelTimeKey = "startTrvelTime";
+    const string musicKey = "music";
     const string audioKey = "autio";
     const string lastOnLineTimeKey = "lastOnLineTime";
     const string seasonTimeKey = "seasonTime";
@@ -46,7 +46,7 @@ public static class PlayerData
     public static double spCoin;//限定货币
     public static int spCoinUnit;//限定货币单元
     public static int level;//玩家权限等级
-    public static int startTrvelTime;//开始旅游的时间
+    public static int startTravelTime;//开始旅游的时间
     public static float music;//音乐音量
     public static float audio;//音效音量
     public static string lastOnLineTime;//上次在线时间
@@ -84,8 +84,8 @@ public static class PlayerData
         PlayerPrefs.SetInt(cellKey, cellNum);
         PlayerPrefs.SetInt(shopLevelKey, shopLevel);
         PlayerPrefs.SetInt(LevelKey, level);
-        PlayerPrefs.SetInt(startTrvelTimeKey, startTrvelTime);
-        PlayerPrefs.SetFloat(musiceKey, music);
+        PlayerPrefs.SetInt(startTravelTimeKey, startTravelTime);
+        PlayerPrefs.SetFloat(musicKey, music);
         PlayerPrefs.SetFloat(audioKey, audio);
         PlayerPrefs.SetInt(seasonTimeKey, seasonTime);
         PlayerPrefs.SetInt(toTravelKey, toTravel?1:0);
@@ -107,26 +107,26 @@ public static class PlayerData
         spCoin = Double.Parse(PlayerPrefs.GetString(spCoinKey, GameConfig.StartSpCoin.ToString()));
         spCoinUnit = PlayerPrefs.GetInt(spCoinUnitKey, 0);
         currentSeason = (Season)PlayerPrefs.GetInt(currentSeasonKey, (int)GameConfig.StartSeason);
-        isFirst = PlayerPrefs.GetInt(firstKey, 0) == 0 ? true : false;
+        isFirst = PlayerPrefs.GetInt(firstKey, 0) == 0;
         cellNum = PlayerPrefs.GetInt(cellKey, GameConfig.startCellNum);
         shopLevel = PlayerPrefs.GetInt(shopLevelKey, GameConfig.startShopLevel);
         level = PlayerPrefs.GetInt(LevelKey, GameConfig.startLevel);
-        startTrvelTime= PlayerPrefs.GetInt(startTrvelTimeKey, 0);
-        music = PlayerPrefs.GetFloat(musiceKey, 1);
+        startTravelTime= PlayerPrefs.GetInt(startTravelTimeKey, 0);
+        music = PlayerPrefs.GetFloat(musicKey, 1);
         audio = PlayerPrefs.GetFloat(audioKey, 1);
         seasonTime = PlayerPrefs.GetInt(seasonTimeKey, GameConfig.changeSeasonTime);
-        toTravel = PlayerPrefs.GetInt(toTravelKey, 0)==0?false:true;
+        toTravel = PlayerPrefs.GetInt(toTravelKey, 0) != 0;
         // Ground changes count from 1 on a fresh save, unlike buys, which count from 0.
         changeGroundNum = PlayerPrefs.GetInt(changeGroundNumKey, 1);
         buyGroundNum = PlayerPrefs.GetInt(buyGroundNumKey, 0);
-        upSpeed = PlayerPrefs.GetInt(upSpeedKey, 0) == 0 ? false : true;
+        upSpeed = PlayerPrefs.GetInt(upSpeedKey, 0) != 0;
         // With no default given, a missing key reads as 0, and a missing string as empty.
         upSpeedTimer = PlayerPrefs.GetInt(upSpeedTimerKey);
         lastOnLineTime = PlayerPrefs.GetString(lastOnLineTimeKey);
         lastShoperSpawnTime = PlayerPrefs.GetString(lastshoperSpawnTimeKey);
         nextShoperSpawnTime= PlayerPrefs.GetInt(nextShoperSpawnTimeKey,0);
-        shoperSpawn = PlayerPrefs.GetInt(shoperSpawnKey, 0) == 0 ? false : true;
-        achievementNew = PlayerPrefs.GetInt(achievementNewKey, 0) == 0 ? false : true;
+        shoperSpawn = PlayerPrefs.GetInt(shoperSpawnKey, 0) != 0;
+        achievementNew = PlayerPrefs.GetInt(achievementNewKey, 0) != 0;
     }
     #endregion
 
@@ -207,7 +207,7 @@ public static class PlayerData
     public static void SaveMusic(float musicValue)
     {
         music = musicValue;
-        PlayerPrefs.SetFloat(musiceKey,music);
+        PlayerPrefs.SetFloat(musicKey,music);
         SoundManager.Instance.ChangeMusicVolume();
     }
     public static void SaveAudio(float audioValue)
@@ -231,7 +231,7 @@ public static class PlayerData
     /// Moves to the next season and wraps to 春 after index 3, so the Season enum is expected to
     /// hold exactly values 0 to 3.
     /// </summary>
-    public static void SaveSeaSon()
+    public static void SaveSeason()
     {
         currentSeason = currentSeason+1;
         if ((int)currentSeason>3)
@@ -276,13 +276,13 @@ public static class PlayerData
     {
         toTravel = true;
         PlayerPrefs.SetInt(toTravelKey, toTravel ? 1 : 0);
-        startTrvelTime = timer;
-        PlayerPrefs.SetInt(startTrvelTimeKey, startTrvelTime);
+        startTravelTime = timer;
+        PlayerPrefs.SetInt(startTravelTimeKey, startTravelTime);
     }
 
     public static void ChangeTravelTime()
     {
-        PlayerPrefs.SetInt(startTrvelTimeKey, startTrvelTime);
+        PlayerPrefs.SetInt(startTravelTimeKey, startTravelTime);
     }
     #endregion
 

@@ -62,7 +62,7 @@ public class TravelPanel : BasePanel
     {
         if (PlayerData.toTravel)
         {
-            if (timer > PlayerData.startTrvelTime)
+            if (timer > PlayerData.startTravelTime)
             {
                 ReturnShow();
                 _travelEndPanel.Show(_travelEndData);
@@ -70,9 +70,9 @@ public class TravelPanel : BasePanel
             else
             {
                 // Otherwise the remainder is resumed, e.g. 300 left and 120 offline gives 180.
-                PlayerData.startTrvelTime -= ((int)timer);
+                PlayerData.startTravelTime -= ((int)timer);
                 OutHide();
-                travelTimer = PlayerData.startTrvelTime;
+                travelTimer = PlayerData.startTravelTime;
                 StopCoroutine("StartTravel");
                 StartCoroutine("StartTravel");
             }
@@ -281,7 +281,7 @@ public class TravelPanel : BasePanel
         OutHide();
         Hide();
         PlayerData.SaveToTravel(timer2);
-        travelTimer = PlayerData.startTrvelTime;
+        travelTimer = PlayerData.startTravelTime;
         StartCoroutine("StartTravel");
         Helper.Save();
     }
@@ -419,7 +419,7 @@ public class TravelPanel : BasePanel
         {
             yield return new WaitForSeconds(1);
             travelTimer--;
-            PlayerData.startTrvelTime = travelTimer;
+            PlayerData.startTravelTime = travelTimer;
             PlayerData.ChangeTravelTime();
         }
         ReturnShow();
@@ -432,7 +432,7 @@ public class TravelPanel : BasePanel
     public void TravelBack()
     {
         StopCoroutine("StartTravel");
-        PlayerData.startTrvelTime = 0;
+        PlayerData.startTravelTime = 0;
         ReturnShow();
         _travelEndPanel.Show(_travelEndData);
         PlayerData.Save();

@@ -50,7 +50,7 @@ public class UIManager : Singleton<UIManager>
     protected override void Awake()
     {
         base.Awake();
-        EventCenter.AddListener("e_offline", OnFfline);
+        EventCenter.AddListener("e_offline", OnOffline);
         EventCenter.AddListener<double>("e_onLine", OnLine);
         panelStack = new Stack<BasePanel>();
     }
@@ -69,7 +69,7 @@ public class UIManager : Singleton<UIManager>
         AllLevel[PlayerData.level - 2].SetActive(true);
     }
 
-    public bool ConstainPanel(PanelName panelName)
+    public bool ContainsPanel(PanelName panelName)
     {
         BasePanel basePanel = GetPanel(panelName);
 
@@ -90,7 +90,7 @@ public class UIManager : Singleton<UIManager>
         InitAllPanel();
         HideAllPanel();
         UpdateCoin();
-        ShowScnen(SceneType.Main);
+        ShowScene(SceneType.Main);
         Invoke("HideLoading", 2.5f);
 
         if (PlayerData.isFirst)
@@ -129,7 +129,7 @@ public class UIManager : Singleton<UIManager>
             }
             else if(!PlayerData.shoperSpawn && string.IsNullOrWhiteSpace(PlayerData.lastShoperSpawnTime))
             {
-                CheckTime2();
+                CheckFirstTime();
             }
         }
         if (Time.frameCount % 30 == 0)
@@ -144,9 +144,7 @@ public class UIManager : Singleton<UIManager>
     /// </summary>
     private void ShowShoper()
     {
-        var time = DateTime.Now;
-        time = time.Date;
-        PlayerData.lastShoperSpawnTime = time.ToString();
+        PlayerData.lastShoperSpawnTime = DateTime.Now.Date.ToString();
         PlayerData.shoperSpawn = true;
         shoper.enabled = true;
         // Starts fully transparent so the two-second fade in is visible.
@@ -171,9 +169,9 @@ public class UIManager : Singleton<UIManager>
     {
         var time = DateTime.Parse(PlayerData.lastShoperSpawnTime);
         var nowTime = DateTime.Now;
-        TimeSpan sp = nowTime - time;
+        TimeSpan elapsed = nowTime - time;
         // After a full day the shoperSpawn flag is cleared.
-        if (sp.Days >= 1)
+        if (elapsed.Days >= 1)
         {
             if (PlayerData.shoperSpawn)
             {
@@ -214,7 +212,7 @@ public class UIManager : Singleton<UIManager>
     }
 
 
-    private void CheckTime2()
+    private void CheckFirstTime()
     {
         // Shows the merchant as soon as the current hour reaches the scheduled hour, with no upper
         // bound.
@@ -241,7 +239,7 @@ public class UIManager : Singleton<UIManager>
     /// Counts the season timer down once per second and saves it every tick; at 300 seconds left a
     /// tip for the current season is shown, then the season changes when it reaches zero.
     /// </summary>
-    private IEnumerator SeaSonChange()
+    private IEnumerator SeasonChange()
     {
         while (PlayerData.seasonTime > 0)
         {
@@ -269,15 +267,15 @@ public class UIManager : Singleton<UIManager>
             }
             PlayerData.SaveChangeSeasonTime();
         }
-        ChangeSeaSon();
+        ChangeSeason();
     }
 
     /// <summary>
     /// Saves the next season, swaps the season sprite, resets the timer and restarts the countdown.
     /// </summary>
-    private void ChangeSeaSon()
+    private void ChangeSeason()
     {
-        PlayerData.SaveSeaSon();
+        PlayerData.SaveSeason();
 
         foreach (var item in Sps)
         {
@@ -288,7 +286,7 @@ public class UIManager : Singleton<UIManager>
         }
 
         PlayerData.seasonTime = GameConfig.changeSeasonTime;
-        StartCoroutine("SeaSonChange");
+        StartCoroutine("SeasonChange");
     }
 
     /// <summary>
@@ -305,8 +303,8 @@ public class UIManager : Singleton<UIManager>
             PlayerData.Save();
         }
         // A continued game's countdown already runs from OnLine; stopping first keeps it single.
-        StopCoroutine("SeaSonChange");
-        StartCoroutine("SeaSonChange");
+        StopCoroutine("SeasonChange");
+        StartCoroutine("SeasonChange");
 
         GetPanel<TutorialManager>().Check(PanelName.Main);
 
@@ -354,21 +352,21 @@ public class UIManager : Singleton<UIManager>
         if (PlayerData.seasonTime > timer)
         {
             PlayerData.seasonTime -= (int)timer;
-            StartCoroutine("SeaSonChange");
+            StartCoroutine("SeasonChange");
         }
         else
         {
             timer -= PlayerData.seasonTime;
-            ChangeSeaSon();
+            ChangeSeason();
             PlayerData.seasonTime -= (int)timer;
         }
         ChangeMusic();
     }
 
-    private void OnFfline()
+    private void OnOffline()
     {
         // Pauses the season countdown while offline; OnLine restarts it.
-        StopCoroutine("SeaSonChange");
+        StopCoroutine("SeasonChange");
     }
 
     private void InitAllPanel()
@@ -386,8 +384,8 @@ public class UIManager : Singleton<UIManager>
 
     public void HideAllPanel()
     {
-        PanelName[] panlName = panelDic.Keys.ToArray();
-        foreach (var panel in panlName)
+        PanelName[] panelNames = panelDic.Keys.ToArray();
+        foreach (var panel in panelNames)
         {
             panelDic[panel].OnExit();
         }
@@ -525,7 +523,7 @@ public class UIManager : Singleton<UIManager>
 
     public void ShowMain()
     {
-        ShowScnen(SceneType.Main);
+        ShowScene(SceneType.Main);
         HideAllLivePanel();
         configBtn.SetActive(true);
         homeBtn.SetActive(false);
@@ -533,7 +531,7 @@ public class UIManager : Singleton<UIManager>
 
     public void ShowShop()
     {
-        ShowScnen(SceneType.Shop);
+        ShowScene(SceneType.Shop);
         ShowPanel(PanelName.ShopPanel);
         shopCamera.enabled = true;
         configBtn.SetActive(false);
@@ -547,7 +545,7 @@ public class UIManager : Singleton<UIManager>
 
     public void SHowGroundPanel()
     {
-        ShowScnen(SceneType.Ground);
+        ShowScene(SceneType.Ground);
         ShowPanel(PanelName.GroundUIManager);
         configBtn.SetActive(false);
         homeBtn.SetActive(true);
@@ -584,7 +582,7 @@ public class UIManager : Singleton<UIManager>
     /// Hides every scene group, then shows and enables input for only the first one matching the
     /// requested type.
     /// </summary>
-    public void ShowScnen(SceneType sceneType)
+    public void ShowScene(SceneType sceneType)
     {
         shopCamera.enabled = false;
         foreach (var sc in all)
@@ -613,9 +611,9 @@ public class UIManager : Singleton<UIManager>
         UIManager.Instance.ShowPanel(PanelName.ConfigPanel);
     }
 
-    public Vector2 GetWorld(Vector2 postion)
+    public Vector2 GetWorld(Vector2 position)
     {
-        return shopCamera.ScreenToWorldPoint(postion);
+        return shopCamera.ScreenToWorldPoint(position);
     }
 
     public void ShowPostcard()

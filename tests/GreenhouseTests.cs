@@ -41,7 +41,7 @@ public class GreenhouseTests
         {
             PlayerData.ChangeCoin(450, false);
             game.Run("call UIManager SHowGroundPanel", "tap ground0", "call BuyGround OnBuy", "wait 0.5");
-            Assert.True(UIManager.Instance.ConstainPanel(PanelName.LittleMoneyPanel));
+            Assert.True(UIManager.Instance.ContainsPanel(PanelName.LittleMoneyPanel));
             Assert.Equal(0, PlayerData.buyGroundNum);
             Assert.True(game.Find("ground0/lockImage").activeSelf);
             Assert.Contains("coinText: 50", game.Run("show UIManager"));
@@ -176,11 +176,11 @@ public class GreenhouseTests
         {
             PlayerData.ChangeSpCoin(2, false);
             game.Run("call GroundFlower AddSupeed", "call UpSeedPanel OnYes");
-            Assert.True(UIManager.Instance.ConstainPanel(PanelName.LittleSpMoneyPanel));
+            Assert.True(UIManager.Instance.ContainsPanel(PanelName.LittleSpMoneyPanel));
             Assert.False(PlayerData.upSpeed);
             game.Run("call LittleSpMoney WhateAdsForUpSpeed", "wait 1.5");
             Assert.Equal(3, (int)PlayerData.spCoin);
-            Assert.False(UIManager.Instance.ConstainPanel(PanelName.LittleSpMoneyPanel));
+            Assert.False(UIManager.Instance.ContainsPanel(PanelName.LittleSpMoneyPanel));
         }
     }
 
@@ -249,7 +249,7 @@ public class GreenhouseTests
         {
             PlayerData.ChangeCoin(380, false);
             game.Run("tap ground0", "call FlowerBasketSpPanel ShowGaiZao", "call FlowerBasketSpPanel OnYes");
-            Assert.True(UIManager.Instance.ConstainPanel(PanelName.LittleMoneyPanel));
+            Assert.True(UIManager.Instance.ContainsPanel(PanelName.LittleMoneyPanel));
             Assert.Equal(GroundType.土地, GroundManager.Instance.groundDataArray[0].groundType);
             // The bag's plot change is paid in special coins.
             game.Run("call LittleMoney Hide", "call FlowerBasketPanel OnYes", "wait 0.5");

@@ -119,7 +119,7 @@ public class MarketTests
         {
             PlayerData.ChangeCoin(490, false);
             game.Run("call UIManager ShowMarkPanel", "call MarkCell0 OnBtn");
-            Assert.True(UIManager.Instance.ConstainPanel(PanelName.LittleMoneyPanel));
+            Assert.True(UIManager.Instance.ContainsPanel(PanelName.LittleMoneyPanel));
             Assert.Null(FlowerBasketManager.Instance.seekList[0]);
             Assert.False(game.Get<Button>("MarkCell0/enterBtn").interactable);
             PlayerData.ChangeCoin(490, true);

@@ -58,7 +58,7 @@ public class SettingsTests
             game.Run("call GetTip Hide");
             Assert.False(game.Find("GetTip").activeSelf);
             UIManager.Instance.ShowTip("message");
-            Assert.True(UIManager.Instance.ConstainPanel(PanelName.LittleTipPanel));
+            Assert.True(UIManager.Instance.ContainsPanel(PanelName.LittleTipPanel));
             Assert.Equal("message", game.Text("LittleTipPanel/content"));
         }
     }
@@ -71,7 +71,7 @@ public class SettingsTests
         {
             folder = game.Folder;
             game.Run("wait 3");
-            Assert.True(UIManager.Instance.ConstainPanel(PanelName.TutorialPanel));
+            Assert.True(UIManager.Instance.ContainsPanel(PanelName.TutorialPanel));
             game.Run("call TutorialPanel ShowT");
             Assert.True(game.Find("Page0").activeSelf);
             game.Run("call TutorialPanel Next");
@@ -83,12 +83,12 @@ public class SettingsTests
             // Past the last page the method fails; the player prints it and plays on.
             Assert.StartsWith("error: IndexOutOfRangeException", game.Run("call TutorialPanel Next"));
             game.Run("call TutorialPanel OnComplete", "wait 1");
-            Assert.False(UIManager.Instance.ConstainPanel(PanelName.TutorialPanel));
+            Assert.False(UIManager.Instance.ContainsPanel(PanelName.TutorialPanel));
         }
         using (var game = new Game(folder))
         {
             game.Run("wait 3");
-            Assert.False(UIManager.Instance.ConstainPanel(PanelName.TutorialPanel));
+            Assert.False(UIManager.Instance.ContainsPanel(PanelName.TutorialPanel));
         }
     }
 
@@ -131,7 +131,7 @@ public class SettingsTests
         using (var game = Game.Started())
         {
             game.Run("call ADPanel Show");
-            Assert.False(UIManager.Instance.ConstainPanel(PanelName.ADPanel));
+            Assert.False(UIManager.Instance.ContainsPanel(PanelName.ADPanel));
             Assert.Equal(LocalizationManager.GetInstance.GetValue("AdHomeLowHat"), game.Text("LittleTipPanel/content"));
             game.Run("call LittleTipPanel Hide", "wait 0.5");
             for (int trip = 0; trip < 5; trip++)

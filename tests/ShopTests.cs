@@ -24,7 +24,7 @@ public class ShopTests
         using (var game = WithFlowers(1001, 12))
         {
             game.Run("call UIManager ShowShop", "tap Flowerpot0");
-            Assert.True(UIManager.Instance.ConstainPanel(PanelName.PutawayPanel));
+            Assert.True(UIManager.Instance.ContainsPanel(PanelName.PutawayPanel));
             game.Run("tap PutawayCell0", "wait 0.5");
             Assert.Equal("10", game.Text("Flowerpot0/numText"));
             Assert.True(game.Find("Flowerpot0/Bush").activeSelf);
@@ -62,7 +62,7 @@ public class ShopTests
             game.Run("call FlowerBasketPanel OnFlower", "call FlowerBasketPanel Reset", "call UIManager ShowShop", "tap Flowerpot0");
             Assert.Equal(LocalizationManager.GetInstance.GetValue("ShopLowFlower"), game.Text("LittleTipPanel/content"));
             game.Run("call Flowerpot0 ShowFlower");
-            Assert.False(UIManager.Instance.ConstainPanel(PanelName.PutawayPanel));
+            Assert.False(UIManager.Instance.ContainsPanel(PanelName.PutawayPanel));
             game.Run("call LittleTipPanel Hide", "wait 0.5");
             FlowerBasketManager.Instance.AddBasket(BasketType.花束, new FlowerData { flowerShuId = 3001 }, 2);
             game.Run("tap FlowerpotShu0", "tap PutawayCell0", "wait 0.5");

@@ -79,7 +79,7 @@ public class TimeTests
             Assert.Contains("spCoinText: 0", game.Run("show UIManager"));
             Assert.Equal(2044, FlowerBasketManager.Instance.seekList[0].flowerData.seekId);
             game.Run("call BusinessmanCell0 OnBuy");
-            Assert.True(UIManager.Instance.ConstainPanel(PanelName.LittleSpMoneyPanel));
+            Assert.True(UIManager.Instance.ContainsPanel(PanelName.LittleSpMoneyPanel));
             Assert.Equal(1, FlowerBasketManager.Instance.seekList[0].flowerNum);
             // The hour of play runs at 10 frames a second.
             Application.targetFrameRate = 10;
@@ -184,10 +184,10 @@ public class TimeTests
             game.Run("call MarketPanel Hide", "call TravelPanel Show");
             for (int i = 0; i < 5; i++) game.Run("tap TravelChoiceCell" + i, "tap TravelCell0/icon/useBtn", "wait 0.3");
             game.Run("call TravelPanel OnChoiceGroundBtn", "call TravelPanel OnMap1", "call TravelPanel OnGoBtn");
-            int left = PlayerData.startTrvelTime;
+            int left = PlayerData.startTravelTime;
             game.Away(60);
             game.Run("wait 0.5");
-            Assert.InRange(PlayerData.startTrvelTime, left - 61, left - 59);
+            Assert.InRange(PlayerData.startTravelTime, left - 61, left - 59);
             Assert.False(game.Get<Button>("TravelPanel/travelBtn").interactable);
             game.Away(7200);
             game.Run("wait 0.5");

@@ -13,9 +13,9 @@ public class TravelTests
         for (int i = 0; i < 5; i++)
         {
             game.Run("tap TravelChoiceCell" + i);
-            Assert.True(UIManager.Instance.ConstainPanel(PanelName.MarketPanel));
+            Assert.True(UIManager.Instance.ContainsPanel(PanelName.MarketPanel));
             game.Run("call MarkCell0 OnBtn");
-            Assert.False(UIManager.Instance.ConstainPanel(PanelName.MarketPanel));
+            Assert.False(UIManager.Instance.ContainsPanel(PanelName.MarketPanel));
         }
     }
 
@@ -41,7 +41,7 @@ public class TravelTests
             UnityEngine.Random.InitState(13);
             game.Run("call TravelPanel OnGoBtn");
             Assert.True(PlayerData.toTravel);
-            Assert.Equal(234, PlayerData.startTrvelTime);
+            Assert.Equal(234, PlayerData.startTravelTime);
             Assert.Empty(TravelManager.Instance.TravelItemDataList);
             Assert.False(game.Get<Button>("TravelPanel/travelBtn").interactable);
             game.Run("wait 234");
@@ -67,7 +67,7 @@ public class TravelTests
         {
             GoWithABento(game);
             Assert.True(PlayerData.toTravel);
-            Assert.InRange(PlayerData.startTrvelTime, 60, 120);
+            Assert.InRange(PlayerData.startTravelTime, 60, 120);
         }
     }
 
@@ -78,13 +78,13 @@ public class TravelTests
         {
             FillSlots(game);
             game.Run("call TravelPanel OnChoiceGroundBtn", "call TravelPanel OnMap2", "call TravelPanel OnGoBtn");
-            Assert.InRange(PlayerData.startTrvelTime, 120, 300);
-            game.Run("wait " + PlayerData.startTrvelTime, "call TravelEndPanel Hide", "wait 0.5");
+            Assert.InRange(PlayerData.startTravelTime, 120, 300);
+            game.Run("wait " + PlayerData.startTravelTime, "call TravelEndPanel Hide", "wait 0.5");
             // Without the town recipe, the next trip's items make none.
             GameTool.Instance.TravelDataList.RemoveAll(r => r.foodId == 7005);
             GoWithABento(game);
             Assert.True(PlayerData.toTravel);
-            Assert.InRange(PlayerData.startTrvelTime, 60, 120);
+            Assert.InRange(PlayerData.startTravelTime, 60, 120);
         }
     }
 
