@@ -42,7 +42,7 @@ public class ArchiveCell : MonoBehaviour
         {
             case ArchieveType.客人:
                 ShowGuest();
-                OnBtnAction = OnShowGuset;
+                OnBtnAction = OnShowGuest;
                 break;
             case ArchieveType.花:
                 Showflower();
@@ -201,7 +201,7 @@ public class ArchiveCell : MonoBehaviour
         Singleton<AchievementManager>.Instance._achievementPanel.archiPanel.Show();
     }
 
-    public void OnShowGuset()
+    public void OnShowGuest()
     {
 
     }

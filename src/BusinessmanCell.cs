@@ -90,11 +90,11 @@ public class BusinessmanCell : MonoBehaviour
         PlayerData.ChangeSpCoin(businessData.price, false);
         Singleton<FlowerBasketManager>.Instance.AddBasket(BasketType.种子, data, 1);
 
-        GameObject obj = Singleton<PoolManager>.Instance.GetObj(PoolType.GetSeekFx);
-        obj.transform.SetParent(enterBtn.transform, false);
+        GameObject fx = Singleton<PoolManager>.Instance.GetObj(PoolType.GetSeekFx);
+        fx.transform.SetParent(enterBtn.transform, false);
         // The effect is parented to the enter button and placed 50 units above it.
-        obj.transform.localPosition = new Vector3(0, 50, 0);
-        obj.GetComponent<SimpleFade>().Change(data.GetSp());
-        obj.GetComponent<SimpleFade>().Show(PoolType.GetSeekFx);
+        fx.transform.localPosition = new Vector3(0, 50, 0);
+        fx.GetComponent<SimpleFade>().Change(data.GetSp());
+        fx.GetComponent<SimpleFade>().Show(PoolType.GetSeekFx);
     }
 }

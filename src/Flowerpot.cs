@@ -39,9 +39,9 @@ public class Flowerpot : MonoBehaviour
     public FlowerState flowerState;
 
     /// <summary>
-    /// 花朵数量
+    /// 激活的动画序号，从1开始
     /// </summary>
-    int num;
+    int aniIndex;
     /// <summary>
     /// 当前激活的花物体
     /// </summary>
@@ -115,11 +115,11 @@ public class Flowerpot : MonoBehaviour
     {
         CheckAni();
         // 观叶植物
-        if (num < 6)
+        if (aniIndex < 6)
         {
             if (flowerpotData.flowerData.id == 1017 && !gan.activeSelf)//如果植物不存在，就改预设体代替
             {
-                flowerImages[num - 1].enabled = false;
+                flowerImages[aniIndex - 1].enabled = false;
                 gan.SetActive(true);
             }
             else if (flowerpotData.flowerData.id != 1017)
@@ -128,12 +128,12 @@ public class Flowerpot : MonoBehaviour
                 {
                     gan.SetActive(false);
                 }
-                if (!flowerImages[num - 1].enabled)
+                if (!flowerImages[aniIndex - 1].enabled)
                 {
-                    flowerImages[num - 1].enabled = true;
+                    flowerImages[aniIndex - 1].enabled = true;
                 }
             }
-            flowerImages[num - 1].sprite = GameTool.Instance.GetFlowerSpawn(flowerpotData.flowerData).GetSp3_2();
+            flowerImages[aniIndex - 1].sprite = GameTool.Instance.GetFlowerSpawn(flowerpotData.flowerData).GetSp3_2();
 
         }
         current.SetActive(true);
@@ -204,12 +204,12 @@ public class Flowerpot : MonoBehaviour
 
     private void OnMouseDown()
     {
-        if (UnityEngine.EventSystems.EventSystem.current != null)
+        if (EventSystem.current != null)
         {
-            PointerEventData data = new PointerEventData(UnityEngine.EventSystems.EventSystem.current);
+            PointerEventData data = new PointerEventData(EventSystem.current);
             data.position = new Vector2(Input.mousePosition.x, Input.mousePosition.y);
             List<RaycastResult> list = new List<RaycastResult>();
-            UnityEngine.EventSystems.EventSystem.current.RaycastAll(data, list);
+            EventSystem.current.RaycastAll(data, list);
             if (flowerState == FlowerState.花朵)
             {
                 if(list.Count > 1)
@@ -229,7 +229,7 @@ public class Flowerpot : MonoBehaviour
             shop.currenttFlowerpot = this;
             // A bouquet pot is stocked from the bouquet bag, a flower pot from the flower bag.
             var bag = flowerState == FlowerState.花束 ? Singleton<FlowerBasketManager>.Instance.flowerShuList : Singleton<FlowerBasketManager>.Instance.flowerList;
-            if (bag.Where(a => a.Value != null && a.Value.flowerData != null).ToList().Count > 0)
+            if (bag.Any(a => a.Value != null && a.Value.flowerData != null))
                 Singleton<UIManager>.Instance.ShowPanel(PanelName.PutawayPanel);
             else{
                 Singleton<UIManager>.Instance.ShowTip(LocalizationManager.GetInstance.GetValue("ShopLowFlower"));
@@ -267,7 +267,7 @@ public class Flowerpot : MonoBehaviour
         {
             if (AllFlower[i].name.Contains(GameTool.Instance.GetFlowerSpawn(flowerpotData.flowerData).aniName.Trim()))
             {
-                num = i + 1;
+                aniIndex = i + 1;
                 current = AllFlower[i];
                 break;
             }

@@ -202,8 +202,7 @@ public class Guest : MonoBehaviour
         }
         if (flower != null && flower.flowerData != null)
         {
-            GameObject go;
-            go = Singleton<PoolManager>.Instance.GetObj(PoolType.AddCoin);
+            GameObject go = Singleton<PoolManager>.Instance.GetObj(PoolType.AddCoin);
             go.transform.SetParent(transform.parent, false);
             // The coin popup sits one sprite height above the customer's feet.
             go.transform.position = new Vector3(transform.position.x, transform.position.y + move.sprite.bounds.size.y, transform.position.z);
@@ -397,7 +396,7 @@ public class Guest : MonoBehaviour
     /// <summary>
     /// Waits 1 second at the pay point before selling, then 1 more second before walking out.
     /// </summary>
-    IEnumerator Delety()
+    IEnumerator Delay()
     {
         yield return new WaitForSeconds(1);
         Sell();
@@ -461,6 +460,6 @@ public class Guest : MonoBehaviour
 
     public void PayMoney()
     {
-        StartCoroutine("Delety");
+        StartCoroutine("Delay");
     }
 }

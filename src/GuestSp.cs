@@ -8,20 +8,20 @@ public class GuestSp : MonoBehaviour
 {
     public SpriteRenderer sp;
     Guest _guest;
-    bool isCLick;
+    bool isClick;
     public void Init(Guest guest, Sprite sprite)
     {
         _guest = guest;
         sp.sprite = sprite;
-        isCLick = false;
+        isClick = false;
     }
 
     void OnMouseDown()
     {
-        // isCLick is reset only in Init, so one tap per shown flower.
-        if (!isCLick)
+        // isClick is reset only in Init, so one tap per shown flower.
+        if (!isClick)
         {
-            isCLick = true;
+            isClick = true;
             _guest.Sell();
             _guest.MoveEnd();
             gameObject.SetActive(false);

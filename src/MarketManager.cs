@@ -77,7 +77,7 @@ public class MarketManager : Singleton<MarketManager>
     public void ResetSellSeek()
     {
         // Sellable entries are basket slots holding a flower; empty slots are dropped.
-        m_FlowerBasketDataList = Singleton<FlowerBasketManager>.Instance.seekList.ToList().Where(a => a.Value != null &&a.Value.flowerData !=null).Select(a => a.Value).ToList();
+        m_FlowerBasketDataList = Singleton<FlowerBasketManager>.Instance.seekList.Where(a => a.Value != null &&a.Value.flowerData !=null).Select(a => a.Value).ToList();
         List<FlowerData> flowerList = m_FlowerBasketDataList.Select(a => a.flowerData).ToList();
         if (m_sellSeekDataList == null)
         {
@@ -143,7 +143,7 @@ public class MarketManager : Singleton<MarketManager>
             m_sellSeekDataList = new List<SeekData>();
         }
         m_sellSeekDataList.Clear();
-        foreach (var item in m_FlowerBasketDataList.Select(a=>a.flowerData).ToList())
+        foreach (var item in m_FlowerBasketDataList.Select(a=>a.flowerData))
         {
             m_sellSeekDataList.Add(GameTool.Instance.GetSeek(item.seekId));
         }
@@ -199,7 +199,7 @@ public class MarketManager : Singleton<MarketManager>
             m_sellSeekDataList = new List<SeekData>();
         }
         m_sellSeekDataList.Clear();
-        foreach (var item in m_FlowerBasketDataList.Select(a => a.flowerData).ToList())
+        foreach (var item in m_FlowerBasketDataList.Select(a => a.flowerData))
         {
             m_sellSeekDataList.Add(GameTool.Instance.GetSeek(item.seekId));
         }

@@ -9,7 +9,7 @@ public class OfflineManager : Singleton<OfflineManager>
     {
         // On pause the time is saved, unless this is the first run. On resume, and on a pause
         // during the first run, the offline reward is worked out.
-        if (pauseStatus==true&&PlayerData.isFirst==false)
+        if (pauseStatus && !PlayerData.isFirst)
         {
             PlayerData.SaveLastOnLineTime();
             EventCenter.Broadcast("e_offline");
@@ -23,7 +23,7 @@ public class OfflineManager : Singleton<OfflineManager>
     //离线时间
     public void OfflineTime()
     {
-       if (String.IsNullOrEmpty(PlayerData.lastOnLineTime)==false)
+       if (!String.IsNullOrEmpty(PlayerData.lastOnLineTime))
         {
             DateTime dateTime = DateTime.Parse(PlayerData.lastOnLineTime);
             DateTime endTime = Helper.GetUtcTime();

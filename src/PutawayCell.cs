@@ -110,7 +110,7 @@ public class PutawayCell : MonoBehaviour, IPointerClickHandler
         else
         {
             // Bouquets move one at a time, looked up by the flower's bouquet id.
-            Singleton<ShopManager>.Instance.AddFlowerShu2(GameTool.Instance.GetFlowerShu(flowerBasketData.flowerData.flowerShuId), 1);
+            Singleton<ShopManager>.Instance.AddFlowerShuToCurrentPot(GameTool.Instance.GetFlowerShu(flowerBasketData.flowerData.flowerShuId), 1);
             Singleton<FlowerBasketManager>.Instance.RemoveFlower(Singleton<ShopManager>.Instance.shopUIManager.currenttFlowerpot.flowerState, flowerBasketData, 1);
         }
         // Redraw after removal, since RemoveFlower may have changed or emptied the shown count.

@@ -43,16 +43,16 @@ public class PutawayPanel : BasePanel
         {
             // Index into the source list for this cell; page 2 with 12 cells starts at index 12,
             // so cell 0 shows entry 12.
-            int num = i + (currentPage - 1) * 12;
+            int slot = i + (currentPage - 1) * 12;
             // Cells past the end of the list are given null so they render empty instead of
             // keeping the previous page's entry.
-            if (num < flowerList.Count)
+            if (slot < flowerList.Count)
             {
-                putawayCells[i].Init(flowerList[num], num);
+                putawayCells[i].Init(flowerList[slot], slot);
             }
             else
             {
-                putawayCells[i].Init(null, num);
+                putawayCells[i].Init(null, slot);
             }
         }
     }

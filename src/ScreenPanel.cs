@@ -105,10 +105,10 @@ public class ScreenPanel : BasePanel
     public void SorForColor(string color)
     {
         content = color;
-        action = SorForColor2;
+        action = ApplyColorSort;
     }
 
-    public void SorForColor2(string color)
+    public void ApplyColorSort(string color)
     {
         Singleton<MarketManager>.Instance.SortForColor(color);
     }
@@ -116,10 +116,10 @@ public class ScreenPanel : BasePanel
     public void SortForSeason(string season)
     {
         content = season;
-        action = SortForSeason2;
+        action = ApplySeasonSort;
     }
 
-    public void SortForSeason2(string season)
+    public void ApplySeasonSort(string season)
     {
         // The labels must match the button strings exactly. Any other string leaves the lists as
         // ResetData left them.
@@ -143,10 +143,10 @@ public class ScreenPanel : BasePanel
     public void TravelSort(string content)
     {
         this.content = content;
-        action = TravelSort2;
+        action = ApplyTravelSort;
     }
 
-    private void TravelSort2(string content)
+    private void ApplyTravelSort(string content)
     {
         switch (content)
         {
@@ -167,11 +167,11 @@ public class ScreenPanel : BasePanel
 
     public void SeekSortForLevel(string level)
     {
-        action = SeekSortForLevel2;
+        action = ApplySeekLevelSort;
         content = level;
     }
 
-    private void SeekSortForLevel2(string level)
+    private void ApplySeekLevelSort(string level)
     {
         switch (level)
         {
@@ -192,11 +192,11 @@ public class ScreenPanel : BasePanel
 
     public void SellSeekSortForSeason(string season)
     {
-        action = SellSeekSortForSeason2;
+        action = ApplySellSeekSeasonSort;
         content = season;
     }
 
-    private void SellSeekSortForSeason2(string season)
+    private void ApplySellSeekSeasonSort(string season)
     {
         switch (season)
         {
@@ -217,11 +217,11 @@ public class ScreenPanel : BasePanel
 
     public void SellSeekSortForLevel(string level)
     {
-        action = SellSeekSortForLevel2;
+        action = ApplySellSeekLevelSort;
         content = level;
     }
 
-    private void SellSeekSortForLevel2(string level)
+    private void ApplySellSeekLevelSort(string level)
     {
         switch (level)
         {
@@ -247,10 +247,10 @@ public class ScreenPanel : BasePanel
     public void SellSeekSortForPrice(bool isDown)
     {
         this.isDown = isDown;
-        action2 = SellSeekSortForPrice2;
+        action2 = ApplySellSeekPriceSort;
     }
 
-    private void SellSeekSortForPrice2(bool isDown)
+    private void ApplySellSeekPriceSort(bool isDown)
     {
         Singleton<MarketManager>.Instance.SellSeekSortForPrice(isDown);
     }

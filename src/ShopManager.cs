@@ -111,12 +111,12 @@ public class ShopManager : Singleton<ShopManager>
     /// </summary>
     private void OnLine(double timer)
     {
-        var num = (int)timer / 120;
+        var saleCount = (int)timer / 120;
         var coin = 0;
-        if (num > 0 && FlowerNum > 0)
+        if (saleCount > 0 && FlowerNum > 0)
         {
             // Each sale's price is read before SellFlower, which clears an emptied pot's flower.
-            for (var i = 0; i < num; i++)
+            for (var i = 0; i < saleCount; i++)
             {
                 if (FlowerNum <= 0)
                 {
@@ -169,9 +169,9 @@ public class ShopManager : Singleton<ShopManager>
         if (AllGuest != null && AllGuest.Count > 0)
         {
             // A copy, because each customer takes itself out of AllGuest as it hides.
-            foreach (var variable in AllGuest.ToArray())
+            foreach (var guest in AllGuest.ToArray())
             {
-                variable.Hide();
+                guest.Hide();
             }
         }
 
@@ -201,17 +201,16 @@ public class ShopManager : Singleton<ShopManager>
     }
 
     /// <summary>
-    /// Fills the list with conut empty pot records whose ids run from 1 to conut.
+    /// Fills the list with count empty pot records whose ids run from 1 to count.
     /// </summary>
-    private void InitFlowerpotData(ref List<FlowerpotData> flowerpot, int conut)
+    private void InitFlowerpotData(ref List<FlowerpotData> flowerpot, int count)
     {
-        for (int i = 0; i < conut; i++)
+        for (int i = 0; i < count; i++)
         {
-            FlowerpotData flowerpotData = new FlowerpotData
+            flowerpot.Add(new FlowerpotData
             {
                 id = i + 1
-            };
-            flowerpot.Add(flowerpotData);
+            });
         }
     }
 
@@ -301,7 +300,7 @@ public class ShopManager : Singleton<ShopManager>
     /// <summary>
     /// Variant that stocks the currently selected pot directly, without searching for a free one.
     /// </summary>
-    public void AddFlowerShu2(FlowerShuData flowerShuData, int num)
+    public void AddFlowerShuToCurrentPot(FlowerShuData flowerShuData, int num)
     {
         shopUIManager.currenttFlowerpot.GetFlowerpotData().isHave = true;
         shopUIManager.currenttFlowerpot.GetFlowerpotData().flowerData = new FlowerData();
@@ -317,10 +316,10 @@ public class ShopManager : Singleton<ShopManager>
     /// Finds the record with a matching id in the list for the pot's state and asks the UI to sell
     /// it; returns whether the sale happened.
     /// </summary>
-    public bool SellFlower(FlowerpotData flowerData)
+    public bool SellFlower(FlowerpotData flowerpot)
     {
         List<FlowerpotData> selectList;
-        switch (flowerData.flowerData.flowerState)
+        switch (flowerpot.flowerData.flowerState)
         {
             case FlowerState.花朵:
                 selectList = flowerpotList;
@@ -337,7 +336,7 @@ public class ShopManager : Singleton<ShopManager>
         {
             if (selectList[i].flowerData != null)
             {
-                if (selectList[i] != null && selectList[i].id.Equals(flowerData.id))
+                if (selectList[i] != null && selectList[i].id.Equals(flowerpot.id))
                 {
                     if (shopUIManager.Sell(selectList[i]))
                     {
@@ -425,7 +424,7 @@ public class ShopManager : Singleton<ShopManager>
     /// Sped-up spawn loop that tries to spawn every second; it marks a bouquet buyer every 60
     /// cycles instead of every 3.
     /// </summary>
-    private IEnumerator SpawnGuest2()
+    private IEnumerator SpawnGuestFast()
     {
         astarPath.Scan();
         if (toPayStack == null)
@@ -481,10 +480,10 @@ public class ShopManager : Singleton<ShopManager>
     private IEnumerator ChangeMove()
     {
         StopCoroutine("SpawnGuest");
-        StartCoroutine("SpawnGuest2");
+        StartCoroutine("SpawnGuestFast");
         yield return new WaitForSeconds(30);
         PlayerData.shoperUpSpeed = false;
-        StopCoroutine("SpawnGuest2");
+        StopCoroutine("SpawnGuestFast");
         StartCoroutine("SpawnGuest");
     }
 
@@ -552,15 +551,15 @@ public class ShopManager : Singleton<ShopManager>
     /// </summary>
     public void RemoveFlower(int id)
     {
-        foreach (var VARIABLE in flowerpotList)
+        foreach (var flowerpot in flowerpotList)
         {
-            if (VARIABLE.id == id)
+            if (flowerpot.id == id)
             {
-                VARIABLE.flowerData = null;
-                VARIABLE.isHave = false;
-                VARIABLE.flowerNum = 0;
+                flowerpot.flowerData = null;
+                flowerpot.isHave = false;
+                flowerpot.flowerNum = 0;
                 FlowerNum--;
-                haveFlowerpotList.Remove(VARIABLE);
+                haveFlowerpotList.Remove(flowerpot);
                 return;
             }
         }
@@ -568,15 +567,15 @@ public class ShopManager : Singleton<ShopManager>
 
     public void RemoveFlowerShu(int id)
     {
-        foreach (var VARIABLE in flowerpotShuList)
+        foreach (var flowerpot in flowerpotShuList)
         {
-            if (VARIABLE.id == id)
+            if (flowerpot.id == id)
             {
-                VARIABLE.flowerData = null;
-                VARIABLE.isHave = false;
-                VARIABLE.flowerNum = 0;
+                flowerpot.flowerData = null;
+                flowerpot.isHave = false;
+                flowerpot.flowerNum = 0;
                 FlowerNum--;
-                haveFlowerpotShuList.Remove(VARIABLE);
+                haveFlowerpotShuList.Remove(flowerpot);
                 return;
             }
         }

@@ -29,11 +29,11 @@ public class ShowArchiPanel : MonoBehaviour
         switch (Singleton<AchievementManager>.Instance.currentArchieveType)
         {
             case ArchieveType.花:
-                if(flower.activeSelf==false){
+                if(!flower.activeSelf){
                     flower.SetActive(true);
 
                 }
-                if(postcardW.gameObject.activeSelf==true){
+                if(postcardW.gameObject.activeSelf){
                     postcardW.gameObject.SetActive(false);
                 }
                 // Flower mode reads flowerData, which must have been set before Show.
@@ -42,15 +42,15 @@ public class ShowArchiPanel : MonoBehaviour
                 describe.text=string.Format("花语:{0}\n{1}{2}",flowerData.flowerYu,LocalizationManager.GetInstance.GetValue("Season"),flowerData.season);
                 // Turns the description back on in case it was switched off elsewhere; the
                 // postcard branch leaves its state as it is.
-                if(describe.enabled==false) describe.enabled=true;
+                if(!describe.enabled) describe.enabled=true;
                 break;
 
             case ArchieveType.明信片:
-                if(flower.activeSelf==true){
+                if(flower.activeSelf){
                     flower.SetActive(false);
 
                 }
-                if(postcardW.gameObject.activeSelf==false){
+                if(!postcardW.gameObject.activeSelf){
                     postcardW.gameObject.SetActive(true);
                 }
                 postcard.sprite=postcardData.GetSp();

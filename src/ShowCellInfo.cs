@@ -15,10 +15,10 @@ public class ShowCellInfo : MonoBehaviour
     public void ShowSeek(SeekData seekData)
     {
        
-        if(seek.activeSelf==false){
+        if(!seek.activeSelf){
             seek.SetActive(true);
         }
-        if(postcord.gameObject.activeSelf==true){
+        if(postcord.gameObject.activeSelf){
             postcord.gameObject.SetActive(false);
         }
         
@@ -40,10 +40,10 @@ public class ShowCellInfo : MonoBehaviour
     }
     // 显示明信片款式
     public void ShowPostcard(PostcardData postcardData){
-        if(seek.activeSelf==true){
+        if(seek.activeSelf){
             seek.SetActive(false);
         }
-        if(postcord.gameObject.activeSelf==false){
+        if(!postcord.gameObject.activeSelf){
             postcord.gameObject.SetActive(true);
         }
         postcardIcon.sprite=postcardData.GetSp();
