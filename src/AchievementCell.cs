@@ -78,7 +78,7 @@ public class AchievementCell : MonoBehaviour
             ShowUnLock();
             if (_achievementData.isGetReward)
             {
-                CompeleteReward();
+                CompleteReward();
             }
             else
             {
@@ -87,7 +87,7 @@ public class AchievementCell : MonoBehaviour
                     tip.SetActive(true);
                 }
 
-                unCompelteReward();
+                UncompleteReward();
             }
         }
         else
@@ -127,17 +127,17 @@ public class AchievementCell : MonoBehaviour
             tip.SetActive(false);
         }
 
-        unCompelteReward();
+        UncompleteReward();
         getRewardBtn.gameObject.SetActive(false);
     }
 
     void HideUnLock()
     {
-        foreach (GameObject unlockITem in UnlockArry)
+        foreach (GameObject unlockItem in UnlockArry)
         {
-            if (unlockITem.activeSelf)
+            if (unlockItem.activeSelf)
             {
-                unlockITem.SetActive(false);
+                unlockItem.SetActive(false);
             }
         }
     }
@@ -145,11 +145,11 @@ public class AchievementCell : MonoBehaviour
     void ShowUnLock()
     {
         HideLock();
-        foreach (GameObject unlockITem in UnlockArry)
+        foreach (GameObject unlockItem in UnlockArry)
         {
-            if (!unlockITem.activeSelf)
+            if (!unlockItem.activeSelf)
             {
-                unlockITem.SetActive(true);
+                unlockItem.SetActive(true);
             }
         }
     }
@@ -165,13 +165,13 @@ public class AchievementCell : MonoBehaviour
                 PlayerData.ChangeCoin(_achievementData.rewardNum, true);
                 // Only coin rewards show the floating +amount effect, which is taken from the
                 // pool.
-                GameObject a = Singleton<PoolManager>.Instance.GetObj(PoolType.AddCoin);
+                GameObject coinFx = Singleton<PoolManager>.Instance.GetObj(PoolType.AddCoin);
                 // Passing false to SetParent keeps local values; the world position is set on the
                 // next line.
-                a.transform.SetParent(transform,false);
-                a.transform.position = getRewardBtn.transform.position;
-                a.transform.GetChild(0).GetComponent<Text>().text = $"+{_achievementData.rewardNum}";
-                a.GetComponent<SimpleFade>().Show(PoolType.AddCoin);
+                coinFx.transform.SetParent(transform,false);
+                coinFx.transform.position = getRewardBtn.transform.position;
+                coinFx.transform.GetChild(0).GetComponent<Text>().text = $"+{_achievementData.rewardNum}";
+                coinFx.GetComponent<SimpleFade>().Show(PoolType.AddCoin);
                 break;
             case RewardType.SpCoin:
                 PlayerData.ChangeSpCoin(_achievementData.rewardNum, true);
@@ -180,13 +180,13 @@ public class AchievementCell : MonoBehaviour
 
         // The flag is set before AddGetReward, which rebuilds the panel from the lists.
         _achievementData.isGetReward = true;
-        CompeleteReward();
+        CompleteReward();
         Singleton<AchievementManager>.Instance.AddGetReward(_achievementData);
         Helper.Save();
     }
 
 
-    private void CompeleteReward()
+    private void CompleteReward()
     {
         if (tip.activeSelf)
         {
@@ -196,7 +196,7 @@ public class AchievementCell : MonoBehaviour
         compelete.SetActive(true);
     }
 
-    private void unCompelteReward()
+    private void UncompleteReward()
     {
         getRewardBtn.gameObject.SetActive(true);
         compelete.SetActive(false);

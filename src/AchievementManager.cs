@@ -47,8 +47,8 @@ public class AchievementManager : Singleton<AchievementManager>
             openPostcardDataList = GameManager.gameData.openPostcardData;
             achievementDataList = GameManager.gameData.achievementDataList;
             // Discovered flowers are rebuilt from PlayerPrefs keys named Flower_<id>.
-            _flowerDataList = GameTool.Instance.FlowerGrounp.flowerList
-                .Where((a) => (PlayerPrefs.HasKey($"Flower_{a.id}"))).ToList();
+            _flowerDataList = GameTool.Instance.FlowerGroup.flowerList
+                .Where(a => PlayerPrefs.HasKey($"Flower_{a.id}")).ToList();
             SortFlower();
         }
         if (PlayerData.achievementNew)
@@ -60,8 +60,8 @@ public class AchievementManager : Singleton<AchievementManager>
             newItem.SetActive(false);
         }
         // These two filters split every achievement into exactly one of the two lists.
-        unGetRewardDataList = achievementDataList.Where((a) =>(a.isHave && !a.isGetReward) ).ToList();
-        otherAchievementDataList = achievementDataList.Where((a)=>((!a.isHave) || a.isGetReward)).ToList();
+        unGetRewardDataList = achievementDataList.Where(a => a.isHave && !a.isGetReward).ToList();
+        otherAchievementDataList = achievementDataList.Where(a => !a.isHave || a.isGetReward).ToList();
     }
 
     public bool ContainsPostcard(PostcardData postcardData)

@@ -52,12 +52,12 @@ public class AchievementPanel : BasePanel
             FlowerData fData = null;
             // Ids past the end of a list leave that data null, and the cell then hides itself for
             // that type.
-            if (id <= GameTool.Instance.FlowerGrounp.flowerList.Count - 1)
+            if (id <= GameTool.Instance.FlowerGroup.flowerList.Count - 1)
             {
-                fData = GameTool.Instance.FlowerGrounp.flowerList[id];
+                fData = GameTool.Instance.FlowerGroup.flowerList[id];
             }
 
-            if (id <= (Singleton<AchievementManager>.Instance.openPostcardDataList).Count - 1)
+            if (id <= Singleton<AchievementManager>.Instance.openPostcardDataList.Count - 1)
             {
                 pData = Singleton<AchievementManager>.Instance.openPostcardDataList[id];
             }
@@ -193,9 +193,9 @@ public class AchievementPanel : BasePanel
                 case ArchieveType.客人:
                     break;
                 case ArchieveType.花:
-                    maxPage = GameTool.Instance.FlowerGrounp.flowerList.Count % 12 == 0
-                        ? GameTool.Instance.FlowerGrounp.flowerList.Count / 12
-                        : GameTool.Instance.FlowerGrounp.flowerList.Count / 12 + 1;
+                    maxPage = GameTool.Instance.FlowerGroup.flowerList.Count % 12 == 0
+                        ? GameTool.Instance.FlowerGroup.flowerList.Count / 12
+                        : GameTool.Instance.FlowerGroup.flowerList.Count / 12 + 1;
 
                     break;
                 case ArchieveType.明信片:

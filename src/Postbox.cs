@@ -6,7 +6,7 @@ using System.Linq;
 public class Postbox : MonoBehaviour
 {
     // 存储邮件数据
-    LetterDataStruct LetterData;
+    LetterDataStruct letterData;
     //面板引用
     PostboxPanel _postboxPanel;
     
@@ -33,7 +33,7 @@ public class Postbox : MonoBehaviour
     /// <param name="letterData"></param>
     public void Init(LetterDataStruct letterData, PostboxPanel postboxPanel)
     {
-        LetterData = letterData;
+        this.letterData = letterData;
         _postboxPanel = postboxPanel;
         ChangeContent();
     }
@@ -43,13 +43,13 @@ public class Postbox : MonoBehaviour
     /// </summary>
     public void ChangeContent()
     {
-        if (LetterData.LetterData != null && LetterData.LetterData.id > 0)
+        if (letterData.LetterData != null && letterData.LetterData.id > 0)
         {
             if (!gameObject.activeSelf)
             {
                 gameObject.SetActive(true);
             }
-            if (LetterData.LetterData.isFirst)
+            if (letterData.LetterData.isFirst)
             {
                 red.enabled = true;
             }
@@ -57,26 +57,26 @@ public class Postbox : MonoBehaviour
             {
                 red.enabled = false;
             }
-            icon.sprite = LetterData.LetterData.GetSp();
-            if (LetterData._letterType == LetterType.Normal)
+            icon.sprite = letterData.LetterData.GetSp();
+            if (letterData._letterType == LetterType.Normal)
             {
-                title.text = LetterData.LetterData.title;
-                if (LetterData.LetterData.isReply && !complte.gameObject.activeSelf)
+                title.text = letterData.LetterData.title;
+                if (letterData.LetterData.isReply && !complte.gameObject.activeSelf)
                 {
                     complte.gameObject.SetActive(true);
-                }else if(!LetterData.LetterData.isReply && complte.gameObject.activeSelf)
+                }else if(!letterData.LetterData.isReply && complte.gameObject.activeSelf)
                 {
                     complte.gameObject.SetActive(false);
                 }
             }
             else
             {
-                title.text = LetterData.LetterData.replyTitle;
-                if (LetterData.LetterData.complete && !complte.gameObject.activeSelf)
+                title.text = letterData.LetterData.replyTitle;
+                if (letterData.LetterData.complete && !complte.gameObject.activeSelf)
                 {
                     complte.gameObject.SetActive(true);
                 }
-                else if (!LetterData.LetterData.complete && complte.gameObject.activeSelf)
+                else if (!letterData.LetterData.complete && complte.gameObject.activeSelf)
                 {
                     complte.gameObject.SetActive(false);
                 }
@@ -99,9 +99,9 @@ public class Postbox : MonoBehaviour
     public void OnBtn()
     {
         _postboxPanel.SetPostbox(this);
-        if (LetterData.LetterData.isFirst )
+        if (letterData.LetterData.isFirst )
         {
-            LetterData.LetterData.isFirst = false;
+            letterData.LetterData.isFirst = false;
             Singleton<PostboxManager>.Instance.ChangeNewNum(1, false);
         }
         red.enabled = false;
@@ -113,7 +113,7 @@ public class Postbox : MonoBehaviour
     /// <returns></returns>
     public LetterDataStruct GetData()
     {
-        return LetterData;
+        return letterData;
     }
 }
 
@@ -210,9 +210,9 @@ public class PostboxManager : Singleton<PostboxManager>
         else
         {
             // The reply arrives as a new letter, unread.
-            LetterDataStruct x = Helper.Copy(letterData);
-            x.LetterData.isFirst = true;
-            openLetterDataList.Add(x);
+            LetterDataStruct reply = Helper.Copy(letterData);
+            reply.LetterData.isFirst = true;
+            openLetterDataList.Add(reply);
             ChangeNewNum(1);
         }
     }

@@ -59,7 +59,7 @@ public class TravelChoiceCell : MonoBehaviour
     {
         // With owned items of this type the choice goes to the travel panel; otherwise the market
         // opens filtered to this type.
-        if (GameManager.gameData.TravelItemDataList.Where(a=>a.type==TravelItemType).ToList().Count>0)
+        if (GameManager.gameData.TravelItemDataList.Any(a=>a.type==TravelItemType))
         {
             _travelPanel.SetCell(this);
         }
@@ -80,9 +80,9 @@ public class TravelChoiceCell : MonoBehaviour
     {
         if (_travelItemData != null)
         {
-            TravelItemData a = Helper.Copy(_travelItemData);
-            a.ItemNum = 1;
-            TravelManager.Instance.Add(a);
+            TravelItemData returned = Helper.Copy(_travelItemData);
+            returned.ItemNum = 1;
+            TravelManager.Instance.Add(returned);
             _travelItemData = null;
             ChangeContent();
         }

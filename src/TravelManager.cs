@@ -89,8 +89,8 @@ public class TravelManager : Singleton<TravelManager>
         {
             if (item.type == type)
             {
-                int a= UnityEngine.Random.Range(0, item.PostcardIdList.Count);
-                postcardId = GameTool.Instance.GetPostcard(item.PostcardIdList[a]).id;
+                int index = UnityEngine.Random.Range(0, item.PostcardIdList.Count);
+                postcardId = GameTool.Instance.GetPostcard(item.PostcardIdList[index]).id;
             }
         }
         return postcardId;

@@ -30,14 +30,14 @@ public class TravelPanel : BasePanel
     {
         base.Init();
         InitTravel();
-        EventCenter.AddListener(EventType.E_Offline, OnOffice);
+        EventCenter.AddListener(EventType.E_Offline, OnOffline);
         EventCenter.AddListener<double>(EventType.E_OnLine, OnLine);
     }
 
     /// <summary>
     /// Going offline stops the per-second countdown; OnLine later subtracts the elapsed time.
     /// </summary>
-    void OnOffice()
+    void OnOffline()
     {
         if (PlayerData.toTravel)
         {
@@ -70,7 +70,7 @@ public class TravelPanel : BasePanel
             else
             {
                 // Otherwise the remainder is resumed, e.g. 300 left and 120 offline gives 180.
-                PlayerData.startTravelTime -= ((int)timer);
+                PlayerData.startTravelTime -= (int)timer;
                 OutHide();
                 travelTimer = PlayerData.startTravelTime;
                 StopCoroutine("StartTravel");
@@ -273,14 +273,14 @@ public class TravelPanel : BasePanel
         //获得旅行时间 旅行时间，每次加速向V时间段加10%
         perNum += 10;
         // Rolls rewards into _travelEndData and returns the trip length in seconds.
-        timer2 = JudgeAddPerType(travelData.addPerType);
+        tripTime = JudgeAddPerType(travelData.addPerType);
         for (int x = 0; x < TravelChoiceCells.Length; x++)
         {
             TravelChoiceCells[x].Use();
         }
         OutHide();
         Hide();
-        PlayerData.SaveToTravel(timer2);
+        PlayerData.SaveToTravel(tripTime);
         travelTimer = PlayerData.startTravelTime;
         StartCoroutine("StartTravel");
         Helper.Save();
@@ -342,60 +342,60 @@ public class TravelPanel : BasePanel
                 break;
         }
         //获得种子
-        int randomPer3 = Random.Range(0, 100);
-        if (randomPer3 < common)
+        int roll = Random.Range(0, 100);
+        if (roll < common)
         {
             _travelEndData.flowerLevel = FlowerLevel.普通;
-            var list = GameTool.Instance.SeekDatas.Where(a => GameTool.Instance.FlowerGrounp.GetFlower(a.flowerId).flowerLevel == _travelEndData.flowerLevel).ToList().Select(a => a.id).ToList();
+            var list = GameTool.Instance.SeekDatas.Where(a => GameTool.Instance.FlowerGroup.GetFlower(a.flowerId).flowerLevel == _travelEndData.flowerLevel).Select(a => a.id).ToList();
             _travelEndData.addSeekNum = GameTool.Instance.TravelTimeDataList[0].GetNum;
             // Picks a random seed of the rolled rarity; the list must be non-empty for that level.
             _travelEndData.seekId = list[Random.Range(0, list.Count)];
         }
-        else if (randomPer3 < common + rare)
+        else if (roll < common + rare)
         {
             _travelEndData.flowerLevel = FlowerLevel.稀有;
-            var list = GameTool.Instance.SeekDatas.Where(a => GameTool.Instance.FlowerGrounp.GetFlower(a.flowerId).flowerLevel == _travelEndData.flowerLevel).ToList().Select(a => a.id).ToList();
+            var list = GameTool.Instance.SeekDatas.Where(a => GameTool.Instance.FlowerGroup.GetFlower(a.flowerId).flowerLevel == _travelEndData.flowerLevel).Select(a => a.id).ToList();
             _travelEndData.addSeekNum = GameTool.Instance.TravelTimeDataList[1].GetNum;
             _travelEndData.seekId = list[Random.Range(0, list.Count)];
         }
-        else if (randomPer3 < common + rare + strange)
+        else if (roll < common + rare + strange)
         {
             _travelEndData.flowerLevel = FlowerLevel.奇珍;
-            var list = GameTool.Instance.SeekDatas.Where(a => GameTool.Instance.FlowerGrounp.GetFlower(a.flowerId).flowerLevel == _travelEndData.flowerLevel).ToList().Select(a => a.id).ToList();
+            var list = GameTool.Instance.SeekDatas.Where(a => GameTool.Instance.FlowerGroup.GetFlower(a.flowerId).flowerLevel == _travelEndData.flowerLevel).Select(a => a.id).ToList();
             _travelEndData.addSeekNum = GameTool.Instance.TravelTimeDataList[2].GetNum;
             _travelEndData.seekId = list[Random.Range(0, list.Count)];
         }
         else
         {
             _travelEndData.flowerLevel = FlowerLevel.传说;
-            var list = GameTool.Instance.SeekDatas.Where(a => GameTool.Instance.FlowerGrounp.GetFlower(a.flowerId).flowerLevel == _travelEndData.flowerLevel).ToList().Select(a => a.id).ToList();
+            var list = GameTool.Instance.SeekDatas.Where(a => GameTool.Instance.FlowerGroup.GetFlower(a.flowerId).flowerLevel == _travelEndData.flowerLevel).Select(a => a.id).ToList();
             _travelEndData.addSeekNum = GameTool.Instance.TravelTimeDataList[3].GetNum;
             _travelEndData.seekId = list[Random.Range(0, list.Count)];
         }
         //获得明信片
-        randomPer3 = Random.Range(0, 100);
+        roll = Random.Range(0, 100);
         switch (TravelGroundType)
         {
             case TravelGroundType.照影镇:
-                if (randomPer3 < zhaoyingAddPer)
+                if (roll < zhaoyingAddPer)
                 {
                     _travelEndData.postcardId = Singleton<TravelManager>.Instance.TravelGetPostcardId(TravelGroundType.照影镇);
                 }
                 break;
             case TravelGroundType.寒鹜镇:
-                if (randomPer3 < hanwuAddPer)
+                if (roll < hanwuAddPer)
                 {
                     _travelEndData.postcardId = Singleton<TravelManager>.Instance.TravelGetPostcardId(TravelGroundType.寒鹜镇);
                 }
                 break;
             case TravelGroundType.痕波镇:
-                if (randomPer3 < huaiboAddPer)
+                if (roll < huaiboAddPer)
                 {
                     _travelEndData.postcardId = Singleton<TravelManager>.Instance.TravelGetPostcardId(TravelGroundType.痕波镇);
                 }
                 break;
             case TravelGroundType.雁歌镇:
-                if (randomPer3 < yangeAddPer)
+                if (roll < yangeAddPer)
                 {
                     _travelEndData.postcardId = Singleton<TravelManager>.Instance.TravelGetPostcardId(TravelGroundType.雁歌镇);
                 }
@@ -409,7 +409,7 @@ public class TravelPanel : BasePanel
     }
 
     int perNum;
-    int timer2;
+    int tripTime;
     /// <summary>
     /// Counts down once a second and saves the remaining time every tick so it survives a restart.
     /// </summary>
