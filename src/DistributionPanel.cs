@@ -35,12 +35,12 @@ public class DistributionPanel : MonoBehaviour
         {
             if (reply.activeSelf)
             {
-                reply.gameObject.SetActive(false);
+                reply.SetActive(false);
             }
 
-            if (sender.activeSelf==false)
+            if (!sender.activeSelf)
             {
-                sender.gameObject.SetActive(true);
+                sender.SetActive(true);
             }
             content.text = letterDataStruct.LetterData.content;
             itemNum.text = letterDataStruct.LetterData.itemNum.ToString();
@@ -53,12 +53,12 @@ public class DistributionPanel : MonoBehaviour
                     add.gameObject.SetActive(false);
                 }
 
-                if (itemIcon.gameObject.activeSelf==false)
+                if (!itemIcon.gameObject.activeSelf)
                 {
                     itemIcon.gameObject.SetActive(true);
                 }
 
-                if (alreadyDistributionBtn.gameObject.activeSelf==false)
+                if (!alreadyDistributionBtn.gameObject.activeSelf)
                 {
                     alreadyDistributionBtn.gameObject.SetActive(true);
                 }
@@ -69,7 +69,7 @@ public class DistributionPanel : MonoBehaviour
             }
             else
             {
-                if (add.gameObject.activeSelf==false)
+                if (!add.gameObject.activeSelf)
                 {
                     add.gameObject.SetActive(true);
                 }
@@ -82,7 +82,7 @@ public class DistributionPanel : MonoBehaviour
                 {
                     alreadyDistributionBtn.gameObject.SetActive(false);
                 }
-                if (distributionBtn.gameObject.activeSelf==false)
+                if (!distributionBtn.gameObject.activeSelf)
                 {
                     distributionBtn.gameObject.SetActive(true);
                 }
@@ -90,14 +90,14 @@ public class DistributionPanel : MonoBehaviour
         }
         else
         {
-            if (reply.activeSelf==false)
+            if (!reply.activeSelf)
             {
-                reply.gameObject.SetActive(true);
+                reply.SetActive(true);
             }
 
             if (sender.activeSelf)
             {
-                sender.gameObject.SetActive(false);
+                sender.SetActive(false);
             }
 
             content.text = letterDataStruct.LetterData.replyContent;
@@ -105,7 +105,7 @@ public class DistributionPanel : MonoBehaviour
             rewardNum.text = letterDataStruct.LetterData.rewardNum.ToString();
             if (letterDataStruct.LetterData.complete)
             {
-                if (alreadyBtn.gameObject.activeSelf==false)
+                if (!alreadyBtn.gameObject.activeSelf)
                 {
                     alreadyBtn.gameObject.SetActive(true);
                 }
@@ -122,7 +122,7 @@ public class DistributionPanel : MonoBehaviour
                     alreadyBtn.gameObject.SetActive(false);
                 }
 
-                if (getBtn.gameObject.activeSelf==false)
+                if (!getBtn.gameObject.activeSelf)
                 {
                     getBtn.gameObject.SetActive(true);
                 }
@@ -133,7 +133,7 @@ public class DistributionPanel : MonoBehaviour
     //增加物品按钮
     public void OnAddItem()
     {
-        if (itemIcon.gameObject.activeSelf == false)
+        if (!itemIcon.gameObject.activeSelf)
         {
             FlowerData flowerData = null;
             // The "红" id is looked up as a string. Any other id must parse as an int, or int.Parse
@@ -205,7 +205,7 @@ public class DistributionPanel : MonoBehaviour
         {
             // The seed is its flower's record stamped with the seed id, as a trip's seeds are.
             int seekId = int.Parse(letterDataStruct.LetterData.reward);
-            FlowerData flowerData = GameTool.Instance.FlowerGrounp.GetFlower(GameTool.Instance.GetSeek(seekId).flowerId);
+            FlowerData flowerData = GameTool.Instance.FlowerGroup.GetFlower(GameTool.Instance.GetSeek(seekId).flowerId);
             flowerData.seekId = seekId;
             
             Singleton<FlowerBasketManager>.Instance.AddBasket(BasketType.种子,flowerData, letterDataStruct.LetterData.rewardNum);

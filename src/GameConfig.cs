@@ -10,11 +10,11 @@ public static class GameConfig
     public const string FlowerSpawnDataPath = "DataAssets/FlowerSpawnData";
     public const string FurnitureDataPath = "DataAssets/FurnitureData";
     public const string HomeDataPath = "DataAssets/HomeData";
-    public const string TrvalDataPath = "DataAssets/TravelData";
+    public const string TravelDataPath = "DataAssets/TravelData";
     public const string FlowerShuDataPath = "DataAssets/FlowerShuData";
-    public const string TrvalDataPath2= "DataAssets/TravelData2";
-    public const string TrvalDataPathFirst = "first";
-    public const string TrvalGroundDataPath = "DataAssets/TravelGroundData";
+    public const string TravelDataPath2= "DataAssets/TravelData2";
+    public const string TravelDataPathFirst = "first";
+    public const string TravelGroundDataPath = "DataAssets/TravelGroundData";
     public const string TravelItemDataPath = "DataAssets/TravelItemData";
     public const string AchievementDataPath = "DataAssets/AchievementData";
     public const string PostcardDataPath = "DataAssets/PostcardData";
@@ -55,5 +55,5 @@ public static class GameConfig
     public const Season StartSeason = Season.春;
 
     public const string Key = "flower";//有多个按键时的K
-    public const string FlieName = "Save";
+    public const string FileName = "Save";
 }

@@ -39,10 +39,10 @@ public class GameTool
 /// 花的数据
 /// </summary>
 /// <value></value>
-    public FlowerGroup FlowerGrounp {get=>flowerGrounp ;
-        private set => flowerGrounp = value; }
+    public FlowerGroup FlowerGroup {get=>flowerGroup ;
+        private set => flowerGroup = value; }
 
-        private FlowerGroup flowerGrounp;
+        private FlowerGroup flowerGroup;
 
 
 
@@ -68,7 +68,7 @@ public List<SeekData> SeekDatas {get=>seekDatas ;
         private set => markData = value; }
         private MarketData markData;
 
-        public List<FlowerSpawnData> FlowerSpawnDataList1 {get=>FlowerSpawnDataList ;
+        public List<FlowerSpawnData> FlowerSpawnDatas {get=>FlowerSpawnDataList ;
         private set => FlowerSpawnDataList = value; }
         private   List<FlowerSpawnData> FlowerSpawnDataList ;
         public List<FlowerShuData> FlowerShuDataList {get=> flowerShuDataList;
@@ -104,54 +104,53 @@ public List<SeekData> SeekDatas {get=>seekDatas ;
     /// </summary>
     public void InitData(){
         // 花数据
-        flowerGrounp=new FlowerGroup();
-        flowerGrounp.flowerList=Helper.Load2<List<FlowerData>>("DataAssets/FlowerData");
+        flowerGroup=new FlowerGroup();
+        flowerGroup.flowerList=Helper.LoadTable<List<FlowerData>>("DataAssets/FlowerData");
         // 种子配置数据
-        seekDatas=Helper.Load2<List<SeekData>>("DataAssets/SeekData");
+        seekDatas=Helper.LoadTable<List<SeekData>>("DataAssets/SeekData");
         // 花生成地数据
-        FlowerSpawnDataList=Helper.Load2<List<FlowerSpawnData>>("DataAssets/FlowerSpawnData");
+        FlowerSpawnDataList=Helper.LoadTable<List<FlowerSpawnData>>("DataAssets/FlowerSpawnData");
         // 商店数据
         shopBuyDatas=new List<ShopBuyData>{
             new ShopBuyData {  flowerpotShuNum=6,FlowerpotNum=8,level=1,MaxSpawnGuestTime=30,MinSpawnGuestTime=20,sellFlowerTime=10,sellPer=0.4f}
         };
         // 花束数据
-        flowerShus=Helper.Load2<List<FlowerShuData>>("DataAssets/FlowerShuData");
+        flowerShus=Helper.LoadTable<List<FlowerShuData>>("DataAssets/FlowerShuData");
         // 商店的种子，家具，花盆数据
         markData=new MarketData();
-        // Copies the list before filtering, so the market seed list is separate from seekDatas;
-        // the items in it are shared.
-        List<SeekData> seekDatas1=new List<SeekData>(seekDatas);
-        markData.seekList=seekDatas1.Where(a=>a.isBuy==1).ToList();
-        markData.furnitureList=Helper.Load2<List<FurnitureData>>("DataAssets/FurnitureData");
-        markData.HomeList=Helper.Load2<List<HomeData>>("DataAssets/HomeData");
+        // The filter makes a new list, so the market seed list is separate from seekDatas; the
+        // items in it are shared.
+        markData.seekList=seekDatas.Where(a=>a.isBuy==1).ToList();
+        markData.furnitureList=Helper.LoadTable<List<FurnitureData>>("DataAssets/FurnitureData");
+        markData.HomeList=Helper.LoadTable<List<HomeData>>("DataAssets/HomeData");
         // 商店旅游数据
-        markData.travelItemDataList=Helper.Load2<List<TravelItemData>>("DataAssets/TravelData");
+        markData.travelItemDataList=Helper.LoadTable<List<TravelItemData>>("DataAssets/TravelData");
         // 花束数据
-        flowerShuDataList=Helper.Load2<List<FlowerShuData>>("DataAssets/FlowerShuData");
+        flowerShuDataList=Helper.LoadTable<List<FlowerShuData>>("DataAssets/FlowerShuData");
         // 家具数据
-        FurnitureDataList=Helper.Load2<List<FurnitureData>>("DataAssets/FurnitureData");
+        FurnitureDataList=Helper.LoadTable<List<FurnitureData>>("DataAssets/FurnitureData");
         // 旅游数据
-         TravelDataList=Helper.Load2<List<TravelData>>("DataAssets/TravelData2");
+         TravelDataList=Helper.LoadTable<List<TravelData>>("DataAssets/TravelData2");
         // 旅游地皮数据
-        TravelGroundDataList=Helper.Load2<List<TravelGroundData>>("DataAssets/TravelGroundData");
+        TravelGroundDataList=Helper.LoadTable<List<TravelGroundData>>("DataAssets/TravelGroundData");
 
         // Travel time data is read from the TravelItemData asset, while travel items in the market
         // come from the TravelData asset.
-        TravelTimeDataList=Helper.Load2<List<TravelTimeData>>("DataAssets/TravelItemData");
+        TravelTimeDataList=Helper.LoadTable<List<TravelTimeData>>("DataAssets/TravelItemData");
         // 成就数据
-        allAchievementDataList=Helper.Load2<List<AchievementData>>("DataAssets/AchievementData");
+        allAchievementDataList=Helper.LoadTable<List<AchievementData>>("DataAssets/AchievementData");
         // 明信片数据
-        PostcardDataList=Helper.Load2<List<PostcardData>>("DataAssets/PostcardData");
+        PostcardDataList=Helper.LoadTable<List<PostcardData>>("DataAssets/PostcardData");
         // 地皮数据
-        BuyGroundDataList=Helper.Load2<List<BuyGroundData>>("DataAssets/BuyGroundData");
+        BuyGroundDataList=Helper.LoadTable<List<BuyGroundData>>("DataAssets/BuyGroundData");
         // 翻新数据
-        ChangeGroundDataList=Helper.Load2<List<ChangeGroundData>>("DataAssets/ChangeGroundData");
+        ChangeGroundDataList=Helper.LoadTable<List<ChangeGroundData>>("DataAssets/ChangeGroundData");
         // 岗位数据
-        BusinessDatas=Helper.Load2<List<BusinessData>>("DataAssets/BusinessData");
+        BusinessDatas=Helper.LoadTable<List<BusinessData>>("DataAssets/BusinessData");
         // 信件数据
-        LetterDataList=Helper.Load2<List<LetterData>>("DataAssets/LetterData");
+        LetterDataList=Helper.LoadTable<List<LetterData>>("DataAssets/LetterData");
         // npc数据
-        npcDataList=Helper.Load2<List<NpcData>>("DataAssets/NpcData");
+        npcDataList=Helper.LoadTable<List<NpcData>>("DataAssets/NpcData");
     }
     #endregion
 
@@ -203,11 +202,9 @@ public List<SeekData> SeekDatas {get=>seekDatas ;
             case FlowerState.种子:
                 // For a seed, resolves seed to flowerId to flower data; an unknown seekId throws
                 // on the null copy.
-                return flowerGrounp.GetFlower(GetSeek(flower.seekId).flowerId);
-                break;
+                return flowerGroup.GetFlower(GetSeek(flower.seekId).flowerId);
              case FlowerState.花朵:
                 return flower;
-                break;
             default:
                 break;
         }
@@ -216,7 +213,7 @@ public List<SeekData> SeekDatas {get=>seekDatas ;
        // 根据id返回一个花的数据
     public FlowerData GetFlower(int id)
     {
-        return flowerGrounp.GetFlower(id);
+        return flowerGroup.GetFlower(id);
     }
     /// <summary>
     /// 根据id得到对应的PostcardData的对象
@@ -245,14 +242,11 @@ public List<SeekData> SeekDatas {get=>seekDatas ;
         {
             case FlowerState.种子:
                  return GetSeek(flower.seekId).sellPrice ;
-                break;
              case FlowerState.花朵:
                 return flower.flowerPrice;
-                break;
 
             case FlowerState.花束:
                 return GetFlowerShu(flower.flowerShuId).sellPrice ;
-                break;
             default:
                 break;
         }
@@ -266,21 +260,17 @@ public List<SeekData> SeekDatas {get=>seekDatas ;
         {
             case FlowerState.种子:
                 return GetSeek(flower.seekId).GetSp();
-                break;
              case FlowerState.花朵:
                 return flower.GetSp();
-                break;
                 
                 case FlowerState.花束:
                 return GetFlowerShu(flower.flowerShuId).GetSp();
-                break;
 
 
             // Any other state is treated as a seed and uses seekId.
             default:
            
             return GetSeek(flower.seekId).GetSp();
-                break;
                 
         }
     }
@@ -293,19 +283,15 @@ public List<SeekData> SeekDatas {get=>seekDatas ;
             {
                 case FlowerState.种子:
                     return GetSeek(flower.seekId).name;
-                    break;
                  case FlowerState.花朵:
                     return flower.name;
-                    break;
                     
                     case FlowerState.花束:
                     return GetFlowerShu(flower.flowerShuId).name;
-                    break;
 
 
                 default:
                 return GetSeek(flower.seekId).name;
-                    break;
                     
             }
         }

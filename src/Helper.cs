@@ -14,7 +14,7 @@ public static class Helper
 
     static string SavePath
     {
-        get { return Path.Combine(Application.persistentDataPath, GameConfig.FlieName); }
+        get { return Path.Combine(Application.persistentDataPath, GameConfig.FileName); }
     }
 
     /// <summary>
@@ -36,7 +36,7 @@ public static class Helper
     /// <summary>
     /// A JSON table from Resources, enum values by their names.
     /// </summary>
-    public static T Load2<T>(string path)
+    public static T LoadTable<T>(string path)
     {
         return JsonConvert.DeserializeObject<T>(Resources.Load<TextAsset>(path).text);
     }

@@ -141,7 +141,7 @@ public class MarkCell : MonoBehaviour
                 text2.gameObject.SetActive(true);
             }
             text2.text = LocalizationManager.GetInstance.GetValue("Season");
-            text2Content.text = GameTool.Instance.FlowerGrounp.GetFlower(_seekData.flowerId).season.ToString();
+            text2Content.text = GameTool.Instance.FlowerGroup.GetFlower(_seekData.flowerId).season.ToString();
             priceText.text = _seekData.buyPrice.ToString();
             btnText.text = LocalizationManager.GetInstance.GetValue("Buy");
             if (!gameObject.activeSelf)
@@ -318,7 +318,7 @@ public class MarkCell : MonoBehaviour
             text1.text = LocalizationManager.GetInstance.GetValue("Name");
             text1Content.text = GameTool.Instance.GetSeek(_sellSeekData.flowerData.seekId).name;
             text2.text = LocalizationManager.GetInstance.GetValue("Season");
-            text2Content.text = GameTool.Instance.FlowerGrounp.GetFlower(GameTool.Instance.GetSeek(_sellSeekData.flowerData.seekId).flowerId).season.ToString();
+            text2Content.text = GameTool.Instance.FlowerGroup.GetFlower(GameTool.Instance.GetSeek(_sellSeekData.flowerData.seekId).flowerId).season.ToString();
             seekNum.text = _sellSeekData.flowerNum.ToString();
             if (!gameObject.activeSelf)
             {
@@ -363,7 +363,7 @@ public class MarkCell : MonoBehaviour
         switch (Singleton<MarketManager>.Instance.marketType)
         {
             case MarketType.Seek:
-                flowerData = GameTool.Instance.FlowerGrounp.GetFlower(_seekData.flowerId);
+                flowerData = GameTool.Instance.FlowerGroup.GetFlower(_seekData.flowerId);
                 // The seed id is written onto the shared flower record that is added to the
                 // basket.
                 flowerData.seekId = _seekData.id;

@@ -104,7 +104,7 @@ public class MarketManager : Singleton<MarketManager>
         {
             // Filters the current m_SeekDataList, which SeekSort has just reset to the full market
             // list.
-            return m_SeekDataList.Where(y => GameTool.Instance.FlowerGrounp.GetFlower(y.flowerId).season == season).ToList();
+            return m_SeekDataList.Where(y => GameTool.Instance.FlowerGroup.GetFlower(y.flowerId).season == season).ToList();
         });
     }
 
@@ -112,7 +112,7 @@ public class MarketManager : Singleton<MarketManager>
     {
         SellSeekSort(() =>
         {
-            return m_FlowerBasketDataList.Where(y => GameTool.Instance.FlowerGrounp.GetFlower(y.flowerData.id).season == season).ToList();
+            return m_FlowerBasketDataList.Where(y => GameTool.Instance.FlowerGroup.GetFlower(y.flowerData.id).season == season).ToList();
         });
     }
 
@@ -120,7 +120,7 @@ public class MarketManager : Singleton<MarketManager>
     {
         SellSeekSort(() =>
         {
-            return m_FlowerBasketDataList.Where(y=>GameTool.Instance.FlowerGrounp.GetFlower(y.flowerData.id).flowerLevel==level).ToList();
+            return m_FlowerBasketDataList.Where(y=>GameTool.Instance.FlowerGroup.GetFlower(y.flowerData.id).flowerLevel==level).ToList();
         });
     }
 
@@ -157,7 +157,7 @@ public class MarketManager : Singleton<MarketManager>
             // Filtered from the market list directly, so the result does not depend on previous
             // filters.
             return new List<SeekData>(market.seekList).Where(
-                        y => GameTool.Instance.FlowerGrounp.GetFlower(y.flowerId).flowerLevel == level).ToList();
+                        y => GameTool.Instance.FlowerGroup.GetFlower(y.flowerId).flowerLevel == level).ToList();
         });
     }
 
@@ -165,7 +165,7 @@ public class MarketManager : Singleton<MarketManager>
     {
         SeekSort(() =>
         {
-            return m_SeekDataList.Where(y => GameTool.Instance.FlowerGrounp.GetFlower(y.flowerId).flowerColor.Contains(color)).ToList();
+            return m_SeekDataList.Where(y => GameTool.Instance.FlowerGroup.GetFlower(y.flowerId).flowerColor.Contains(color)).ToList();
         });
     }
 

@@ -18,7 +18,7 @@ public class SeekData
     {
         // The sprite comes from the linked flower's spPath, not this entry's own spPath, and the
         // call throws if flowerId is unknown.
-        return GameTool.Instance.GetFlowerSp(flowerId,  GameTool.Instance.FlowerGrounp.GetFlower(flowerId).spPath);
+        return GameTool.Instance.GetFlowerSp(flowerId,  GameTool.Instance.FlowerGroup.GetFlower(flowerId).spPath);
     }
 
     public SeekData()

@@ -32,7 +32,7 @@ public class TravelEndPanel : MonoBehaviour
     {
         PlayerData.toTravel = false;
         PlayerData.Save();
-        FlowerData flowerData = GameTool.Instance.FlowerGrounp.GetFlower(GameTool.Instance.GetSeek(_travelEndData.seekId).flowerId);
+        FlowerData flowerData = GameTool.Instance.FlowerGroup.GetFlower(GameTool.Instance.GetSeek(_travelEndData.seekId).flowerId);
         // The flower record is stamped with the seed id so the basket treats it as a seed of that
         // flower.
         flowerData.seekId = _travelEndData.seekId;

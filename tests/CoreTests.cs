@@ -82,7 +82,7 @@ public class CoreTests
         Assert.Equal(400, tool.GetBuyGroundCoin());
         PlayerData.changeGroundNum = 9;
         Assert.Equal(200, tool.GetChangeGroundCoin());
-        foreach (var s in tool.SeekDatas) Assert.NotNull(tool.FlowerGrounp.GetFlower(s.flowerId));
+        foreach (var s in tool.SeekDatas) Assert.NotNull(tool.FlowerGroup.GetFlower(s.flowerId));
         foreach (var level in Enum.GetValues(typeof(FlowerLevel)))
             Assert.Contains(tool.SeekDatas, s => tool.GetFlower(s.flowerId).flowerLevel.Equals(level));
     }
