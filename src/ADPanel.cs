@@ -32,7 +32,7 @@ public class ADPanel : BasePanel
         if (Singleton<UIManager>.Instance.ContainsPanel(PanelName.GroundUIManager))
         {
             contentGround.SetActive(true);
-            backCall = ADGround;
+            backCall = AdGround;
             return;
         }
 
@@ -77,7 +77,7 @@ public class ADPanel : BasePanel
     }
 
 
-    private void ADGround()
+    private void AdGround()
     {
         if (PlayerData.upSpeed)
         {
@@ -100,12 +100,12 @@ public class ADPanel : BasePanel
     {
         if (PlayerPrefs.HasKey(key))
         {
-            var strings = PlayerPrefs.GetString(key).Split('_');
-            var dataTime = strings[0];
-            travelNum = int.Parse(strings[1].Trim());
+            var parts = PlayerPrefs.GetString(key).Split('_');
+            var savedTime = parts[0];
+            travelNum = int.Parse(parts[1].Trim());
             // TimeSpan.Days ignores partial days, so at least two full days must pass before the
             // count resets.
-            if ((Helper.GetUtcTime() - DateTime.Parse(dataTime)).Days > 1) //比较上次保存的时间和现在的时间间隔
+            if ((Helper.GetUtcTime() - DateTime.Parse(savedTime)).Days > 1) //比较上次保存的时间和现在的时间间隔
             {
                 travelNum = 0;
                 PlayerPrefs.SetString(key, Helper.GetUtcTimeString() + string.Format("_{0}", groundNum));
@@ -115,7 +115,7 @@ public class ADPanel : BasePanel
             if (travelNum < 3)
             {
                 travelNum++;
-                PlayerPrefs.SetString(key, dataTime + string.Format("_{0}", travelNum));
+                PlayerPrefs.SetString(key, savedTime + string.Format("_{0}", travelNum));
                 return true;
             }
 

@@ -125,9 +125,9 @@ public class AdmobInterface : MonoBehaviour
     /// <summary>
     /// The callback is handed to ttad, and when it runs is up to that object.
     /// </summary>
-    public void ShowRewardVideo(Action mback)
+    public void ShowRewardVideo(Action onWatched)
     {
-        ttad.ShowRewardADClick(mback);
+        ttad.ShowRewardADClick(onWatched);
     }
 
     private IEnumerator ShowMask()

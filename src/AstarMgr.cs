@@ -4,7 +4,7 @@ using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
-/// Grid pathfinder over a width by heigh array of nodes; FinPath returns null until InitMap has
+/// Grid pathfinder over a width by heigh array of nodes; FindPath returns null until InitMap has
 /// run.
 /// </summary>
 public class AstarMgr : Singleton<AstarMgr>
@@ -22,7 +22,7 @@ public class AstarMgr : Singleton<AstarMgr>
 
     public int heigh;
 
-    private bool isIt;
+    private bool isReady;
 
     private void Start()
     {
@@ -37,12 +37,11 @@ public class AstarMgr : Singleton<AstarMgr>
         openList = new List<AstarNode>();
         closeList = new List<AstarNode>();
         Nodes = new AstarNode[width, heigh];
-        AstarNode node;
         for (int i = 0; i < width; i++)
         {
             for (int j = 0; j < heigh; j++)
             {
-                node = new AstarNode(i, j, AstarType.Walk);
+                AstarNode node = new AstarNode(i, j, AstarType.Walk);
                 Nodes[i, j] = node;
                 // Rows with index y below 4 are made obstacles in every column, so no path can
                 // start, end or pass there.
@@ -52,8 +51,8 @@ public class AstarMgr : Singleton<AstarMgr>
                 }
             }
         }
-        // Marks the grid as ready; FinPath checks this and returns null before it is set.
-        isIt = true;
+        // Marks the grid as ready; FindPath checks this and returns null before it is set.
+        isReady = true;
     }
 
     private void InitStop()
@@ -76,10 +75,10 @@ public class AstarMgr : Singleton<AstarMgr>
     /// is off the grid or blocked, or no route exists. Coordinates are truncated to int, so (2.9,
     /// 3.1) reads cell [2, 3].
     /// </summary>
-    public List<AstarNode> FinPath(Vector2 startPos, Vector2 endPos)
+    public List<AstarNode> FindPath(Vector2 startPos, Vector2 endPos)
     {
         //如果开始或者结束坐标不在视野范围内不检测
-        if (isIt == false)
+        if (!isReady)
         {
             return null;
         }
@@ -110,21 +109,21 @@ public class AstarMgr : Singleton<AstarMgr>
         while (startNode != endNode)
         {
             //左上
-            FindeNearlyNodeToOpenList(startNode.X - 1, startNode.y - 1, 1.4f, startNode, endNode);
+            FindNearlyNodeToOpenList(startNode.X - 1, startNode.Y - 1, 1.4f, startNode, endNode);
             //上
-            FindeNearlyNodeToOpenList(startNode.X - 1, startNode.y, 1, startNode, endNode);
+            FindNearlyNodeToOpenList(startNode.X - 1, startNode.Y, 1, startNode, endNode);
             //右上
-            FindeNearlyNodeToOpenList(startNode.X - 1, startNode.y + 1, 1.4f, startNode, endNode);
+            FindNearlyNodeToOpenList(startNode.X - 1, startNode.Y + 1, 1.4f, startNode, endNode);
             //左
-            FindeNearlyNodeToOpenList(startNode.X, startNode.y - 1, 1, startNode, endNode);
+            FindNearlyNodeToOpenList(startNode.X, startNode.Y - 1, 1, startNode, endNode);
             //右
-            FindeNearlyNodeToOpenList(startNode.X, startNode.y + 1, 1, startNode, endNode);
+            FindNearlyNodeToOpenList(startNode.X, startNode.Y + 1, 1, startNode, endNode);
             //左下
-            FindeNearlyNodeToOpenList(startNode.X + 1, startNode.y - 1, 1.4f, startNode, endNode);
+            FindNearlyNodeToOpenList(startNode.X + 1, startNode.Y - 1, 1.4f, startNode, endNode);
             //下
-            FindeNearlyNodeToOpenList(startNode.X + 1, startNode.y, 1, startNode, endNode);
+            FindNearlyNodeToOpenList(startNode.X + 1, startNode.Y, 1, startNode, endNode);
             //右下
-            FindeNearlyNodeToOpenList(startNode.X + 1, startNode.y + 1, 1.4f, startNode, endNode);
+            FindNearlyNodeToOpenList(startNode.X + 1, startNode.Y + 1, 1.4f, startNode, endNode);
             //如果开启列表没有节点代表没有路径
             if (openList.Count == 0)
             {
@@ -179,7 +178,7 @@ public class AstarMgr : Singleton<AstarMgr>
     /// Adds a neighbour once only: a node already in the open or closed list is never re-parented,
     /// even if a cheaper route to it is found later.
     /// </summary>
-    void FindeNearlyNodeToOpenList(int x, int y, float g, AstarNode father, AstarNode end)
+    void FindNearlyNodeToOpenList(int x, int y, float g, AstarNode father, AstarNode end)
     {
         if (x < 0 || x >= width || y < 0 || y >= heigh)
         {
@@ -196,7 +195,7 @@ public class AstarMgr : Singleton<AstarMgr>
         node.g = father.g + g;
         // h is the Manhattan distance, e.g. from (1,1) to (4,3) it is 3 + 2 = 5, while diagonal
         // steps cost only 1.4.
-        node.h = Mathf.Abs(end.X - node.X) + Mathf.Abs(end.y - node.y);
+        node.h = Mathf.Abs(end.X - node.X) + Mathf.Abs(end.Y - node.Y);
         node.f = node.g + node.h;
         openList.Add(node);
     }
@@ -230,12 +229,12 @@ public class AstarNode
     /// <summary>
     /// 横纵坐标
     /// </summary>
-    public int X, y;
+    public int X, Y;
 
     public AstarNode(int X, int y, AstarType astarType)
     {
         this.X = X;
-        this.y = y;
+        this.Y = y;
         this.astarType = astarType;
     }
 }

@@ -4,7 +4,7 @@ using UnityEngine.UI;
 public class CanvasControl : MonoBehaviour
 {
     private int width = 1080;
-    private int heigh = 1920;
+    private int height = 1920;
     void Start()
     {
     }
@@ -16,12 +16,12 @@ public class CanvasControl : MonoBehaviour
         {
             w = Screen.width - width;
         }
-        if (heigh < Screen.height)
+        if (height < Screen.height)
         {
-            h = Screen.height - heigh;
+            h = Screen.height - height;
         }
         // At a height of exactly 1920, the scaler matches height and the width check is skipped.
-        if (heigh == Screen.height)
+        if (height == Screen.height)
         {
             GetComponent<CanvasScaler>().matchWidthOrHeight = 1;
             return;

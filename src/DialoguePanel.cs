@@ -31,8 +31,7 @@ public class DialoguePanel : BasePanel
     public void Next()
     {
         DialogueNum++;
-        int num = DialogueNum;
-        if (num >= storyList.Count)
+        if (DialogueNum >= storyList.Count)
         {
             return;
         }
@@ -41,9 +40,9 @@ public class DialoguePanel : BasePanel
     /// <summary>
     /// Speakers matching the left name get a left bubble; every other speaker gets a right bubble.
     /// </summary>
-    private void AddDialogue(string roly)
+    private void AddDialogue(string role)
     {
-        if (left.Equals(roly))
+        if (left.Equals(role))
         {
             SpawnDialogue(Singleton<PoolManager>.Instance.GetObj(PoolType.LeftDialogue));
         }

@@ -12,25 +12,25 @@ public class GetTip : MonoBehaviour
 
     public Text content;
 
-    public void Show(string content2)
+    public void Show(string message)
     {
         // An already visible popup keeps its text, so a message passed while it is open is
         // dropped.
         if (!gameObject.activeSelf)
         {
-            Singleton<SoundManager>.Instance.PlayAudion(SoundType.NewTip);
+            Singleton<SoundManager>.Instance.PlayAudio(SoundType.NewTip);
             gameObject.SetActive(true);
-            content.text = content2;
+            content.text = message;
         }
     }
 
-    public void Add(string content2)
+    public void Add(string message)
     {
         // Only pending tips are checked, so text that matches the tip on screen can still be
         // queued.
-        if (!Contains(content2))
+        if (!Contains(message))
         {
-            queue.Enqueue(content2);
+            queue.Enqueue(message);
             if (!gameObject.activeSelf)
             {
                 Show(queue.Dequeue());
@@ -38,11 +38,11 @@ public class GetTip : MonoBehaviour
         }
     }
 
-    private bool Contains(string content2)
+    private bool Contains(string message)
     {
         foreach (var item in queue)
         {
-            if (item.Equals(content2))
+            if (item.Equals(message))
             {
                 return true;
             }

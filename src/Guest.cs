@@ -81,7 +81,7 @@ public class Guest : MonoBehaviour
         // both drive the position.
         transform.DOMove(endPos, 4).OnComplete(delegate
          {
-             Singleton<SoundManager>.Instance.PlayAudion(SoundType.FengLing);
+             Singleton<SoundManager>.Instance.PlayAudio(SoundType.FengLing);
              GetComponent<Pathfinding.AIDestinationSetter>().target = this.target;
              isShow = true;
              // The stock is checked again because it may have sold out during the 4 second

@@ -9,27 +9,24 @@ public partial class LocalizationManager {
     /// </summary>
     public string GetValue(string key)
     {
-        if (true)
+        string result;
+        if (key == null)
         {
-            string result;
-            if (key == null)
-            {
-                result = "";
-            }
-            else if (dic.ContainsKey(key))
-            {
-                result = dic[key];
-            }
-            else if (ChineseSimple.ContainsKey(key))
-            {
-                result = ChineseSimple[key];
-            }
-            else
-            {
-                result = key;
-            }
-            return result;
+            result = "";
         }
+        else if (dic.ContainsKey(key))
+        {
+            result = dic[key];
+        }
+        else if (ChineseSimple.ContainsKey(key))
+        {
+            result = ChineseSimple[key];
+        }
+        else
+        {
+            result = key;
+        }
+        return result;
     }
 
     private Dictionary<string, string> ChineseSimple = new Dictionary<string, string>

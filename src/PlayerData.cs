@@ -155,7 +155,7 @@ public static class PlayerData
         if (isAdd)
         {
             Helper.AddValue(ref coin, ref coinUnit, num, unit);
-            SoundManager.Instance.PlayAudion(SoundType.GetMoney);
+            SoundManager.Instance.PlayAudio(SoundType.GetMoney);
         }
         else
         {

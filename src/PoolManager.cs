@@ -51,7 +51,7 @@ public class PoolManager : Singleton<PoolManager>
         }
         else
         {
-            Debug.Log($"{key.ToString()}该物体不存在");
+            Debug.Log($"{key}该物体不存在");
         }
     }
 
@@ -79,7 +79,7 @@ public class PoolManager : Singleton<PoolManager>
         }
         else
         {
-            Debug.Log($"{key.ToString()}该物体不存在");
+            Debug.Log($"{key}该物体不存在");
         }
         // This returns null for a type that was never registered, so callers must handle null.
         return obj;
@@ -101,7 +101,7 @@ public class PoolManager : Singleton<PoolManager>
         }
         else
         {
-            Debug.Log($"{key.ToString()}该物体不存在");
+            Debug.Log($"{key}该物体不存在");
         }
     }
     

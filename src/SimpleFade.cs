@@ -21,8 +21,8 @@ public class SimpleFade : MonoBehaviour
         _canvasGroup = GetComponent<CanvasGroup>();
         _canvasGroup.alpha = 1;
         gameObject.SetActive(true);
-        (transform.DOLocalMoveY(transform.localPosition.y + high, timer)).SetEase(Ease.Linear);
-        (_canvasGroup.DOFade(0, timer)).SetEase(Ease.Linear).OnComplete(()=> 
+        transform.DOLocalMoveY(transform.localPosition.y + high, timer).SetEase(Ease.Linear);
+        _canvasGroup.DOFade(0, timer).SetEase(Ease.Linear).OnComplete(()=> 
         {
             gameObject.SetActive(false);
             Singleton<PoolManager>.Instance.ReturnPool(poolType, gameObject);

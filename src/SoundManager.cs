@@ -48,7 +48,7 @@ public class SoundManager : Singleton<SoundManager>
         musicAS.Play();
     }
 
-    public void PlayAudion(SoundType soundType)
+    public void PlayAudio(SoundType soundType)
     {
         // Stopping first lets a new effect restart from its beginning even while one is playing.
         audioAS.clip = soundRegist.GetAudio(soundType);

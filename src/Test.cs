@@ -19,12 +19,12 @@ public class Test : MonoBehaviour {
 
     private void InitCamera()
     {
-        var v = devWidth / devHeight;
-        print(v);
+        var designAspect = devWidth / devHeight;
+        print(designAspect);
         print(Camera.main.aspect);
         // On screens narrower than 0.5625 the orthographic size is widened so the full design
         // width stays visible.
-        if (Camera.main.aspect < v)
+        if (Camera.main.aspect < designAspect)
         {
             GetComponent<Camera>().orthographicSize = devWidth * 0.5f / Camera.main.aspect;
         }

@@ -61,7 +61,7 @@ public class TestVersion : MonoBehaviour
 }
 
 [Serializable]
-public class VersionGrounp
+public class VersionGroup
 {
     [SerializeField]
     public List<Versions> sites;  

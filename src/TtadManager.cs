@@ -76,7 +76,7 @@ public class TtadManager : MonoBehaviour
         escapeTimes = 0;
     }
 
-    IEnumerator Delety(System.Action action,float timer)
+    IEnumerator Delay(System.Action action,float timer)
     {
         yield return new WaitForSeconds(timer);
         action();
@@ -101,7 +101,7 @@ public class TtadManager : MonoBehaviour
     {
         if (jo != null)
         {
-            jo.Call("BannerloadExpressAd_600_90",new object[] {});
+            jo.Call("BannerloadExpressAd_600_90");
             Debug.Log("ad banner");
         }
     }
@@ -110,7 +110,7 @@ public class TtadManager : MonoBehaviour
     {
         if (jo != null)
         {
-            jo.Call("Init_Banner600_90",new object[] {});
+            jo.Call("Init_Banner600_90");
             Debug.Log("ad banner");
         }
     }
@@ -118,7 +118,7 @@ public class TtadManager : MonoBehaviour
     {
         if (jo != null)
         {
-            jo.Call("CloseBanner600_90",new object[] {});
+            jo.Call("CloseBanner600_90");
             Debug.Log("ad banner");
         }
     }
@@ -128,7 +128,7 @@ public class TtadManager : MonoBehaviour
     {
         if (jo != null)
         {
-            jo.Call("BannerloadExpressAd_600_500_custom",new object[] {});
+            jo.Call("BannerloadExpressAd_600_500_custom");
             Debug.Log("ad banner");
         }
     }
@@ -148,7 +148,7 @@ public class TtadManager : MonoBehaviour
     {
         if (jo != null)
         {
-            jo.Call("CloseBanner600_500_custom",new object[] {});
+            jo.Call("CloseBanner600_500_custom");
             Debug.Log("ad banner");
         }
     }

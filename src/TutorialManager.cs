@@ -6,7 +6,7 @@ using DG.Tweening;
 public class TutorialManager : BasePanel
 {
     public Text content;
-    PanelName panelName2;
+    PanelName requestedPanel;
     public List<Image> Mains;
     public List<Canvas> CanvasList;
     public RectGuidanceController rect;
@@ -19,13 +19,13 @@ public class TutorialManager : BasePanel
     private readonly string shop = "Shop";
     private readonly string home = "Home";
     private string textName;                                                                   
-    private int num;
+    private int page;
     public void Check(PanelName panelName)
     {
-        panelName2 = panelName;
+        requestedPanel = panelName;
         // The tutorial opens only until the "Tutorial" key exists; OnComplete and Hide both set
         // it, so closing early also counts as done.
-        if (PlayerPrefs.HasKey("Tutorial") == false)
+        if (!PlayerPrefs.HasKey("Tutorial"))
         {
             Singleton<UIManager>.Instance.ShowPanel(PanelName.TutorialPanel);
         }
@@ -43,14 +43,14 @@ public class TutorialManager : BasePanel
     }
     public void Next()
     {
-        // num starts at 0 from ShowT and is never bounded here, so calling this past the last page
+        // page starts at 0 from ShowT and is never bounded here, so calling this past the last page
         // indexes outside allObj.
-        allObj[num].SetActive(false);
-        num++;
-        allObj[num].SetActive(true);
-        // Once the last page is shown, the complete button replaces next. With 4 pages, num
+        allObj[page].SetActive(false);
+        page++;
+        allObj[page].SetActive(true);
+        // Once the last page is shown, the complete button replaces next. With 4 pages, page
         // reaching 3 passes 3 > 2.
-        if (num > allObj.Length - 2)
+        if (page > allObj.Length - 2)
         {
             CompelteBtn.SetActive(true);
             nextBtn.SetActive(false);
@@ -70,7 +70,7 @@ public class TutorialManager : BasePanel
     /// </summary>
     public void ShowT()
     {
-        num = 0;
+        page = 0;
         transform.GetChild(0).gameObject.SetActive(false);
         transform.GetChild(1).gameObject.SetActive(true);
         allObj[0].SetActive(true);
@@ -81,7 +81,7 @@ public class TutorialManager : BasePanel
     {
         foreach (var item in allObj)
         {
-            if (item.activeSelf == true)
+            if (item.activeSelf)
             {
                 item.SetActive(false);
             }

@@ -105,15 +105,15 @@ public class StreetTests
     {
         using (var game = new Game())
         {
-            Assert.Null(AstarMgr.Instance.FinPath(new Vector2(0, 5), new Vector2(9, 11)));
+            Assert.Null(AstarMgr.Instance.FindPath(new Vector2(0, 5), new Vector2(9, 11)));
             game.Run("wait 0.1");
-            var path = AstarMgr.Instance.FinPath(new Vector2(0, 5), new Vector2(3, 8));
-            Assert.Equal(new[] { (0, 5), (1, 6), (2, 7), (3, 8) }, path.Select(n => (n.X, n.y)));
-            Assert.True(path.All(n => n.y >= 4));
-            Assert.Null(AstarMgr.Instance.FinPath(new Vector2(0, 5), new Vector2(3, 2)));
-            Assert.Null(AstarMgr.Instance.FinPath(new Vector2(0, 5), new Vector2(10, 5)));
-            Assert.Equal(10, AstarMgr.Instance.FinPath(new Vector2(0, 4), new Vector2(9, 11)).Count);
-            Assert.Equal(new[] { (3, 8) }, AstarMgr.Instance.FinPath(new Vector2(3, 8), new Vector2(3, 8)).Select(n => (n.X, n.y)));
+            var path = AstarMgr.Instance.FindPath(new Vector2(0, 5), new Vector2(3, 8));
+            Assert.Equal(new[] { (0, 5), (1, 6), (2, 7), (3, 8) }, path.Select(n => (n.X, n.Y)));
+            Assert.True(path.All(n => n.Y >= 4));
+            Assert.Null(AstarMgr.Instance.FindPath(new Vector2(0, 5), new Vector2(3, 2)));
+            Assert.Null(AstarMgr.Instance.FindPath(new Vector2(0, 5), new Vector2(10, 5)));
+            Assert.Equal(10, AstarMgr.Instance.FindPath(new Vector2(0, 4), new Vector2(9, 11)).Count);
+            Assert.Equal(new[] { (3, 8) }, AstarMgr.Instance.FindPath(new Vector2(3, 8), new Vector2(3, 8)).Select(n => (n.X, n.Y)));
         }
     }
 
