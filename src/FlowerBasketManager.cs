@@ -490,16 +490,16 @@ public class FlowerBasketManager : Singleton<FlowerBasketManager>
     //剩余数量
     public int CheckSeekNum()
     {
-        int num = 0;
+        int seedCount = 0;
         // Counts the seeds of every cell holding one, stack sizes included.
         for (int i = 0; i < seekList.Count; i++)
         {
             if (seekList[i] != null && seekList[i].flowerData != null)
             {
-                num += seekList[i].flowerNum;
+                seedCount += seekList[i].flowerNum;
             }
         }
-        return num;
+        return seedCount;
     }
     //有没有达到数量
     public bool CheckFlower(int id,int num)

@@ -48,7 +48,7 @@ public class FlowerSpawnData
     /// Looks in the alternative folder first, ignoring spaces at either end, and falls back to the
     /// regular stage-three sprite.
     /// </summary>
-    public Sprite GetSp3_2()
+    public Sprite GetAlternativeSp3()
     {
         Sprite[] sps = Resources.LoadAll<Sprite>("Sprites/LittleFlower2");
         for (int i = 0; i < sps.Length; i++)

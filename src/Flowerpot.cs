@@ -133,7 +133,7 @@ public class Flowerpot : MonoBehaviour
                     flowerImages[aniIndex - 1].enabled = true;
                 }
             }
-            flowerImages[aniIndex - 1].sprite = GameTool.Instance.GetFlowerSpawn(flowerpotData.flowerData).GetSp3_2();
+            flowerImages[aniIndex - 1].sprite = GameTool.Instance.GetFlowerSpawn(flowerpotData.flowerData).GetAlternativeSp3();
 
         }
         current.SetActive(true);

@@ -138,7 +138,7 @@ public class Ground : MonoBehaviour {
 				if (!flowerImage [aniIndex - 1].enabled)
 					flowerImage [aniIndex - 1].enabled = true;
 			}
-			flowerImage [aniIndex - 1].sprite = GameTool.Instance.GetFlowerSpawn (groundData.flowerData).GetSp3_2 ();
+			flowerImage [aniIndex - 1].sprite = GameTool.Instance.GetFlowerSpawn (groundData.flowerData).GetAlternativeSp3 ();
 		}
 		AllFlower [0].SetActive (true);
 		StopCoroutine ("StartPlant");

@@ -19,7 +19,7 @@ public class GroundFlower : MonoBehaviour
     public Image floweImage;
     public Button upSpeed;
 
-    int num;
+    int harvestCount;
 
     public Slider slider;
     Tweener tweener;
@@ -37,13 +37,13 @@ public class GroundFlower : MonoBehaviour
         // MinSpawnFlowerNum.
         if (PlayerData.currentSeason == Singleton<GroundManager>.Instance.currentGround.GetGroundData().flowerData.season)
         {
-            num = Singleton<GroundManager>.Instance.currentGround.GetGroundData().flowerData.MaxSpawnFlowerNum;
+            harvestCount = Singleton<GroundManager>.Instance.currentGround.GetGroundData().flowerData.MaxSpawnFlowerNum;
         }
         else
         {
-            num = Singleton<GroundManager>.Instance.currentGround.GetGroundData().flowerData.MinSpawnFlowerNum;
+            harvestCount = Singleton<GroundManager>.Instance.currentGround.GetGroundData().flowerData.MinSpawnFlowerNum;
         }
-        harvestNum.text = string.Format("{0}{1}{2}", LocalizationManager.GetInstance.GetValue("ZhiJieShouHuo"), num, LocalizationManager.GetInstance.GetValue("株"));
+        harvestNum.text = string.Format("{0}{1}{2}", LocalizationManager.GetInstance.GetValue("ZhiJieShouHuo"), harvestCount, LocalizationManager.GetInstance.GetValue("株"));
 
         ChangeHarvest();
         // The returned handle is kept so OnDisable can stop this loop when the panel hides, and
@@ -85,9 +85,9 @@ public class GroundFlower : MonoBehaviour
     /// </summary>
     public void GetHarvest()
     {
-        // Harvest goes ahead only if the basket accepts num flowers; otherwise the plot keeps its
+        // Harvest goes ahead only if the basket accepts harvestCount flowers; otherwise the plot keeps its
         // flower and a space tip is shown.
-        if (Singleton<FlowerBasketManager>.Instance.AddBasket(BasketType.花朵, Singleton<GroundManager>.Instance.currentGround.GetGroundData().flowerData, num))
+        if (Singleton<FlowerBasketManager>.Instance.AddBasket(BasketType.花朵, Singleton<GroundManager>.Instance.currentGround.GetGroundData().flowerData, harvestCount))
         {
             Singleton<UIManager>.Instance.SpawnGetFx(floweImage.transform.position);
             gameObject.SetActive(false);
@@ -123,8 +123,8 @@ public class GroundFlower : MonoBehaviour
     public void GetLotHarvest()
     {
         gameObject.SetActive(false);
-        // Integer truncation of the quarter: num 10 becomes 12, and any num below 4 stays as is.
-        num += (int)(num * 0.25f);
+        // Integer truncation of the quarter: harvestCount 10 becomes 12, and any harvestCount below 4 stays as is.
+        harvestCount += (int)(harvestCount * 0.25f);
         GetHarvest();
     }
 
