@@ -12,8 +12,8 @@ public class ScreenPanel : BasePanel
     public GameObject SellSeek;
     public ScreenBtn currentScreenBtn;
     public GameObject[] allObj;
-    public Action<string> action;
-    public Action<bool> action2;
+    public Action<string> pendingFilter;
+    public Action<bool> pendingPriceSort;
     public Button enterBtn;
     private string color;
     private string content;
@@ -53,8 +53,8 @@ public class ScreenPanel : BasePanel
         base.OnEnter();
         // The pending actions are cleared on each open, so a choice from an earlier visit that was
         // never confirmed is not applied.
-        action = null;
-        action2 = null;
+        pendingFilter = null;
+        pendingPriceSort = null;
         enterBtn.interactable = false;
         Show();
     }
@@ -105,7 +105,7 @@ public class ScreenPanel : BasePanel
     public void SorForColor(string color)
     {
         content = color;
-        action = ApplyColorSort;
+        pendingFilter = ApplyColorSort;
     }
 
     public void ApplyColorSort(string color)
@@ -116,7 +116,7 @@ public class ScreenPanel : BasePanel
     public void SortForSeason(string season)
     {
         content = season;
-        action = ApplySeasonSort;
+        pendingFilter = ApplySeasonSort;
     }
 
     public void ApplySeasonSort(string season)
@@ -143,7 +143,7 @@ public class ScreenPanel : BasePanel
     public void TravelSort(string content)
     {
         this.content = content;
-        action = ApplyTravelSort;
+        pendingFilter = ApplyTravelSort;
     }
 
     private void ApplyTravelSort(string content)
@@ -167,7 +167,7 @@ public class ScreenPanel : BasePanel
 
     public void SeekSortForLevel(string level)
     {
-        action = ApplySeekLevelSort;
+        pendingFilter = ApplySeekLevelSort;
         content = level;
     }
 
@@ -192,7 +192,7 @@ public class ScreenPanel : BasePanel
 
     public void SellSeekSortForSeason(string season)
     {
-        action = ApplySellSeekSeasonSort;
+        pendingFilter = ApplySellSeekSeasonSort;
         content = season;
     }
 
@@ -217,7 +217,7 @@ public class ScreenPanel : BasePanel
 
     public void SellSeekSortForLevel(string level)
     {
-        action = ApplySellSeekLevelSort;
+        pendingFilter = ApplySellSeekLevelSort;
         content = level;
     }
 
@@ -247,7 +247,7 @@ public class ScreenPanel : BasePanel
     public void SellSeekSortForPrice(bool isDown)
     {
         this.isDown = isDown;
-        action2 = ApplySellSeekPriceSort;
+        pendingPriceSort = ApplySellSeekPriceSort;
     }
 
     private void ApplySellSeekPriceSort(bool isDown)
@@ -273,15 +273,15 @@ public class ScreenPanel : BasePanel
         Singleton<MarketManager>.Instance.ResetData();
         // If both kinds of action are pending, only the string filter runs and the price sort is
         // not applied.
-        if (action != null)
+        if (pendingFilter != null)
         {
-            action(content);
-            action = null;
+            pendingFilter(content);
+            pendingFilter = null;
         }
-        else if (action2 != null)
+        else if (pendingPriceSort != null)
         {
-            action2(isDown);
-            action2 = null;
+            pendingPriceSort(isDown);
+            pendingPriceSort = null;
         }
 
         Singleton<MarketManager>.Instance.marketPanel.InitPage();
