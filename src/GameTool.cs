@@ -299,13 +299,13 @@ public List<SeekData> SeekDatas {get=>seekDatas ;
         #region 花篮相关
         //传入一个仓库的数据，返回有几个格子有东西了
         public int CheckNum(Dictionary<int,FlowerBasketData> flowerBasketDatas){
-            int num=0;
+            int filledCount=0;
             // Assumes keys run 0 to Count-1; a missing key throws KeyNotFoundException.
             for (int i = 0; i < flowerBasketDatas.Count; i++)
             {
-                if(flowerBasketDatas[i]!=null)num++;
+                if(flowerBasketDatas[i]!=null)filledCount++;
             }
-            return num;
+            return filledCount;
         }
         
         

@@ -3,7 +3,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>Issue "Greenhouse jobs": buy a plot, plant, grow and harvest, speed up, remove, convert.</summary>
+/// <summary>Greenhouse jobs: buy a plot, plant, grow and harvest, speed up, remove, convert.</summary>
 public class GreenhouseTests
 {
     static void BuySeed(Game game, int cell)

@@ -3,7 +3,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>Issue "Basket and market jobs": the bag, buying, filters and selling seeds.</summary>
+/// <summary>Basket and market jobs: the bag, buying, filters and selling seeds.</summary>
 public class MarketTests
 {
     static void AddSeeds(int seekId, int num)

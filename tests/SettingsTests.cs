@@ -4,7 +4,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>Issue "Settings, sound, tips, tutorial, ads and the back key".</summary>
+/// <summary>Settings, sound, tips, tutorial, ads and the back key.</summary>
 public class SettingsTests
 {
     static string Log(Game game)

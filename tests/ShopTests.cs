@@ -3,7 +3,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>Issue "Shop jobs": stocking pots, customers buying, making bouquets.</summary>
+/// <summary>Shop jobs: stocking pots, customers buying, making bouquets.</summary>
 public class ShopTests
 {
     static Game WithFlowers(int id, int num)

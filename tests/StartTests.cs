@@ -3,7 +3,7 @@ using System.Threading;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Issue "The start": a new game, a continued game and the licence check.</summary>
+/// <summary>The start: a new game, a continued game and the licence check.</summary>
 public class StartTests
 {
     [Fact]

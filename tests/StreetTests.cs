@@ -4,7 +4,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Issue "Update notice, street life, path finder, language and the small scripts".</summary>
+/// <summary>Update notice, street life, path finder, language and the small scripts.</summary>
 public class StreetTests
 {
     static Game WithVersionServer(string version, Action<string> files = null)

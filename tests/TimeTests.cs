@@ -5,7 +5,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>Issue "Time jobs": seasons, the travelling merchant, offline progress.</summary>
+/// <summary>Time jobs: seasons, the travelling merchant, offline progress.</summary>
 public class TimeTests
 {
     /// <summary>A save folder whose PlayerPrefs hold the given values before the game starts.</summary>

@@ -3,7 +3,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>Issue "Travel, achievements, album and letters".</summary>
+/// <summary>Travel, achievements, album and letters.</summary>
 public class TravelTests
 {
     /// <summary>Fills every travel slot by buying its item in the market's travel tab.</summary>
