@@ -228,8 +228,7 @@ public class Flowerpot : MonoBehaviour
         {
             shop.currenttFlowerpot = this;
             // A bouquet pot is stocked from the bouquet bag, a flower pot from the flower bag.
-            var bag = flowerState == FlowerState.花束 ? Singleton<FlowerBasketManager>.Instance.flowerShuList : Singleton<FlowerBasketManager>.Instance.flowerList;
-            if (bag.Any(a => a.Value != null && a.Value.flowerData != null))
+            if (Singleton<FlowerBasketManager>.Instance.Check(flowerState))
                 Singleton<UIManager>.Instance.ShowPanel(PanelName.PutawayPanel);
             else{
                 Singleton<UIManager>.Instance.ShowTip(LocalizationManager.GetInstance.GetValue("ShopLowFlower"));

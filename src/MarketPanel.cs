@@ -62,7 +62,7 @@ public class MarketPanel : BasePanel
     public void OnSell()
     {
         //条件判断
-        if (Singleton<FlowerBasketManager>.Instance.seekList.Any(a => a.Value != null && a.Value.flowerData != null))
+        if (Singleton<FlowerBasketManager>.Instance.Check(FlowerState.种子))
         {
             sellHide.SetActive(false);
             buyHide.SetActive(true);

@@ -70,7 +70,7 @@ public class SellPanel : MonoBehaviour
         Hide();
         // When the last seed has been sold, the panel goes back to the buy view, because the sell
         // view would be empty.
-        if (!Singleton<FlowerBasketManager>.Instance.seekList.Any(a => a.Value != null && a.Value.flowerData != null))
+        if (!Singleton<FlowerBasketManager>.Instance.Check(FlowerState.种子))
         {
             Singleton<MarketManager>.Instance.marketPanel.OnBuy();
         }
